@@ -80,9 +80,14 @@ namespace fenmevik
          */
         private static int GetTabletType()
         {
-            string mac_address = GetMacAddress();
-            string manufacturer = GetManufacturer();
-            string model = GetModel();
+            string mac_address = "", manufacturer = "", model = "";
+            try
+            {
+                mac_address = GetMacAddress();
+                manufacturer = GetManufacturer();
+                model = GetModel();
+            }
+            catch (NotImplementedException) { } /* WMIの無い環境(Mono)はタブレット以外 */
 
             /* タブレットの種類を調査 */
             if (mac_address != "" && manufacturer == MANUFACTURER_TECLAST && model == MODEL_TECLAST)
@@ -211,6 +216,8 @@ namespace fenmevik
         /// </summary>
         public static float getScalingFactor()
         {
+            try
+            {
             Graphics g = Graphics.FromHwnd(IntPtr.Zero);
             IntPtr desktop = g.GetHdc();
 
@@ -218,6 +225,8 @@ namespace fenmevik
             int physicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
             float LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSX);
             float PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
+            }
+            catch (Exception) { } /* GDIの無い環境(Mono) */
 
             /* 常時１ */
             DPI_RATIO = 1.0f;
@@ -225,7 +234,7 @@ namespace fenmevik
             Rectangle bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
 
             /* 表示領域の表示倍率設定取得 */
-            string path = @"C:\INS\fenmevik\Temp\screen.dat";
+            string path = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Temp\screen.dat");
             string line_c = "";
             string line_e = "";
             try
@@ -386,10 +395,10 @@ namespace fenmevik
             }
         }
 
-        public static Point GetDpiPoint(Point point)
+        public static Point GetDpiPoint(Point P1)
         {
-            Point new_point = new Point((int)(point.X * DPI_RATIO * SCREEN_RATIO_X),
-                                        (int)(point.Y * DPI_RATIO * SCREEN_RATIO_Y));
+            Point new_point = new Point((int)(P1.X * DPI_RATIO * SCREEN_RATIO_X),
+                                        (int)(P1.Y * DPI_RATIO * SCREEN_RATIO_Y));
             return new_point;
         }
 
@@ -517,7 +526,7 @@ namespace fenmevik
             UpdateModeFromRegistry();
 
             // チェック表示
-            using (INSSQLiteNet con = new INSSQLiteNet(@"c:\INS\fenmevik\check.db3"))
+            using (INSSQLiteNet con = new INSSQLiteNet(fenmevik.Common.Data.MapPath(@"c:\INS\fenmevik\check.db3")))
             {
                 if (con != null)
                 {
@@ -539,7 +548,7 @@ namespace fenmevik
                     if (dr == DialogResult.Cancel) { return; }
                     window_syodaku win = new window_syodaku(null);
                     win.ShowDialog();
-                    using (INSSQLiteNet con = new INSSQLiteNet(@"c:\INS\fenmevik\check.db3"))
+                    using (INSSQLiteNet con = new INSSQLiteNet(fenmevik.Common.Data.MapPath(@"c:\INS\fenmevik\check.db3")))
                     {
                         if (con != null)
                         {
@@ -554,7 +563,10 @@ namespace fenmevik
              */
             SetPowerTurnOffFasterOption();
             WindowsIdentity winId = WindowsIdentity.GetCurrent();
-            if (winId != null && winId.User != null)
+            bool hasUser;
+            try { hasUser = winId != null && winId.User != null; }
+            catch (NotImplementedException) { hasUser = winId != null; } /* Mono */
+            if (hasUser)
             {
                 try
                 {
@@ -583,6 +595,8 @@ namespace fenmevik
              */
             bool gvci_preserves = false;
             ManagementObjectSearcher mos = new ManagementObjectSearcher("Select * from Win32_PnPEntity");
+            try
+            {
             if (mos != null)
             {
                 foreach (ManagementObject myObject in mos.Get())
@@ -623,6 +637,8 @@ namespace fenmevik
                     }   
                 }
             }
+            }
+            catch (NotImplementedException) { } /* WMIの無い環境(Mono) */
 
             if(gvci_preserves == false)
             {
@@ -660,14 +676,14 @@ namespace fenmevik
                     }
 
                 }
-                managementEventWatcher.Stop();
+                managementEventWatcher?.Stop();
                 return;
             }
             /* PCパスワードがあるかを検査するよ */
             if(forpc)
             {
                 string password = "";
-                string pass_path = @"C:\INS\fenmevik\Temp\pass.dat";
+                string pass_path = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
                 string start = "0";
                 try
                 {
@@ -702,7 +718,7 @@ namespace fenmevik
                                 mes = new fenmevik.Common.imessage("", "パスワードが無効です。パスワードにスペースを含めないで下さい。\nOKボタンで再入力、キャンセルボタンで顧客管理ソフトを終了します。", fenmevik.Common.imessage.iIMessageButtons.OKCANCEL);
                                 DialogResult dr2 = mes.ShowDialog();
                                 if(dr2 == DialogResult.Cancel) {
-                                    managementEventWatcher.Stop();
+                                    managementEventWatcher?.Stop();
                                     return;
                                 }
                             }
@@ -721,7 +737,7 @@ namespace fenmevik
                                 {
                                     mes = new fenmevik.Common.imessage("", "パスワードが設定されませんでした。顧客管理ソフトを終了します。", fenmevik.Common.imessage.iIMessageButtons.OK);
                                     mes.ShowDialog();
-                                    managementEventWatcher.Stop();
+                                    managementEventWatcher?.Stop();
                                     return;
                                 }
                                 mes = new fenmevik.Common.imessage("", "パスワードを設定しました。", fenmevik.Common.imessage.iIMessageButtons.OK);
@@ -731,7 +747,7 @@ namespace fenmevik
                         }
                     }
                     else {
-                        managementEventWatcher.Stop();
+                        managementEventWatcher?.Stop();
                         return;
                     }
                         
@@ -756,7 +772,7 @@ namespace fenmevik
                             DialogResult dr2 = mess.ShowDialog();
                             if (dr2 == DialogResult.Cancel)
                             {
-                                managementEventWatcher.Stop();
+                                managementEventWatcher?.Stop();
                                 return;
                             }
                         }
@@ -778,7 +794,7 @@ namespace fenmevik
                 {
                     Application.Run(context);
                 }
-                managementEventWatcher.Stop();
+                managementEventWatcher?.Stop();
             }
         }
 
@@ -829,7 +845,11 @@ namespace fenmevik
                 }
             };
 
-            process.Start();
+            try
+            {
+                process.Start();
+            }
+            catch (System.ComponentModel.Win32Exception) { } /* regasmの無い環境(Mono) */
 
             /* 起動したら、なにもしないで、処理を戻す */
         }

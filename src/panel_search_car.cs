@@ -280,7 +280,7 @@ namespace fenmevik
             fbd.Description = "バックアップ先のフォルダーを指定して下さい。";
             fbd.RootFolder = Environment.SpecialFolder.Desktop;
 
-            string makefolder = @"C:\INS\fenmevik\Backup";
+            string makefolder = Common.Data.MapPath(@"C:\INS\fenmevik\Backup");
             fbd.SelectedPath = makefolder;
 
             fbd.ShowNewFolderButton = true;
@@ -297,15 +297,15 @@ namespace fenmevik
                     System.IO.Directory.CreateDirectory(fbd.SelectedPath + BackupDate);
 
                     // バックアップファイルを作る。
-                    System.IO.File.Copy(@"C:\INS\fenmevik\check.db3", fbd.SelectedPath + BackupDate + @"\check.db3");
-                    System.IO.File.Copy(@"C:\INS\fenmevik\fenmevik.db3", fbd.SelectedPath + BackupDate + @"\fenmevik.db3");
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\check.db3"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\check.db3"));
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\fenmevik.db3"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\fenmevik.db3"));
 
                     // Filesをコピーする
-                    FileSystem.CopyDirectory(@"C:\INS\fenmevik\Files", fbd.SelectedPath + BackupDate + @"\Files", UIOption.AllDialogs, UICancelOption.DoNothing);
+                    FileSystem.CopyDirectory(Common.Data.MapPath(@"C:\INS\fenmevik\Files"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\Files"), UIOption.AllDialogs, UICancelOption.DoNothing);
 
 
                     // Tempをコピーする
-                    FileSystem.CopyDirectory(@"C:\INS\fenmevik\Temp", fbd.SelectedPath + BackupDate + @"\Temp", UIOption.AllDialogs, UICancelOption.DoNothing);
+                    FileSystem.CopyDirectory(Common.Data.MapPath(@"C:\INS\fenmevik\Temp"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\Temp"), UIOption.AllDialogs, UICancelOption.DoNothing);
 
                     // Creating the report folder first lets a machine with no reports still get an
                     // empty folder in the backup, which restore later requires.
@@ -314,12 +314,12 @@ namespace fenmevik
                     // name to detect this.
                     if (Program.forpc)
                     {                     
-                        System.IO.Directory.CreateDirectory(strDocumentPath + @"\顧客管理ソフト\診断レポート");
-                        FileSystem.CopyDirectory(strDocumentPath + @"\顧客管理ソフト\診断レポート", fbd.SelectedPath + BackupDate + @"\顧客管理ソフト\診断レポート", UIOption.AllDialogs, UICancelOption.ThrowException);
+                        System.IO.Directory.CreateDirectory(Common.Data.MapPath(strDocumentPath + @"\顧客管理ソフト\診断レポート"));
+                        FileSystem.CopyDirectory(Common.Data.MapPath(strDocumentPath + @"\顧客管理ソフト\診断レポート"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\顧客管理ソフト\診断レポート"), UIOption.AllDialogs, UICancelOption.ThrowException);
                     } else
                     {
-                        System.IO.Directory.CreateDirectory(strDocumentPath + @"\G-scanTab顧客管理\診断レポート");
-                        FileSystem.CopyDirectory(strDocumentPath + @"\G-scanTab顧客管理\診断レポート", fbd.SelectedPath + BackupDate + @"\G-scanTab顧客管理\診断レポート", UIOption.AllDialogs, UICancelOption.ThrowException);
+                        System.IO.Directory.CreateDirectory(Common.Data.MapPath(strDocumentPath + @"\G-scanTab顧客管理\診断レポート"));
+                        FileSystem.CopyDirectory(Common.Data.MapPath(strDocumentPath + @"\G-scanTab顧客管理\診断レポート"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\G-scanTab顧客管理\診断レポート"), UIOption.AllDialogs, UICancelOption.ThrowException);
                     }
 
                     // バックアップが正常に完了しましたという表示
@@ -352,7 +352,7 @@ namespace fenmevik
             fbd.RootFolder = Environment.SpecialFolder.Desktop;
 
             // デフォルトパスを指定
-            string makefolder = @"C:\INS\fenmevik\Backup";
+            string makefolder = Common.Data.MapPath(@"C:\INS\fenmevik\Backup");
             fbd.SelectedPath = makefolder;
             fbd.ShowNewFolderButton = false;
 
@@ -364,18 +364,18 @@ namespace fenmevik
                 bool bDefault = true;
                 bool bchangepc = false;
                 
-                if (!Directory.Exists(fbd.SelectedPath + "\\Files"))
+                if (!Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\Files")))
                     bDefault = false;
-                if (!Directory.Exists(fbd.SelectedPath + "\\Temp"))
+                if (!Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\Temp")))
                     bDefault = false;
 
                 // A backup that only has the other build's report folder is still accepted, and
                 // its reports are restored under that other name.
                 if (Program.forpc)
                 {
-                    if (!Directory.Exists(fbd.SelectedPath + "\\顧客管理ソフト"))
+                    if (!Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\顧客管理ソフト")))
                     {
-                        if (Directory.Exists(fbd.SelectedPath + "\\G-scanTab顧客管理"))
+                        if (Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\G-scanTab顧客管理")))
                             bchangepc = true;
                         else
                             bDefault = false;
@@ -384,9 +384,9 @@ namespace fenmevik
                 }
                 else
                 {
-                    if (!Directory.Exists(fbd.SelectedPath + "\\G-scanTab顧客管理"))
+                    if (!Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\G-scanTab顧客管理")))
                     {
-                        if (Directory.Exists(fbd.SelectedPath + "\\顧客管理ソフト"))
+                        if (Directory.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\顧客管理ソフト")))
                             bchangepc = true;
                         else
                             bDefault = false;
@@ -394,9 +394,9 @@ namespace fenmevik
                 }
 
 
-                if (!System.IO.File.Exists(fbd.SelectedPath + "\\check.db3"))
+                if (!System.IO.File.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\check.db3")))
                     bDefault = false;
-                if (!System.IO.File.Exists(fbd.SelectedPath + "\\fenmevik.db3"))
+                if (!System.IO.File.Exists(Common.Data.MapPath(fbd.SelectedPath + "\\fenmevik.db3")))
                     bDefault = false;
 
 
@@ -412,15 +412,15 @@ namespace fenmevik
                 {
                     // データ移行　１
                     // Filesフォルダーをコピー
-                    FileSystem.CopyDirectory(fbd.SelectedPath + @"\Files", @"C:\INS\fenmevik\Files", UIOption.OnlyErrorDialogs, UICancelOption.DoNothing);
+                    FileSystem.CopyDirectory(Common.Data.MapPath(fbd.SelectedPath + @"\Files"), Common.Data.MapPath(@"C:\INS\fenmevik\Files"), UIOption.OnlyErrorDialogs, UICancelOption.DoNothing);
 
                     // Tempフォルダー
                     // pass.datとprtとscreen-dat の置き場所を変更する
-                    System.IO.File.Copy(@"C:\INS\fenmevik\Temp\pass.dat", @"C:\INS\fenmevik\pass.dat", true);
-                    System.IO.File.Copy(@"C:\INS\fenmevik\Temp\prt", @"C:\INS\fenmevik\prt", true);
-                    System.IO.File.Copy(@"C:\INS\fenmevik\Temp\screen.dat", @"C:\INS\fenmevik\screen.dat", true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat"), Common.Data.MapPath(@"C:\INS\fenmevik\pass.dat"), true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\Temp\prt"), Common.Data.MapPath(@"C:\INS\fenmevik\prt"), true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\Temp\screen.dat"), Common.Data.MapPath(@"C:\INS\fenmevik\screen.dat"), true);
 
-                    FileSystem.CopyDirectory(fbd.SelectedPath + @"\Temp", @"C:\INS\fenmevik\Temp", UIOption.OnlyErrorDialogs, UICancelOption.DoNothing);
+                    FileSystem.CopyDirectory(Common.Data.MapPath(fbd.SelectedPath + @"\Temp"), Common.Data.MapPath(@"C:\INS\fenmevik\Temp"), UIOption.OnlyErrorDialogs, UICancelOption.DoNothing);
 
                     string strDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
@@ -429,14 +429,14 @@ namespace fenmevik
                         if (!bchangepc)
                         {
                             FileSystem.CopyDirectory(
-                                fbd.SelectedPath + @"\顧客管理ソフト\診断レポート", 
-                                strDocumentPath + @"\顧客管理ソフト\診断レポート", 
+                                Common.Data.MapPath(fbd.SelectedPath + @"\顧客管理ソフト\診断レポート"), 
+                                Common.Data.MapPath(strDocumentPath + @"\顧客管理ソフト\診断レポート"), 
                                 UIOption.OnlyErrorDialogs, UICancelOption.ThrowException);
                         }
                         else {
                             FileSystem.CopyDirectory(
-                                fbd.SelectedPath + @"\G-scanTab顧客管理\診断レポート",
-                                strDocumentPath + @"\G-scanTab顧客管理\診断レポート",
+                                Common.Data.MapPath(fbd.SelectedPath + @"\G-scanTab顧客管理\診断レポート"),
+                                Common.Data.MapPath(strDocumentPath + @"\G-scanTab顧客管理\診断レポート"),
                                 UIOption.OnlyErrorDialogs, UICancelOption.ThrowException);
                         }
                     }
@@ -445,34 +445,34 @@ namespace fenmevik
                         if (!bchangepc)
                         {
                             FileSystem.CopyDirectory(
-                                fbd.SelectedPath + @"\G-scanTab顧客管理\診断レポート",
-                                strDocumentPath + @"\G-scanTab顧客管理\診断レポート", 
+                                Common.Data.MapPath(fbd.SelectedPath + @"\G-scanTab顧客管理\診断レポート"),
+                                Common.Data.MapPath(strDocumentPath + @"\G-scanTab顧客管理\診断レポート"), 
                                 UIOption.OnlyErrorDialogs, UICancelOption.ThrowException);
                         }
                         else
                         {
                             FileSystem.CopyDirectory(
-                                fbd.SelectedPath + @"\顧客管理ソフト\診断レポート",
-                                strDocumentPath + @"\顧客管理ソフト\診断レポート",
+                                Common.Data.MapPath(fbd.SelectedPath + @"\顧客管理ソフト\診断レポート"),
+                                Common.Data.MapPath(strDocumentPath + @"\顧客管理ソフト\診断レポート"),
                                 UIOption.OnlyErrorDialogs, UICancelOption.ThrowException);
                         }
                     }
 
                     // 最後にデータベースを上書きする。
-                    System.IO.File.Copy(fbd.SelectedPath + @"\check.db3", @"C:\INS\fenmevik\check.db3", true);
-                    System.IO.File.Copy(fbd.SelectedPath + @"\fenmevik.db3", @"C:\INS\fenmevik\fenmevik.db3", true);
+                    System.IO.File.Copy(Common.Data.MapPath(fbd.SelectedPath + @"\check.db3"), Common.Data.MapPath(@"C:\INS\fenmevik\check.db3"), true);
+                    System.IO.File.Copy(Common.Data.MapPath(fbd.SelectedPath + @"\fenmevik.db3"), Common.Data.MapPath(@"C:\INS\fenmevik\fenmevik.db3"), true);
 
                     // ロゴを反映する
-                    System.IO.File.Copy(@"C:\INS\fenmevik\Temp\LOGO.png", @"C:\INS\fenmevik\logo.png", true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\Temp\LOGO.png"), Common.Data.MapPath(@"C:\INS\fenmevik\logo.png"), true);
 
 
                     // 最後に移動して終わる
-                    System.IO.File.Copy(@"C:\INS\fenmevik\pass.dat", @"C:\INS\fenmevik\Temp\pass.dat", true);
-                    System.IO.File.Copy(@"C:\INS\fenmevik\prt", @"C:\INS\fenmevik\Temp\prt", true);
-                    System.IO.File.Copy(@"C:\INS\fenmevik\screen.dat", @"C:\INS\fenmevik\Temp\screen.dat", true);
-                    System.IO.File.Delete(@"C:\INS\fenmevik\pass.dat");
-                    System.IO.File.Delete(@"C:\INS\fenmevik\prt");
-                    System.IO.File.Delete(@"C:\INS\fenmevik\screen.dat");
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\pass.dat"), Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat"), true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\prt"), Common.Data.MapPath(@"C:\INS\fenmevik\Temp\prt"), true);
+                    System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\screen.dat"), Common.Data.MapPath(@"C:\INS\fenmevik\Temp\screen.dat"), true);
+                    System.IO.File.Delete(Common.Data.MapPath(@"C:\INS\fenmevik\pass.dat"));
+                    System.IO.File.Delete(Common.Data.MapPath(@"C:\INS\fenmevik\prt"));
+                    System.IO.File.Delete(Common.Data.MapPath(@"C:\INS\fenmevik\screen.dat"));
 
                     // This pause gives the file writes a moment to finish before the restart.
                     Thread.Sleep(1000);

@@ -58,7 +58,7 @@ namespace fenmevik
         RadioButton radioColor = new RadioButton();
         RadioButton radioBlack = new RadioButton();
 
-        string PRINTER_SETTING = Common.Data.PathApplication() + "\\temp\\prt";
+        string PRINTER_SETTING = Common.Data.MapPath(Common.Data.PathApplication() + "\\temp\\prt");
 
         private static Color COLOR_MAIN_PANE = Color.White;
 

@@ -299,7 +299,7 @@ namespace fenmevik
             bxLogo.TitleColor = Color.LightGray;
             bxLogo.TabStop = false;
 
-            Bitmap settingImg = new Bitmap(Data.PathApplication() + "\\Images\\result-02.png");
+            Bitmap settingImg = new Bitmap(Common.Data.MapPath(Data.PathApplication() + "\\Images\\result-02.png"));
 
             System.Windows.Forms.PictureBox settingImgControl = new PictureBox();
             settingImgControl.Location = Program.GetDpiPoint(new Point(550, 10));

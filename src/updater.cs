@@ -13,13 +13,13 @@ namespace fenmevik
         private static string HOSTINFO = "www.updates.example";
         private static string FILE_UPDATEPATH = "/update/fenmevik";
         private static string FILE_UPDATEINFO = "UpdateInfo.txt";
-        private static string FILE_UPDATER = Common.Data.PathApplication() + "\\Updater\\K-Updater.exe";
+        private static string FILE_UPDATER = Common.Data.MapPath(Common.Data.PathApplication() + "\\Updater\\K-Updater.exe");
         private static string REALUPDATEINFO = "";
         private static string SERVER_UPDATEINFO = "https://updates.example/update/fenmevik/UpdateInfo.txt";
         private static int TIME_OUT = 5000;  // アップデートチェックのタイムアウト [ms]
-        private string TEXT_FILE_VERSION = Common.Data.PathApplication() + "\\Updater\\UpdateInfo.txt";
-        private string TEXT_FILE_NEWVERSION = Common.Data.PathApplication() + "\\Updater\\NewVersion.txt";
-        private string TEXT_TEST_PATH = Common.Data.PathApplication() + "\\TestEnvironment.txt";
+        private string TEXT_FILE_VERSION = Common.Data.MapPath(Common.Data.PathApplication() + "\\Updater\\UpdateInfo.txt");
+        private string TEXT_FILE_NEWVERSION = Common.Data.MapPath(Common.Data.PathApplication() + "\\Updater\\NewVersion.txt");
+        private string TEXT_TEST_PATH = Common.Data.MapPath(Common.Data.PathApplication() + "\\TestEnvironment.txt");
         private string TEXT_ERROR_NETWORK = "アップデートチェックをキャンセルしました。";
         public bool IsTestServer = false;
         private string paramLaunchUpdater;
@@ -116,10 +116,10 @@ namespace fenmevik
         }
         public static void database_updater()
         {
-            if (File.Exists("c:\\INS\\fenmevik\\Temp\\UpdateInfo.txt"))
+            if (File.Exists(Common.Data.MapPath("c:\\INS\\fenmevik\\Temp\\UpdateInfo.txt")))
             {
-                version ver_crnt = version.FromFile("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt");
-                version ver_updater = version.FromFile("c:\\INS\\fenmevik\\Updater\\UpdateInfo.txt");
+                version ver_crnt = version.FromFile(Common.Data.MapPath("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt"));
+                version ver_updater = version.FromFile(Common.Data.MapPath("c:\\INS\\fenmevik\\Updater\\UpdateInfo.txt"));
 
                 if (ver_updater.strVersion.Equals("0.1.02") ||
                     ver_updater.strVersion.Equals("0.1.03") ||
@@ -128,9 +128,9 @@ namespace fenmevik
                 {
                     if (ver_crnt.strVersion.Equals("0.1.00"))
                     {
-                        if (File.Exists("c:\\INS\\fenmevik\\Temp\\0.1.00\\fenmevik.db3"))
+                        if (File.Exists(Common.Data.MapPath("c:\\INS\\fenmevik\\Temp\\0.1.00\\fenmevik.db3")))
                         {
-                            File.Copy("c:\\INS\\fenmevik\\Temp\\0.1.00\\fenmevik.db3", "c:\\INS\\fenmevik\\fenmevik.db3", true);
+                            File.Copy(Common.Data.MapPath("c:\\INS\\fenmevik\\Temp\\0.1.00\\fenmevik.db3"), Common.Data.MapPath("c:\\INS\\fenmevik\\fenmevik.db3"), true);
                         }
                         kksdb db = new kksdb();
                         SqliteReturn rtn = db.update_database_0_1_02();
@@ -143,7 +143,7 @@ namespace fenmevik
                             imessage.ShowDialog();
                             return;
                         }
-                        File.Delete("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt");
+                        File.Delete(Common.Data.MapPath("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt"));
                     }
                     else if (ver_crnt.strVersion.Equals("0.1.01"))
                     {
@@ -158,9 +158,9 @@ namespace fenmevik
                             imessage.ShowDialog();
                             return;
                         }
-                        File.Delete("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt");
+                        File.Delete(Common.Data.MapPath("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt"));
                     }
-                    File.Delete("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt");
+                    File.Delete(Common.Data.MapPath("c:\\INS\\fenmevik\\temp\\UpdateInfo.txt"));
                 }
             }
         }
@@ -242,8 +242,13 @@ namespace fenmevik
         }
         public void check_version_from_server()
         {
-            string str_bcs = SystemInformation.PowerStatus.BatteryChargeStatus.ToString();
-            string str_blp = SystemInformation.PowerStatus.BatteryLifePercent.ToString();
+            string str_bcs = "", str_blp = "";
+            try
+            {
+                str_bcs = SystemInformation.PowerStatus.BatteryChargeStatus.ToString();
+                str_blp = SystemInformation.PowerStatus.BatteryLifePercent.ToString();
+            }
+            catch (NotImplementedException) { } /* 電源情報の無い環境(Mono) */
             bool b_sn = SystemInformation.Network;
 
             FileStream fs = new FileStream(this.TEXT_FILE_VERSION, FileMode.Open, FileAccess.Read, FileShare.Read);

@@ -89,7 +89,7 @@ namespace fenmevik
         string lastVehicleYears;
         string lastVehicleEngineType;
 
-        string lastVehicleInfoFilePath = @"C:\Gscan\Setting\temp\vehicledata.gtf";
+        string lastVehicleInfoFilePath = Data.MapPath(@"C:\Gscan\Setting\temp\vehicledata.gtf");
 
         System.Windows.Forms.Timer timerAnimation; 
         static int current = 0;
@@ -807,8 +807,13 @@ namespace fenmevik
         /// </summary>
         void btnUpdate_Click(object sender, System.EventArgs e)
         {
-            string chargeStatus = SystemInformation.PowerStatus.BatteryChargeStatus.ToString();
-            string ramain = SystemInformation.PowerStatus.BatteryLifePercent.ToString();
+            string chargeStatus = "", ramain = "";
+            try
+            {
+                chargeStatus = SystemInformation.PowerStatus.BatteryChargeStatus.ToString();
+                ramain = SystemInformation.PowerStatus.BatteryLifePercent.ToString();
+            }
+            catch (NotImplementedException) { } /* 電源情報の無い環境(Mono) */
 
             // 通信状態の判定
             if (!SystemInformation.Network)
@@ -904,7 +909,7 @@ namespace fenmevik
             }
             // The path is wrapped in quotes so spaces in the application folder do not break
             // Process.Start.
-            System.Diagnostics.Process.Start("\"" + Data.PathApplication() + "\\顧客管理ソフト取扱説明書_Ver1.0.08.pdf\"");
+            System.Diagnostics.Process.Start("\"" + Data.MapPath(Data.PathApplication() + "\\顧客管理ソフト取扱説明書_Ver1.0.08.pdf") + "\"");
         }
 
         void btnCompanyUserLogo_Click(object sender, System.EventArgs e)

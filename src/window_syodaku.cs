@@ -105,7 +105,7 @@ namespace fenmevik
         /// </summary>
         private void btn_Click(object sender, System.EventArgs e)
         {
-            using (INSSQLiteNet sql = new INSSQLiteNet("c:\\INS\\fenmevik\\check.db3"))
+            using (INSSQLiteNet sql = new INSSQLiteNet(Common.Data.MapPath("c:\\INS\\fenmevik\\check.db3")))
             {
                 // This UPDATE has no WHERE clause, so it stamps every row of the checked table
                 // with the current local time as "YYYY-MM-DD HH:MM:SS". If the table has no rows,
@@ -122,17 +122,17 @@ namespace fenmevik
                 else
                 {
                     /** ViewPlayCapバージョンUP **/
-                    string file1 = @"C:\INS\fenmevik\ViewPlayCap\ViewPlayCap_JPN_02.exe";
+                    string file1 = Common.Data.MapPath(@"C:\INS\fenmevik\ViewPlayCap\ViewPlayCap_JPN_02.exe");
                     string file1_old = "";
                     // A 32-bit install on 64-bit Windows sits under Program Files (x86), so the
                     // target path depends on the OS bitness.
                     if (Environment.Is64BitOperatingSystem)
                     {
-                        file1_old = @"C:\Program Files (x86)\ViewPlayCap\ViewPlayCap_JPN_02.exe";
+                        file1_old = Common.Data.MapPath(@"C:\Program Files (x86)\ViewPlayCap\ViewPlayCap_JPN_02.exe");
                     }
                     else
                     {
-                        file1_old = @"C:\Program Files\ViewPlayCap\ViewPlayCap_JPN_02.exe";
+                        file1_old = Common.Data.MapPath(@"C:\Program Files\ViewPlayCap\ViewPlayCap_JPN_02.exe");
                     }
 
                     // 変更前のファイルを一応上書き（使っていない可能性）

@@ -12,11 +12,11 @@ namespace fenmevik.Backup
     /// </summary>
     public class DataBackup
     {
-        private string mstrDbFilePath = @"C:\INS\fenmevik\fenmevik.db3";
-        private string mstrDbBackupFolder = @"C:\INS\fenmevik\Backup\DB";
-        private string mstrDbBackupFilePath = @"C:\INS\fenmevik\Backup\DB\fenmevik.db3";
-        private string mstrDataFilesFolder = @"C:\INS\fenmevik\Files";
-        private string mstrDataFilesBackupFolder = @"C:\INS\fenmevik\Backup\Files";
+        private string mstrDbFilePath = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\fenmevik.db3");
+        private string mstrDbBackupFolder = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Backup\DB");
+        private string mstrDbBackupFilePath = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Backup\DB\fenmevik.db3");
+        private string mstrDataFilesFolder = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Files");
+        private string mstrDataFilesBackupFolder = fenmevik.Common.Data.MapPath(@"C:\INS\fenmevik\Backup\Files");
 
         public DataBackup()
         {
@@ -60,7 +60,7 @@ namespace fenmevik.Backup
             DateTime dtNow = DateTime.Now;
             // D6 pads the number to six digits so the parse above can read it back. For example,
             // 42 becomes "000042".
-            string strDestFile = this.mstrDbBackupFolder + @"\fenmevik.db3"
+            string strDestFile = fenmevik.Common.Data.MapPath(this.mstrDbBackupFolder + @"\fenmevik.db3")
                 + "_" + dtNow.Year.ToString("D4")
                 + "_" + dtNow.Month.ToString("D2")
                 + "_" + dtNow.Day.ToString("D2")

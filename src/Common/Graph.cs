@@ -6,7 +6,6 @@ using System.IO;
 using System.Drawing;
 using System.Collections.Concurrent;
 using System.Drawing.Imaging;
-using fenmevik.OwnTool;
 
 namespace fenmevik.Common
 {

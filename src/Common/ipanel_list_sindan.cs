@@ -56,8 +56,8 @@ namespace fenmevik.Common
 		private int WIDTH_TITLE_LINE		= 1;
 
 		/// <summary>
-		/// Flag-style status values; the status combo only offers index 0 (circle) and 1
-		/// (triangle), matching sindan_good and sindan_notgood.
+		/// Flag-style status values; the status combo offers index 0 (circle), 1 (triangle) and
+		/// 2 (cross), the row statuses OK, CHECK and NG.
 		/// </summary>
 		public static int sindan_good		= 0;
 		public static int sindan_notgood	= 1;
@@ -371,7 +371,7 @@ namespace fenmevik.Common
 		public void Set_Sindan(int index, String name, int typeIcon, String error, String comment)
 		{
 			listDiagComboBoxSystemName[index].imagedComboBox.Text = name;
-			// typeIcon must be 0 or 1, the only items in the status combo, or setting
+			// typeIcon must be 0, 1 or 2, the items in the status combo, or setting
 			// SelectedIndex throws.
 			listDiagComboBoxStatus[index].imagedComboBox.SelectedIndex = typeIcon;
 			listError[index].Text = error;
@@ -415,6 +415,10 @@ namespace fenmevik.Common
 			cbStatus.imagedComboBox.Items.Add(new ComboBoxItem("", image));
 
 			image = Resources.triangle_S;
+			image.MakeTransparent(Color.White);
+			cbStatus.imagedComboBox.Items.Add(new ComboBoxItem("", image));
+
+			image = Resources.cross_S;
 			image.MakeTransparent(Color.White);
 			cbStatus.imagedComboBox.Items.Add(new ComboBoxItem("", image));
 
@@ -542,6 +546,13 @@ namespace fenmevik.Common
 				DiagReportComboBox ctrl = (DiagReportComboBox)sender;
 				SelectItem(this.listDiagComboBoxSystemName.IndexOf(ctrl));
 			}
+		}
+
+		// 一括追加の後に呼ぶ: スクロールを合わせて再描画
+		public void UpdateListSindanInfo()
+		{
+			resizing_ScrollButton();
+			Invalidate(true);
 		}
 
 		public override void resizeWhenClear()

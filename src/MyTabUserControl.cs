@@ -77,7 +77,7 @@ namespace fenmevik
         private RadioButton radioBlack = new RadioButton();
 
         // プリンター設定ファイルパス
-        private string PRINTER_SETTING = Common.Data.PathApplication() + @"\temp\prt";            // プリンター設定ファイルのパス
+        private string PRINTER_SETTING = Common.Data.MapPath(Common.Data.PathApplication() + @"\temp\prt");            // プリンター設定ファイルのパス
 
         // 障害記号設定
         private Size SIZE_LABEL_NOITEM_SYSTEM_PASS_MARK_PRINT_OPTION = new Size(500, 20);       // 障害ありを○で印刷するかしないかラベルのサイズ

@@ -11,6 +11,7 @@ namespace fenmevik
         /// </summary>
         SQLITE_UNKNOWN = -1,
         SQLITE_OK = 0,
+        OK = SQLITE_OK, Ok = SQLITE_OK, c_OK = SQLITE_OK, SUCCESS = SQLITE_OK,
         SQLITE_ERROR = 1,
         SQLITE_INTERNAL = 2,
         SQLITE_PERM = 3,

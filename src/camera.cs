@@ -353,11 +353,11 @@ namespace fenmevik
 							Common.imessage msg = new Common.imessage("", TXT_ERR_INIT, Common.imessage.iIMessageButtons.OK);
 							msg.ShowDialog();
 
-							Close();
+							return;
 						}
 					}
-					// Runs even when Start returned false, in which case Close has already been
-					// requested. Any exception ends in the same error message.
+					// Any exception ends in the same error message. Either way isReaderOk is then
+					// false, and camera_Load closes the form.
 					BuildGraph(qrreader.screenToBlit);
 				}
 				catch (System.Exception e0)
@@ -365,7 +365,7 @@ namespace fenmevik
 					Common.imessage msg = new Common.imessage("", TXT_ERR_INIT, Common.imessage.iIMessageButtons.OK);
 					msg.ShowDialog();
 
-					Close();
+					isReaderOk = false;
 				}
 			}
 		}
@@ -1333,6 +1333,14 @@ namespace fenmevik
 			//Windows 10 1607 or higher versions use this transitional solution.
 			if (IsWinVer1607 == true)
 			{
+				// The constructor could not start the camera and has told the user. Closing here,
+				// not in the constructor, lets the caller's ShowDialog return, and FormClosing stops
+				// the reader's timer.
+				if (isReaderOk == false)
+				{
+					Close();
+					return;
+				}
 				try
 				{
 					IMediaControl mc = graphBuilder as IMediaControl;

@@ -15,9 +15,9 @@ namespace fenmevik
         public fenmevik_print_default fenmevik_print_default = new fenmevik_print_default();
 
         //コモンパートのイメージ
-        Bitmap m_DiagnosticIconImg = new Bitmap(fenmevik.Common.Data.PathApplication() + "\\Images\\Diagnostic.png");
-        Bitmap m_EngineCheckIconImg = new Bitmap(fenmevik.Common.Data.PathApplication() + "\\Images\\EngineCheck.png");
-        Bitmap m_NoIconImg = new Bitmap(fenmevik.Common.Data.PathApplication() + "\\Images\\Work.png");
+        Bitmap m_DiagnosticIconImg = new Bitmap(fenmevik.Common.Data.MapPath(fenmevik.Common.Data.PathApplication() + "\\Images\\Diagnostic.png"));
+        Bitmap m_EngineCheckIconImg = new Bitmap(fenmevik.Common.Data.MapPath(fenmevik.Common.Data.PathApplication() + "\\Images\\EngineCheck.png"));
+        Bitmap m_NoIconImg = new Bitmap(fenmevik.Common.Data.MapPath(fenmevik.Common.Data.PathApplication() + "\\Images\\Work.png"));
 
         //コンテント
         public fenmevik_print_report1_page_content m_report1_content = new fenmevik_print_report1_page_content();
@@ -718,7 +718,7 @@ namespace fenmevik
                         Image logo = null;
                         Image logo_Gscan = null;
                         string logopath = kksdb.read_logo_path();
-                        string logopath_Gscan = "C:\\INS\\fenmevik\\Images\\G-scanlogo.png";
+                        string logopath_Gscan = Common.Data.MapPath("C:\\INS\\fenmevik\\Images\\G-scanlogo.png");
 
                         Bitmap iconimg = new Bitmap(logopath);
                         Bitmap iconimg_Gscan = new Bitmap(logopath_Gscan);
@@ -938,7 +938,7 @@ namespace fenmevik
                         Image logo = null;
                         Image logo_Gscan = null;
                         string logopath = kksdb.read_logo_path();
-                        string logopath_Gscan = "C:\\INS\\fenmevik\\Images\\G-scanlogo.png";
+                        string logopath_Gscan = Common.Data.MapPath("C:\\INS\\fenmevik\\Images\\G-scanlogo.png");
 
                         Bitmap iconimg = new Bitmap(logopath);
                         Bitmap iconimg_Gscan = new Bitmap(logopath_Gscan);
@@ -1103,7 +1103,7 @@ namespace fenmevik
                     Image logo = null;
                     Image logo_Gscan = null;
                     string logopath = kksdb.read_logo_path();
-                    string logopath_Gscan = "C:\\INS\\fenmevik\\Images\\G-scanlogo.png";
+                    string logopath_Gscan = Common.Data.MapPath("C:\\INS\\fenmevik\\Images\\G-scanlogo.png");
 
                     Bitmap iconimg = new Bitmap(logopath);
                     Bitmap iconimg_Gscan = new Bitmap(logopath_Gscan);

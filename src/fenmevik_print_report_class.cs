@@ -65,23 +65,23 @@ namespace fenmevik
 	public class fenmevik_print_report1_page_content
 	{
 		// 1 페이지 프린팅 내용.
-		Bitmap m_CheckIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-01.png");
-		Bitmap m_PassIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-02.png");
-		Bitmap m_NGIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-03.png");
+		Bitmap m_CheckIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-01.png"));
+		Bitmap m_PassIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-02.png"));
+		Bitmap m_NGIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-03.png"));
 
-		Bitmap m_GroupCheckImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-triangle-01.png");
-		Bitmap m_GroupPassImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-circle-01.png");
-		Bitmap m_GroupNGImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\result-cross-01.png");
+		Bitmap m_GroupCheckImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-triangle-01.png"));
+		Bitmap m_GroupPassImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-circle-01.png"));
+		Bitmap m_GroupNGImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\result-cross-01.png"));
 
-		Bitmap m_ItemCheckImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\triangle-S.png");
-		Bitmap m_ItemPassImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\circle-S.png");
-		Bitmap m_ItemNGImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\cross-S.png");
+		Bitmap m_ItemCheckImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\triangle-S.png"));
+		Bitmap m_ItemPassImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\circle-S.png"));
+		Bitmap m_ItemNGImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\cross-S.png"));
 
-		Bitmap m_RecoderIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\Recorder.png");
-		Bitmap m_WhiteCarIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\WhiteCar.png");
-		Bitmap m_BlackCarIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\BlackCar.png");
-		Bitmap m_EtcIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\Etc.png");
-		Bitmap m_PassCheckIconImg = new Bitmap(Common.Data.PathApplication() + "\\Images\\PassCheck.png");
+		Bitmap m_RecoderIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\Recorder.png"));
+		Bitmap m_WhiteCarIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\WhiteCar.png"));
+		Bitmap m_BlackCarIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\BlackCar.png"));
+		Bitmap m_EtcIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\Etc.png"));
+		Bitmap m_PassCheckIconImg = new Bitmap(Common.Data.MapPath(Common.Data.PathApplication() + "\\Images\\PassCheck.png"));
 
 		report_image_cell m_CheckPassIconCell;
 		report_image_cell m_PassCheckDefImgCell;

@@ -45,7 +45,7 @@ namespace fenmevik
             this.print_document = document;
             this.report = report;
             // The created-date text becomes part of the document name set below.
-            string filedata = this.window_report_0_1_02.textBoxCreatedDate.itextbox.Text;
+            string filedata = window_report_0_1_02.textBoxCreatedDate.itextbox.Text;
             this.printPreviewDlg = new PrintPreviewControl();
             // 
             // printPreviewControl1のプロパティ

@@ -182,7 +182,7 @@ namespace fenmevik
 		private Point POSITION_BOX_OTHER = new Point(515, 0);
 		private Size SIZE_BOX_OTHER = new Size(430, 200);
 
-		private string strFenmeVikQrCodeCapturedContentFilePath = "C:\\Gscan\\Setting\\Temp\\QrCaptured.txt";
+		private string strFenmeVikQrCodeCapturedContentFilePath = Data.MapPath("C:\\Gscan\\Setting\\Temp\\QrCaptured.txt");
 
 		/// <summary>
 		/// These are the result codes of the plate and field checks. ShowErrorText maps each code
@@ -570,8 +570,23 @@ namespace fenmevik
 				}
 				else
 				{
-					imessage msg = new imessage("", "INS QRコードリーダーがインストールされていません。", imessage.iIMessageButtons.OK);
-					msg.ShowDialog();
+					// Without the external reader the program's own reader form scans, and its fields
+					// go through the same file as the reader's.
+					camera cam = new camera();
+					DialogResult result = cam.ShowDialog();
+					if (result == DialogResult.OK)
+					{
+						Directory.CreateDirectory(Path.GetDirectoryName(strFenmeVikQrCodeCapturedContentFilePath));
+						File.WriteAllLines(strFenmeVikQrCodeCapturedContentFilePath, new string[] { "CarNumber=" + cam.strReadedCarNumber, "Shatai=" + cam.strReadedShatai,
+							"Sitei=" + cam.strReadedSitei, "Rubetu=" + cam.strReadedRubetu, "Yuukou=" + cam.strReadedYuukou, "ReadedType=" + cam.strReadedType,
+							"TypeEngine=" + cam.strReadedTypeEngine, "Shonendo=" + cam.strReadedShonendo });
+						GetLastQrCapturedInfo();
+					}
+					else if (result == DialogResult.Abort)
+					{
+						imessage msg = new imessage("", "QRコードの情報を読み取れませんでした。", imessage.iIMessageButtons.OK);
+						msg.ShowDialog();
+					}
 				}
 			}
 			catch (Exception ex)

@@ -73,20 +73,18 @@ namespace fenmevik {
                             }
                             // The first letter of the code selects the system: 'P', 'C' and 'B'
                             // have their own systems, and every other letter falls to system 4.
-                            // These are TEXT_SYS constants, while the comparisons below use
-                            // TXT_SYS constants.
                             switch (code[0]) {
                                 case 'C':
-                                    systemName = TEXT_SYS2;
+                                    systemName = TXT_SYS2;
                                     break;
                                 case 'B':
-                                    systemName = TEXT_SYS3;
+                                    systemName = TXT_SYS3;
                                     break;
                                 case 'P':
-                                    systemName = TEXT_SYS1;
+                                    systemName = TXT_SYS1;
                                     break;
                                 default:
-                                    systemName = TEXT_SYS4;
+                                    systemName = TXT_SYS4;
                                     break;
                             }
                         }

@@ -1,4 +1,3 @@
-using fenmevik_ikkatsu;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -251,45 +250,45 @@ private void btnPrint_Click(object sender, EventArgs e)
             if (sys1count == 0)
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS1, TXT_SYS1_DESC, P_Status, "ー", ""));
+                    TXT_SYS1, strP_GroupText, P_Status, "ー", ""));
             }
             else
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS1, TXT_SYS1_DESC, P_Status, sys1count.ToString(), ""));
+                    TXT_SYS1, strP_GroupText, P_Status, sys1count.ToString(), ""));
             }
 
             if (sys2count == 0)
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS2, TXT_SYS2_DESC, C_Status, "ー", ""));
+                    TXT_SYS2, strC_GroupText, C_Status, "ー", ""));
             }
             else
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS2, TXT_SYS2_DESC, C_Status, sys2count.ToString(), ""));
+                    TXT_SYS2, strC_GroupText, C_Status, sys2count.ToString(), ""));
             }
 
             if (sys3count == 0)
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS3, TXT_SYS3_DESC, B_Status, "ー", ""));
+                    TXT_SYS3, strB_GroupText, B_Status, "ー", ""));
             }
             else
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS3, TXT_SYS3_DESC, B_Status, sys3count.ToString(), ""));
+                    TXT_SYS3, strB_GroupText, B_Status, sys3count.ToString(), ""));
             }
 
             if (sys4count == 0)
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS4, TXT_SYS4_DESC ,Other_Status, "ー", ""));
+                    TXT_SYS4, strOther_GroupText ,Other_Status, "ー", ""));
             }
             else
             {
                 grouplist.Add(new fenmevik_print_report1_group_data(
-                    TXT_SYS4, TXT_SYS4_DESC, Other_Status, sys4count.ToString(), ""));
+                    TXT_SYS4, strOther_GroupText, Other_Status, sys4count.ToString(), ""));
             }
 
             dataGroups = grouplist.ToArray();
@@ -317,7 +316,7 @@ private void btnPrint_Click(object sender, EventArgs e)
             // the printer type and a part number. OpenOrCreate creates an empty file if none
             // exists. Reading an empty file gives null for every line, which is then reported as
             // "printer not set".
-            string path_config_prt = fenmevik.Common.Data.PathApplication() + "\\temp\\prt";
+            string path_config_prt = Data.MapPath(fenmevik.Common.Data.PathApplication() + "\\temp\\prt");
             string strPrinterName = "";
             string strStatus = "0";
             string strPrinterType = "No";
@@ -567,17 +566,17 @@ private void btnPrint_Click(object sender, EventArgs e)
         }
 
         /// <summary>
-        /// The four radio states are stored as the strings "true" and "false", not as booleans.
+        /// The four radio states are stored as "0" (OK) or "1" (要点検), like the row ok values.
         /// </summary>
         private fenmevik_report1 getTemp1FromScreen()
         {
             fenmevik_report1 d1 = new fenmevik_report1(report1);
             d1 = new fenmevik_report1(report1);
             d1.comment = boxComment.Text;
-            d1.ok1 = rbOk1.Checked ? "true" : "false";
-            d1.ok2 = rbOk2.Checked ? "true" : "false";
-            d1.ok3 = rbOk3.Checked ? "true" : "false";
-            d1.ok4 = rbOk4.Checked ? "true" : "false";
+            d1.ok1 = rbOk1.Checked ? "0" : "1";
+            d1.ok2 = rbOk2.Checked ? "0" : "1";
+            d1.ok3 = rbOk3.Checked ? "0" : "1";
+            d1.ok4 = rbOk4.Checked ? "0" : "1";
             return d1;
         }
         /// <summary>
@@ -895,7 +894,7 @@ private void btnPrint_Click(object sender, EventArgs e)
 
                                 #region 画像情報登録
 
-                                using (INSSQLiteNet sqlDB = new INSSQLiteNet("c:\\INS\\fenmevik\\fenmevik.db3"))
+                                using (INSSQLiteNet sqlDB = new INSSQLiteNet(Data.MapPath("c:\\INS\\fenmevik\\fenmevik.db3")))
                                 {
                                     String url = "";
                                     try

@@ -14,7 +14,7 @@ namespace fenmevik
         public static int UPDATEFLAG = 0;
         public static int SEQNUMBER = 0;
         //report1用
-        public static int MAXIMG = 6;
+        public const int MAXIMG = 6;
         public static int PAGE = 0;
         public static int TOPBOTTOM = 0;
         public static bool NODATA = false;

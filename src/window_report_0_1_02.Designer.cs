@@ -818,7 +818,7 @@ namespace fenmevik
 			{
 				return;
 			}
-			if (save(isFinish: true))
+			if (save(true))
 			{
 				Close();
 			}

@@ -7,9 +7,6 @@ using System.Collections.Concurrent;
 using System.Drawing.Drawing2D;
 using fenmevik.Common;
 using System.Diagnostics;
-using fenmevik.Common.TextBoxers;
-using static fenmevik.Common.TableColumnMapping;
-using static fenmevik.Common.ReportProcess;
 using Microsoft.Win32;
 [assembly: System.Reflection.AssemblyVersion("1.3.1.0")]
 namespace fenmevik {
@@ -53,14 +50,14 @@ namespace fenmevik {
 		/// One button per image slot, indexed like image. Elements stay null until created, so
 		/// check them before use.
 		/// </summary>
-		System.Windows.Forms.Button[] btnDelimg=new Button[ReportImageMax]; // 画像削除ボタン
-		System.Windows.Forms.Button[] btnDelcom=new Button[ReportImageMax]; // コメント欄のテキスト削除ボタン
+		System.Windows.Forms.Button[] btnDelimg=new Button[MAXIMG]; // 画像削除ボタン
+		System.Windows.Forms.Button[] btnDelcom=new Button[MAXIMG]; // コメント欄のテキスト削除ボタン
 		/// <summary>
 		/// Has one slot more than the delete and comment arrays. Do not index it with the same
 		/// upper bound as btnRevcom when mapping buttons to photo slots.
 		/// </summary>
-		System.Windows.Forms.Button[] btnRevimg=new Button[1+ReportImageMax]; // 画像拡大ボタン
-		System.Windows.Forms.Button[] btnRevcom=new Button[ReportImageMax]; // コメント左上の拡大ボタン
+		System.Windows.Forms.Button[] btnRevimg=new Button[1+MAXIMG]; // 画像拡大ボタン
+		System.Windows.Forms.Button[] btnRevcom=new Button[MAXIMG]; // コメント左上の拡大ボタン
 		System.Windows.Forms.Button btnLeft; // 送りボタン左
 		System.Windows.Forms.Button btnRight; // 送りボタン右
 		System.Windows.Forms.Button btnFinish; // 作業完了ボタン
@@ -76,7 +73,7 @@ namespace fenmevik {
 		HorizontalAlignment ALIGN_TEXTBOX=HorizontalAlignment.Left;
 		itab tab_carinfo_comment;
 		itab tab;
-		ListSindanUserControl listSindan; // 仮診断コード保管用リストコンロ。外部のレポートにコピペ用
+		ipanel_list_sindan listSindan; // 仮診断コード保管用リストコンロ。外部のレポートにコピペ用
 		ipanel_datalist_engine listEngine; // ユーザーリスト //mainpanel内にローカル変数としてあったものを呼び出しが発生する為、一段外に出した。
 		ipanel_datalist_engine listSelected; // 選択リスト
 		itextbox boxYome, boxComment, boxText;
@@ -126,12 +123,12 @@ namespace fenmevik {
 		/// Static, so every instance of this window shares one set of photo boxes. A second window
 		/// would see the same entries. Slots start null until controls are placed in them.
 		/// </summary>
-		public static PictureBox[] image=new PictureBox[ReportImageMax];  //写真
+		public static PictureBox[] image=new PictureBox[MAXIMG];  //写真
 		/// <summary>
 		/// Static and shared like image. Index i holds the comment for photo i, so the two arrays
 		/// must stay the same length.
 		/// </summary>
-		public static TextBox[] commentbox=new TextBox[ReportImageMax];  //説明欄
+		public static TextBox[] commentbox=new TextBox[MAXIMG];  //説明欄
 
 		// ReportPanel の文字列定数
 		public const string strP_GroupText="パワートレイン系統：";

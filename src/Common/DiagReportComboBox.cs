@@ -17,13 +17,14 @@ namespace fenmevik.Common.OriginalControl
         public DiagReportComboBox()
         {
             Controls.Add(imagedComboBox);
-            SizeChanged += (s, e) => SizeRecalculate();
+            // Layout also runs when the combo's height changes with its font.
+            Layout += (s, e) => SizeRecalculate();
         }
 
         // コンボボックスのサイズを再計算: 左右に余白を残し、縦は中央
         public void SizeRecalculate()
         {
-            imagedComboBox.Width = Width - comboMargin * 2;
+            imagedComboBox.Size = new Size(Width - comboMargin * 2, imagedComboBox.Height);
             imagedComboBox.Location = new Point(comboMargin, (Height - imagedComboBox.Height) / 2);
         }
     }

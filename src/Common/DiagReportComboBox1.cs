@@ -24,7 +24,8 @@ namespace fenmevik.Common
             BackColor = Color.White;
             BorderStyle = BorderStyle.FixedSingle;
             Controls.Add(comboBox);
-            SizeChanged += (s, e) => SizeRecalculate();
+            // Layout also runs when the combo's height changes with its font.
+            Layout += (s, e) => SizeRecalculate();
         }
 
         // コンボボックスのサイズを再計算
@@ -33,7 +34,7 @@ namespace fenmevik.Common
             int margin = Program.GetDpiWidth(nExtra);
             comboBox.Width = ClientSize.Width - margin * 2;
             if (bDownButtonLongHeight)
-                comboBox.ItemHeight += ClientSize.Height - comboBox.Height;
+                comboBox.ItemHeight = ClientSize.Height - 6; // the combo's frame takes 6 px around the item
             comboBox.Location = new Point(margin, (ClientSize.Height - comboBox.Height) / 2);
         }
     }

@@ -110,9 +110,9 @@ namespace fenmevik.Common {
                         this.marker = MARKER.G2RV3;
                     }                                                          
                 } else {
-                    if (info.Extension.Equals(".GSR")) {
+                    if (Path.GetExtension(path).Equals(".GSR")) {
                         this.marker = MARKER.GSR;
-                    } else if (info.Extension.Equals(".G2R")) {
+                    } else if (Path.GetExtension(path).Equals(".G2R")) {
                         this.marker = MARKER.G2RV1;
                         if (buffer[0] != 'Z') {
                             this.marker = MARKER.Unsupported;

@@ -204,8 +204,9 @@ namespace INSCamera
 
             if (!mCamera.IsWinVer1607)
             {
-                // The manager exists only when it was created in the constructor.
-                if(manager == null)
+                // The manager exists only when it was created in the constructor, and it must
+                // list a device.
+                if(manager == null || manager.listDevicesInfo.Count() == 0)
                 {
                     return false;
                 }

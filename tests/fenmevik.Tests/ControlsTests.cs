@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using fenmevik.Common;
+using fenmevik.Common.OriginalControl;
+using Xunit;
+
+namespace fenmevik.Tests
+{
+    public class ControlsTests
+    {
+        // Resources.resx の全項目 (画像・アイコン・文字列) が読める
+        [Fact]
+        public void EveryResourceLoads()
+        {
+            var props = typeof(Properties.Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
+                .Where(p => p.PropertyType == typeof(Bitmap) || p.PropertyType == typeof(Icon) || p.PropertyType == typeof(string)).ToList();
+            Assert.Equal(75, props.Count);
+            foreach (var p in props)
+            {
+                object v = p.GetValue(null);
+                Assert.True(v != null && v.ToString() != "", p.Name);
+                // OpenFileDialog.Filter は「説明|パターン」の組
+                if (p.Name.StartsWith("FILTER_"))
+                    Assert.True(((string)v).Split('|').Length % 2 == 0, p.Name);
+            }
+        }
+
+        private static IEnumerable<T> Find<T>(Control c) where T : Control
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => (x is T ? new[] { (T)x } : new T[0]).Concat(Find<T>(x)));
+        }
+
+        // 診断行の系統名・判定コンボ: 選んだ値が行番号つきで通知される (判定は ○0 △1 ×2)
+        [Fact]
+        public void SindanRowCombosReportSelection()
+        {
+            var list = new ipanel_list_sindan();
+            list.Add_Sindan("パワートレイン", 0, "P0001", "a");
+            list.Add_Sindan("ボディ", 2, "B0001", "b");
+            list.UpdateListSindanInfo();
+            var names = new List<string>();
+            var statuses = new List<int>();
+            list.ItemSystemNameChanged = (i, name) => names.Add(i + name);
+            list.ItemStatusChanged = (i, st) => statuses.Add(i * 10 + st);
+
+            DiagReportComboBox[] combos = Find<DiagReportComboBox>(list).ToArray(); // 行ごとに 系統名, 判定
+            Assert.Equal(4, combos.Length);
+            Assert.Equal("ボディ", combos[2].imagedComboBox.Text);
+            Assert.Equal(2, combos[3].imagedComboBox.SelectedIndex);
+
+            combos[2].imagedComboBox.SelectedIndex = 1;
+            combos[1].imagedComboBox.SelectedIndex = 2;
+            combos[3].imagedComboBox.SelectedIndex = 1;
+            Assert.Equal(new[] { "1シャーシ" }, names);
+            Assert.Equal(new[] { 2, 11 }, statuses);
+        }
+
+        [Fact]
+        public void DiagReportComboBox1ListsAndSelects()
+        {
+            var box = new DiagReportComboBox1 { bDownButtonLongHeight = true, Size = new Size(670, 30) };
+            box.comboBox.Items.Add(new ComboBoxItem("サンプル 0"));
+            box.comboBox.Items.Add(new ComboBoxItem("サンプル 1"));
+            box.SizeRecalculate();
+            box.comboBox.SelectedIndex = box.comboBox.FindString("サンプル 1");
+            Assert.Equal(1, box.comboBox.SelectedIndex);
+            Assert.Equal("サンプル 1", box.comboBox.Text);
+            box.comboBox.Items.Clear();
+            Assert.Equal(0, box.comboBox.Items.Count);
+        }
+    }
+}

@@ -549,10 +549,10 @@ namespace fenmevik
                 // パスワード設定のテキスト
                 string pass_state = "";
                 string pass_check = "0";
-                string pathkks = @"C:\INS\fenmevik\Temp\pass.dat";
+                string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
                 string checkresize_state = "";
                 string screen_state = "";
-                string screenpathkks = @"C:\INS\fenmevik\Temp\screen.dat";
+                string screenpathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\screen.dat");
 
                 try
                 {
@@ -1285,7 +1285,7 @@ namespace fenmevik
             //Password 情報
             string pass_state = "";
             string pass_check = "0";
-            string pathkks = @"C:\INS\fenmevik\Temp\pass.dat";
+            string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
             string checkresize_state = "";
             string comboScreenIndex = "";
             string screenpathkks = "C:\\INS\\fenmevik\\Temp\\screen.dat";
@@ -1440,7 +1440,7 @@ namespace fenmevik
             
                 // 保存情報
                 string pass_state="";
-                string pathkks = @"C:\INS\fenmevik\Temp\pass.dat";
+                string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
 
                 #region パスワード取得 
                 try
@@ -1570,7 +1570,7 @@ namespace fenmevik
         private void pass_Click(object sender, EventArgs e)
         {
             Form.ActiveForm.TopMost = false;
-            string pathkks = @"C:\INS\fenmevik\Temp\pass.dat";
+            string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
             imessage msg = new imessage("", "パスワードを変更しますか？",imessage.iIMessageButtons.YESNO);   // ver 3.0
             DialogResult dlgResult = msg.ShowDialog();
 

@@ -216,17 +216,18 @@ namespace fenmevik
         /// </summary>
         public static float getScalingFactor()
         {
-            try
-            {
             Graphics g = Graphics.FromHwnd(IntPtr.Zero);
             IntPtr desktop = g.GetHdc();
-
+            try
+            {
             int logicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
             int physicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
             float LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSX);
             float PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
             }
-            catch (Exception) { } /* GDIの無い環境(Mono) */
+            catch (EntryPointNotFoundException) { } /* gdi32の無い環境(Mono) */
+            g.ReleaseHdc(desktop);
+            g.Dispose();
 
             /* 常時１ */
             DPI_RATIO = 1.0f;

@@ -266,6 +266,8 @@ namespace fenmevik
 			// 最初のタブを表示してボタンとラベルを合わせる
 			tab_carinfo_comment.SelectTab(0);
 			tab.SelectTab(0);
+			// 開いたときに入力欄へフォーカスを置かない (タブレットではキーボードが出る)
+			this.ActiveControl = btnFileRead;
 		}
 
 		/// <summary>

@@ -147,9 +147,8 @@ namespace fenmevik
                     case TXT_SYS1:
                         if (iStatus == 0)
                         {
-                            // These totals are static and are never reset in this method, so
-                            // opening a second report in the same process adds to the counts left
-                            // by the first.
+                            // These totals are static; the constructor resets them, so each
+                            // window counts only its own report.
                             P_PassItemTotal++;
                         }
                         else if (iStatus == 1)

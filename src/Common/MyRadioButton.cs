@@ -65,7 +65,7 @@ namespace fenmevik.Common
         private void MyRadioButton_Click(object sender, EventArgs e)
         {
             // Plays on every click, including a click on a button that is already checked.
-            Program.PlaySound(Data.PathApplication() + "\\Sounds\\BUTTON_CLICK.wav");
+            Program.PlaySound(Data.MapPath(Data.PathApplication() + "\\Sounds\\BUTTON_CLICK.wav"));
         }
     }
 }

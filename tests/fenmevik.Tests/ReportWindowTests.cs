@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using fenmevik.Common;
 using Xunit;
@@ -35,7 +36,8 @@ namespace fenmevik.Tests
             Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
             using (Bitmap logo = new Bitmap(8, 8))
                 logo.Save(Data.PathLogoFile(), ImageFormat.Png);
-            Program.endoscope = true;
+            Program.endoscope = true;  // photos are saved with the endoscope option,
+            Program.forpc = false;     // their comments on the tablet
         }
 
         public void Dispose()
@@ -51,7 +53,10 @@ namespace fenmevik.Tests
 
         private static T Get<T>(object o, string name)
         {
-            return (T)o.GetType().GetField(name, Any).GetValue(o);
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null)
+                t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
         }
 
         private static string Texts(Control c)
@@ -113,11 +118,12 @@ namespace fenmevik.Tests
             Exception error = null;
             bool started = false;
             Stopwatch clock = Stopwatch.StartNew();
-            using (Timer timer = new Timer { Interval = 100 })
+            var others = new HashSet<Form>(Application.OpenForms.Cast<Form>());  // left open by earlier tests
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !f.InvokeRequired && !others.Contains(f));
                     if (top is imessage)
                     {
                         messages.Add(Texts(top));
@@ -127,12 +133,12 @@ namespace fenmevik.Tests
                     {
                         object dialog = Get<object>(top, "owner");
                         Get<ComboBox>(dialog, "fileNameComboBox").Text = files.Dequeue();
-                        Get<Button>(dialog, "openSaveButton").PerformClick();
+                        top.BeginInvoke((Action)Get<Button>(dialog, "openSaveButton").PerformClick);
                     }
                     else if (top != null && !(top is window_report_0_1_02) || clock.Elapsed.TotalSeconds > 120)
                     {
                         messages.Add("unexpected: " + (top == null ? "timeout" : Texts(top)));
-                        (top ?? Program.currentTopForm).Close();
+                        (top ?? Program.currentTopForm)?.Close();
                     }
                     else if (!started && top != null)
                     {
@@ -146,11 +152,15 @@ namespace fenmevik.Tests
                         }));
                     }
                 };
+                ThreadExceptionEventHandler onError = (s, e) => messages.Add("unexpected: " + e.Exception);
+                Application.ThreadException += onError;
                 timer.Start();
-                open();
+                try { open(); }
+                catch (Exception ex) { error = error ?? ex; }
+                Application.ThreadException -= onError;
             }
             if (error != null)
-                throw new Exception("in the report window", error);
+                throw new Exception(string.Join("\n", messages), error);
             Assert.True(started);
             Assert.DoesNotContain(messages, m => m.StartsWith("unexpected"));
         }

@@ -6,7 +6,7 @@ set -e
 here=$(cd "$(dirname "$0")" && pwd)
 app="$1/INS/fenmevik"
 command -v sqlite3 >/dev/null || apt-get install -y sqlite3
-mkdir -p "$app/Files" "$app/Temp"
+mkdir -p "$app/Files" "$app/Temp" "$app/UserImages"
 [ -f "$app/fenmevik.db3" ] || sqlite3 "$app/fenmevik.db3" < "$here/fenmevik.sql"
 [ -f "$app/check.db3" ] || sqlite3 "$app/check.db3" < "$here/check.sql"
 # インストール済みの他のファイル (Updater/UpdateInfo.txt, Images, Sounds, 取扱説明書)

@@ -1476,7 +1476,7 @@ namespace fenmevik
                 }
                 catch (System.Exception)
                 {
-                    pass_state = "";
+                    checkresize_state = "";
                 }
                 #endregion
 

@@ -1889,12 +1889,12 @@ namespace fenmevik
 
             PaperSize newPaperSize = getSupportedPaperSize(papersize);
             bool bNotFound = false;
-            // Only a paper size in the printer's own list with the same width and height is
-            // accepted. The printer's entry is used, not the one built here.
+            // Only a paper size in the printer's own list with the same width and height (within
+            // 2/100 inch: CUPS gives A4 as 826x1169) is accepted. The printer's entry is used, not the one built here.
             for (int i = 0; i < PrinterSettings.PaperSizes.Count; ++i)
             {
-                if (PrinterSettings.PaperSizes[i].Width == newPaperSize.Width &&
-                        PrinterSettings.PaperSizes[i].Height == newPaperSize.Height)
+                if (Math.Abs(PrinterSettings.PaperSizes[i].Width - newPaperSize.Width) <= 2 &&
+                        Math.Abs(PrinterSettings.PaperSizes[i].Height - newPaperSize.Height) <= 2)
                 {
                     bNotFound = true;
                     //ペーパサイズの設定
@@ -1926,11 +1926,11 @@ namespace fenmevik
                 string _saveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 if (!Program.forpc)
                 {
-                    _saveDirectory += "\\G-scanTab顧客管理\\診断レポート";
+                    _saveDirectory = Common.Data.MapPath(_saveDirectory + "\\G-scanTab顧客管理\\診断レポート");
                 }
                 else
                 {
-                    _saveDirectory += "\\顧客管理ソフト\\診断レポート";
+                    _saveDirectory = Common.Data.MapPath(_saveDirectory + "\\顧客管理ソフト\\診断レポート");
                 }
                 if (!Directory.Exists(_saveDirectory))
                 {

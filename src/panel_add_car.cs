@@ -769,8 +769,8 @@ namespace fenmevik
 			fenmevik_car existing;
 			using (kksdb db = new kksdb())
 			{
-				// The duplicate lookup uses the text exactly as typed.
-				existing = db.find_by_car_number(number.Text);
+				// The duplicate lookup uses the widened plate, as stored.
+				existing = db.find_by_car_number(Strings.StrConv(number.Text, VbStrConv.Wide, 1041));
 			}
 			if (existing != null)
 			{

@@ -294,7 +294,7 @@ namespace fenmevik
                     // FenmevikBackup_20240305_140709.
                     string BackupDate = "\\FenmevikBackup\\FenmevikBackup_" + System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
                     // フォルダーを作る
-                    System.IO.Directory.CreateDirectory(fbd.SelectedPath + BackupDate);
+                    System.IO.Directory.CreateDirectory(Common.Data.MapPath(fbd.SelectedPath + BackupDate));
 
                     // バックアップファイルを作る。
                     System.IO.File.Copy(Common.Data.MapPath(@"C:\INS\fenmevik\check.db3"), Common.Data.MapPath(fbd.SelectedPath + BackupDate + @"\check.db3"));

@@ -102,14 +102,27 @@ namespace fenmevik
 			itabmenu menuCarInfo = new itabmenu(Program.GetDpiSize(new Size(150, 30)));
 			menuCarInfo.AddMenuButtonImage(Resources._1_1_1, Resources._1_1_2);
 			menuCarInfo.AddMenuButtonImage(Resources._1_2_1, Resources._1_2_2);
-			tab_carinfo_comment = Put(this, new itab(menuCarInfo), 10, 40, 1004, 175);
+			tab_carinfo_comment = Put(this, new itab(menuCarInfo), 10, 40, 1004, 215);
 			ipanel paneCar = tab_carinfo_comment.ContentPanel[0];
 			ipanel paneComment = tab_carinfo_comment.ContentPanel[1];
 
-			// 車両情報の表は 1451x483 で作られているので、欄の大きさに縮める
-			carInfoTable = Put(paneCar, new CarInfoTable(), 5, 5, 1451, 483);
-			carInfoTable.Scale(new SizeF(Program.GetDpiWidth(690) / (float)carInfoTable.Width, Program.GetDpiHeight(135) / (float)carInfoTable.Height));
-			ipanel_flow flowCar = Put(paneCar, new ipanel_flow(), 700, 0, 300, 145);
+			// 車両情報の表は固定幅 (列 400/400/615, 行 100) で作られているので、欄の中で等分する
+			carInfoTable = Put(paneCar, new CarInfoTable(), 5, 5, 690, 175);
+			foreach (ColumnStyle style in carInfoTable.tableLayoutPanelCarInfo.ColumnStyles)
+			{
+				style.SizeType = SizeType.Percent;
+				style.Width = 33;
+			}
+			foreach (RowStyle style in carInfoTable.tableLayoutPanelCarInfo.RowStyles)
+			{
+				style.SizeType = SizeType.Percent;
+				style.Height = 33;
+			}
+			foreach (Control cell in carInfoTable.tableLayoutPanelCarInfo.Controls)
+			{
+				cell.Dock = DockStyle.Fill;
+			}
+			ipanel_flow flowCar = Put(paneCar, new ipanel_flow(), 700, 0, 300, 185);
 			flowCar.BorderWidth = 0;
 			carMaker = new icombobox2();
 			carMaker.Font = FONT_TEXT;
@@ -144,41 +157,41 @@ namespace fenmevik
 			menuReport.AddMenuButtonImage(Resources._2_1_1, Resources._2_1_2);
 			menuReport.AddMenuButtonImage(Resources._2_2_1, Resources._2_2_2);
 			menuReport.AddMenuButtonImage(Resources._2_3_1, Resources._2_3_2);
-			tab = Put(this, new itab(menuReport), 10, 220, 1004, 360);
+			tab = Put(this, new itab(menuReport), 10, 260, 1004, 330);
 			ipanel paneSindan = tab.ContentPanel[0];
 			ipanel paneEngine = tab.ContentPanel[1];
 			ipanel paneWork = tab.ContentPanel[2];
 
 			// 診断レポート: DTC の一覧と系統ごとの判定
-			listSindan = Put(paneSindan, new ipanel_list_sindan(), 5, 5, 994, 185);
+			listSindan = Put(paneSindan, new ipanel_list_sindan(), 5, 5, 994, 160);
 			labelP_Group = AddSystemRow(paneSindan, 0, strP_GroupText, out labelP_GroupStatus, out rbOk1, out rbFail1, out btnAdd1, btnAdd1_Click);
 			labelC_Group = AddSystemRow(paneSindan, 1, strC_GroupText, out labelC_GroupStatus, out rbOk2, out rbFail2, out btnAdd2, btnAdd2_Click);
 			labelB_Group = AddSystemRow(paneSindan, 2, strB_GroupText, out labelB_GroupStatus, out rbOk3, out rbFail3, out btnAdd3, btnAdd3_Click);
 			labelOther_Group = AddSystemRow(paneSindan, 3, strOther_GroupText, out labelOther_GroupStatus, out rbOk4, out rbFail4, out btnAdd4, btnAdd4_Click);
 
 			// エンジン1号機レポート: 記録データの項目と選んだ値
-			listEngine = Put(paneEngine, new ipanel_datalist_engine(), 5, 5, 490, 200);
-			listSelected = Put(paneEngine, new ipanel_datalist_engine(), 505, 5, 490, 200);
-			slider = Put(paneEngine, new ipanel_slider2(0), 5, 210, 490, 40);
-			cbBoxSampleIndex = Put(paneEngine, new DiagReportComboBox1(), 505, 210, 200, 35);
+			listEngine = Put(paneEngine, new ipanel_datalist_engine(), 5, 5, 497, 170);
+			listSelected = Put(paneEngine, new ipanel_datalist_engine(), 505, 5, 497, 170);
+			slider = Put(paneEngine, new ipanel_slider2(0), 5, 180, 490, 40);
+			cbBoxSampleIndex = Put(paneEngine, new DiagReportComboBox1(), 505, 180, 200, 35);
 			cbBoxSampleIndex.comboBox.Font = FONT_TEXT;
 			cbBoxSampleIndex.comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			boxText = NewTextBox();
-			AddTitled(paneEngine, "備考", boxText, 5, 255, 990, 45);
+			AddTitled(paneEngine, "備考", boxText, 5, 225, 990, 45);
 
 			// 作業レポート: 写真とコメント (1 ページに 1 枚)
 			for (int i = 0; i < MAXIMG; i++)
 			{
-				image[i] = Put(paneWork, new PictureBox(), 5, 5, 480, 280);
+				image[i] = Put(paneWork, new PictureBox(), 5, 5, 480, 250);
 				image[i].SizeMode = PictureBoxSizeMode.Zoom;
 				image[i].BorderStyle = BorderStyle.FixedSingle;
-				commentbox[i] = Put(paneWork, new TextBox(), 495, 5, 500, 240);
+				commentbox[i] = Put(paneWork, new TextBox(), 495, 5, 500, 210);
 				commentbox[i].Multiline = true;
 				commentbox[i].Font = FONT_TEXT;
-				btnDelimg[i] = Put(paneWork, NewButton("画像削除", btndelimg_Click), 5, 290, 120, 30);
-				btnRevimg[i] = Put(paneWork, NewButton("元に戻す", btnrevimg_Click), 130, 290, 120, 30);
-				btnDelcom[i] = Put(paneWork, NewButton("コメント削除", btndelcom_Click), 495, 250, 140, 30);
-				btnRevcom[i] = Put(paneWork, NewButton("元に戻す", btnrevcom_Click), 640, 250, 120, 30);
+				btnDelimg[i] = Put(paneWork, NewButton("画像削除", btndelimg_Click), 5, 260, 120, 30);
+				btnRevimg[i] = Put(paneWork, NewButton("元に戻す", btnrevimg_Click), 130, 260, 120, 30);
+				btnDelcom[i] = Put(paneWork, NewButton("コメント削除", btndelcom_Click), 495, 220, 140, 30);
+				btnRevcom[i] = Put(paneWork, NewButton("元に戻す", btnrevcom_Click), 640, 220, 120, 30);
 				btnRevimg[i].Enabled = btnRevcom[i].Enabled = false;
 				foreach (Control c in new Control[] { image[i], commentbox[i], btnDelimg[i], btnRevimg[i], btnDelcom[i], btnRevcom[i] })
 				{
@@ -188,14 +201,14 @@ namespace fenmevik
 				commentbox[i].Enter += commentbox_Enter;
 				commentbox[i].Leave += commentbox_Leave;
 			}
-			btnLeft = Put(paneWork, NewButton("◀", btnLeft_Click), 720, 290, 60, 30);
+			btnLeft = Put(paneWork, NewButton("◀", btnLeft_Click), 720, 260, 60, 30);
 			btnLeft.Enabled = false;
-			countimg = Put(paneWork, NewLabel("ページ " + nowimg + " / " + MAXIMG), 785, 290, 130, 30);
+			countimg = Put(paneWork, NewLabel("ページ " + nowimg + " / " + MAXIMG), 785, 260, 130, 30);
 			countimg.TextAlign = ContentAlignment.MiddleCenter;
-			btnRight = Put(paneWork, NewButton("▶", btnRight_Click), 920, 290, 60, 30);
+			btnRight = Put(paneWork, NewButton("▶", btnRight_Click), 920, 260, 60, 30);
 
 			//================ボタン================
-			flowPanelButtons = Put(this, new FlowLayoutPanel(), 10, 585, 1004, 110);
+			flowPanelButtons = Put(this, new FlowLayoutPanel(), 10, 595, 1004, 110);
 			btnFileRead = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), TEXT_FILE_READ, BtnFileRead_Click);
 			btnAdd = AddButton(new Button(), "記録データ追加", btnAdd_Click);
 			btnAddtwo = AddButton(new Button(), "追加", btnAddtwo_Click);
@@ -341,7 +354,7 @@ namespace fenmevik
 		/// </summary>
 		private Label AddSystemRow(Control parent, int row, string text, out Label status, out RadioButton ok, out RadioButton fail, out Button add, EventHandler click)
 		{
-			Panel panel = Put(parent, new Panel(), 5, 195 + row * 32, 994, 30);
+			Panel panel = Put(parent, new Panel(), 5, 170 + row * 32, 994, 30);
 			panel.Font = FONT_TEXT;
 			Label group = Put(panel, NewLabel(text), 0, 0, 200, 30);
 			status = Put(panel, NewLabel(""), 200, 0, 100, 30);

@@ -577,13 +577,13 @@ namespace fenmevik {
         ///// ViewPlayCapを起動するボタン。
         ///// </summary>
         private void btnViewPlayCap_Click (object sender, EventArgs e) {
-            string sousrcepath = "C:\\INS\\fenmevik\\ViewPlayCap\\ViewPlayCap_JPN_02.exe";
+            string sousrcepath = Common.Data.MapPath("C:\\INS\\fenmevik\\ViewPlayCap\\ViewPlayCap_JPN_02.exe");
             string destinationpath = "";
             // On 64-bit Windows the 32-bit tool lives under "Program Files (x86)".
             if (Environment.Is64BitOperatingSystem) {
-                destinationpath = "C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe";
+                destinationpath = Common.Data.MapPath("C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe");
             } else {
-                destinationpath = "C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe";
+                destinationpath = Common.Data.MapPath("C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe");
             }
             try {
                 // The executable is copied from the local install folder to Program Files on every
@@ -592,15 +592,15 @@ namespace fenmevik {
                 System.IO.File.Copy (sousrcepath, destinationpath, true);
             } catch (System.Exception) { }
             if (Environment.Is64BitOperatingSystem) {
-                if (!System.IO.File.Exists ("C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe")) {
+                if (!System.IO.File.Exists (Common.Data.MapPath("C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe"))) {
                     imessage msg1 = new imessage ("", "ViewPlayCapが正しくインストールされていません。\r\nインストールを開始してよろしいですか？", imessage.iIMessageButtons.YESNO);
                     msg1.ShowDialog ();
                     // The choice is checked by comparing the DialogResult name with "Yes". After
                     // the installer starts, the method returns without launching the tool.
                     if (msg1.DialogResult.ToString () == "Yes") {
                         ProcessStartInfo startInfo = new ProcessStartInfo ();
-                        startInfo.FileName = "C:\\INS\\fenmevik\\ViewPlayCap\\setup.exe";
-                        startInfo.WorkingDirectory = "C:\\INS\\fenmevik\\ViewPlayCap";
+                        startInfo.FileName = Common.Data.MapPath("C:\\INS\\fenmevik\\ViewPlayCap\\setup.exe");
+                        startInfo.WorkingDirectory = Common.Data.MapPath("C:\\INS\\fenmevik\\ViewPlayCap");
 
                         try {
                             Process.Start (startInfo);
@@ -610,13 +610,13 @@ namespace fenmevik {
                     return;
                 }
 
-            } else if (!System.IO.File.Exists ("C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe")) {
+            } else if (!System.IO.File.Exists (Common.Data.MapPath("C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe"))) {
                 imessage msg1 = new imessage ("", "ViewPlayCapが正しくインストールされていません。\r\nインストールを開始してよろしいですか？", imessage.iIMessageButtons.YESNO);
                 msg1.ShowDialog ();
                 if (msg1.DialogResult.ToString () == "Yes") {
                     ProcessStartInfo startInfo = new ProcessStartInfo ();
-                    startInfo.FileName = "C:\\INS\\fenmevik\\ViewPlayCap\\setup.exe";
-                    startInfo.WorkingDirectory = "C:\\INS\\fenmevik\\ViewPlayCap";
+                    startInfo.FileName = Common.Data.MapPath("C:\\INS\\fenmevik\\ViewPlayCap\\setup.exe");
+                    startInfo.WorkingDirectory = Common.Data.MapPath("C:\\INS\\fenmevik\\ViewPlayCap");
 
                     try {
                         Process.Start (startInfo);
@@ -628,11 +628,11 @@ namespace fenmevik {
 
             ProcessStartInfo startInfo1 = new ProcessStartInfo ();
             if (Environment.Is64BitOperatingSystem) {
-                startInfo1.FileName = "C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe";
-                startInfo1.WorkingDirectory = "C:\\Program Files (x86)\\ViewPlayCap";
+                startInfo1.FileName = Common.Data.MapPath("C:\\Program Files (x86)\\ViewPlayCap\\ViewPlayCap_JPN_02.exe");
+                startInfo1.WorkingDirectory = Common.Data.MapPath("C:\\Program Files (x86)\\ViewPlayCap");
             } else {
-                startInfo1.FileName = "C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe";
-                startInfo1.WorkingDirectory = "C:\\Program Files\\ViewPlayCap";
+                startInfo1.FileName = Common.Data.MapPath("C:\\Program Files\\ViewPlayCap\\ViewPlayCap_JPN_02.exe");
+                startInfo1.WorkingDirectory = Common.Data.MapPath("C:\\Program Files\\ViewPlayCap");
             }
 
 

@@ -869,7 +869,7 @@ private void btnPrint_Click(object sender, EventArgs e)
                                 int id = i + 1;
                                 // Per-slot file name. For example, report seq 12 and slot 3 give
                                 // "userimg12-3.jpg" in the image folder.
-                                String passid = fenmevik.Common.Data.PathIMGFolder() + "\\userimg" + report.seq.ToString() +"-"+ id.ToString() + ".jpg";
+                                String passid = fenmevik.Common.Data.MapPath(fenmevik.Common.Data.PathIMGFolder() + "\\userimg" + report.seq.ToString() +"-"+ id.ToString() + ".jpg");
                                 try
                                 {
                                     tempimgpass[i] = image[i].ImageLocation;

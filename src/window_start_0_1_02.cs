@@ -908,8 +908,10 @@ namespace fenmevik
                 TopMost = false;
             }
             // The path is wrapped in quotes so spaces in the application folder do not break
-            // Process.Start.
-            System.Diagnostics.Process.Start("\"" + Data.MapPath(Data.PathApplication() + "\\顧客管理ソフト取扱説明書_Ver1.0.08.pdf") + "\"");
+            // Process.Start. Off Windows, Mono's shell start does not pass a document to the
+            // desktop opener, so xdg-open (xdg-utils) is started with it.
+            string manual = "\"" + Data.MapPath(Data.PathApplication() + "\\顧客管理ソフト取扱説明書_Ver1.0.08.pdf") + "\"";
+            if (Path.DirectorySeparatorChar == '\\') System.Diagnostics.Process.Start(manual); else System.Diagnostics.Process.Start("xdg-open", manual);
         }
 
         void btnCompanyUserLogo_Click(object sender, System.EventArgs e)

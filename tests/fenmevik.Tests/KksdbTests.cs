@@ -29,7 +29,7 @@ namespace fenmevik.Tests
 
         public void Dispose()
         {
-            Directory.Delete(drive, true);
+            try { Directory.Delete(drive, true); } catch (IOException) { }
         }
 
         private static fenmevik_car Car(string number, string kname)

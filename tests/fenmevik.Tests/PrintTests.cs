@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using fenmevik.Common;
+using Xunit;
+
+namespace fenmevik.Tests
+{
+    /// <summary>
+    /// The report as the report window's print button fills it, paged through the preview's page settings.
+    /// Needs the stand-in printer: setup/printer.sh (CUPS queue PDF).
+    /// </summary>
+    [Collection("FENMEVIK_DRIVE")]
+    public class PrintTests : IDisposable
+    {
+        private readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+
+        public PrintTests()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
+                p.WaitForExit();
+            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            using (System.Drawing.Bitmap logo = new System.Drawing.Bitmap(8, 8))
+                logo.Save(Data.PathLogoFile(), System.Drawing.Imaging.ImageFormat.Png);
+            Program.forpc = false;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(drive, true);
+        }
+
+        // Notes each page's orientation as the preview renders it.
+        private class Pages : PreviewPrintController
+        {
+            public readonly List<bool> Landscape = new List<bool>();
+            public override System.Drawing.Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                Landscape.Add(e.PageSettings.Landscape);
+                return base.OnStartPage(document, e);
+            }
+        }
+
+        [Fact]
+        public void PagesFollowSystemRecordedPhotoOrder()
+        {
+            window_report_0_1_02.textBoxCreatedDate = new TextBoxUserControl();
+            for (int i = 0; i < window_report_0_1_02.MAXIMG; i++)
+            {
+                window_report_0_1_02.image[i] = new PictureBox();
+                window_report_0_1_02.commentbox[i] = new TextBox { Text = i < 4 ? "写真" + i : "" };  // 4 photos: 2 pages
+            }
+            fenmevik_print_report report = new fenmevik_print_report();
+            report.fenmevik_print_default.Car_Number = "品川 300 あ 12-34";
+            report.fenmevik_print_default.User_Company = "テスト自動車";
+            report.fenmevik_print_default.User_Address3 = "";
+            var groups = window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 0, "ー", "")).ToArray();
+            var systems = Enumerable.Range(0, 20).Select(i => new fenmevik_print_report1_system_data("系統" + i, 1, "P0" + i, "")).ToArray();  // 9 + 11: 2 pages
+            var recorded = new[] { new fenmevik_print_report2_data("回転数", "800", "rpm") };
+            report.set_data(groups, systems, recorded);
+            report.PrinterSettings.PrinterName = "PDF";
+            new fenmevik_printpreview(null, report, report);  // sets each page's orientation
+
+            Pages pages = new Pages();
+            report.PrintController = pages;
+            report.Print();
+
+            Assert.Equal(new[] { true, true, true, false, false }, pages.Landscape);
+        }
+    }
+}

@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using fenmevik.Common;
+using Xunit;
+
+namespace fenmevik.Tests
+{
+    /// <summary>
+    /// The start screen's jobs as SindanContext joins them, in a drive folder made by setup/install.sh.
+    /// A timer answers the modal dialogs: imessage with the next queued result (else OK), the folder
+    /// dialog with the queued folder; the steps run on the shown start screen.
+    /// </summary>
+    [Collection("FENMEVIK_DRIVE")]
+    public class ScreensTests : IDisposable
+    {
+        readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        readonly List<string> messages = new List<string>();
+        readonly Queue<DialogResult> answers = new Queue<DialogResult>();
+        readonly Queue<string> folders = new Queue<string>();
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public ScreensTests()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
+                p.WaitForExit();
+            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            Program.forpc = false;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(drive, true);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, Any).Invoke(o, args);
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null)
+                t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
+
+        static string Texts(Control c)
+        {
+            return c.Text + " " + string.Join(" ", c.Controls.Cast<Control>().Select(Texts));
+        }
+
+        static fenmevik_car Car(string number, string name, string tel)
+        {
+            return new fenmevik_car(0, number, "2020", "4", "トヨタ", "ABC-123", "ZVW50", "2ZR", "", "", "2026", "3", "31",
+                name, "", "", "", tel, "", "", "プリウス", "", "", "");
+        }
+
+        /// <summary>Starts SindanContext on an STA thread and runs steps on the start screen; fails after 60 s.</summary>
+        void Run(Action<window_start_0_1_02> steps)
+        {
+            Exception error = null;
+            var t = new Thread(() =>
+            {
+                SindanContext ctx = null;
+                bool started = false;
+                Stopwatch clock = Stopwatch.StartNew();
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                        if (clock.Elapsed.TotalSeconds > 60)
+                        {
+                            timer.Stop();
+                            error = error ?? new TimeoutException(string.Join("\n", messages));
+                            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+                            ctx?.ExitThread();
+                        }
+                        else if (top is imessage)
+                        {
+                            messages.Add(Texts(top).Trim());
+                            top.DialogResult = answers.Count > 0 ? answers.Dequeue() : DialogResult.OK;
+                        }
+                        else if (top != null && top.GetType().Name == "DialogForm")
+                        {
+                            object dialog = Get<object>(top, "owner");
+                            dialog.GetType().GetField("selectedPath", Any).SetValue(dialog, folders.Dequeue());
+                            top.DialogResult = DialogResult.OK;
+                        }
+                        else if (!started && top is window_start_0_1_02)
+                        {
+                            started = true;
+                            messages.Clear();  // the update check's message at start
+                            top.BeginInvoke((Action)(() =>
+                            {
+                                try { steps((window_start_0_1_02)top); }
+                                catch (Exception ex) { error = ex; }
+                                ctx.ExitThread();
+                            }));
+                        }
+                    };
+                    timer.Start();
+                    try
+                    {
+                        typeof(SindanContext).GetField("_context", Any).SetValue(null, null);
+                        ctx = new SindanContext();
+                        Application.Run(ctx);
+                    }
+                    catch (Exception ex) { error = error ?? ex; }
+                }
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(90000), "hung: " + string.Join("\n", messages));
+            if (error != null)
+                throw new Exception(string.Join("\n", messages), error);
+        }
+
+        static Form Shown()
+        {
+            return (Form)typeof(SindanContext).GetProperty("MainForm").GetValue(SindanContext.GetCurrentContext());
+        }
+
+        // 車両登録: empty plate, a character a plate cannot hold, saved (opens the car card), then the same
+        // plate typed half-width is refused as registered (plates are stored widened)
+        [Fact]
+        public void NewCarIsCheckedSavedAndOpenedAndAHalfWidthDuplicateRefused()
+        {
+            Run(start =>
+            {
+                var add = Get<panel_add_car>(start, "panelAddCar");
+                foreach (string plate in new[] { "", "品川300あ12*34", "品川300あ1234", "品川300あ1234" })
+                {
+                    Call(start, "btnRegister_Click", null, EventArgs.Empty);
+                    Get<itextbox>(add, "number").Text = plate;
+                    Get<itextbox>(add, "kname").Text = "山田";
+                    Call(add, "btnSave_Click", null, EventArgs.Empty);
+                    if (messages.Count == 2)
+                        Assert.IsType<window_carinfo_0_1_02>(Shown());
+                }
+            });
+            Assert.Equal(3, messages.Count);
+            Assert.Contains("車両番号を入力", messages[0]);
+            Assert.Contains("使用できない文字", messages[1]);
+            Assert.Contains("既に登録", messages[2]);
+            using (kksdb db = new kksdb())
+                Assert.Equal("山田", db.find_by_car_number("品川３００あ１２３４").kname);
+        }
+
+        // 車両検索: all cars at first, then by customer name and by phone; a row opens the car card
+        [Fact]
+        public void SearchListsAllThenFindsByNameAndPhoneAndOpensTheCar()
+        {
+            using (kksdb db = new kksdb())
+            {
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+                db.insert_car(Car("横浜５００い５６７８", "佐藤", "0459876543"));
+            }
+            Run(start =>
+            {
+                Call(start, "btnSearch_Click", null, EventArgs.Empty);
+                var search = Get<panel_search_car>(start, "panelSearchCar");
+                var list = Get<DataGridView>(search, "listSearched");
+                Assert.Equal(2, list.Rows.Count);
+                foreach (string key in new[] { "佐藤", "0459876543" })
+                {
+                    Get<TextBoxUserControl>(search, "searchbox").itextbox.Text = key;
+                    Call(search, "btnSearch_Click", null, EventArgs.Empty);
+                    Assert.Equal(1, list.Rows.Count);
+                }
+                Call(search, "listSearched_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+                Assert.Equal("佐藤", Get<itextbox>(Shown(), "kname").Text);
+            });
+            Assert.Empty(messages);
+        }
+
+        // 顧客・車両情報: an edit is saved and read back
+        [Fact]
+        public void CarCardSavesAnEdit()
+        {
+            using (kksdb db = new kksdb())
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+            Run(start =>
+            {
+                using (kksdb db = new kksdb())
+                    SindanContext.GetCurrentContext().openCar(db.find_by_car_number("品川３００あ１２３４"));
+                Form card = Shown();
+                Get<itextbox>(card, "kname").Text = "山田太郎";
+                Call(card, "BtnSave_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("保存しました", Assert.Single(messages));
+            using (kksdb db = new kksdb())
+                Assert.Equal("山田太郎", db.find_by_car_number("品川３００あ１２３４").kname);
+        }
+
+        // バックアップ・復元: a backup to a chosen folder, a car added afterwards is gone after the restore
+        [Fact]
+        public void BackupIsRestored()
+        {
+            string app = Path.Combine(drive, "INS", "fenmevik"), to = Path.Combine(drive, "usb");
+            Directory.CreateDirectory(to);
+            foreach (string f in new[] { "pass.dat", "prt", "screen.dat", "LOGO.png" })
+                File.WriteAllText(Path.Combine(app, "Temp", f), "");
+            File.WriteAllText(Path.Combine(app, "Files", "a.txt"), "a");
+            Run(start =>
+            {
+                var search = Get<panel_search_car>(start, "panelSearchCar");
+                folders.Enqueue(to);
+                Call(search, "btnBackup_Click", null, EventArgs.Empty);
+                using (kksdb db = new kksdb())
+                    db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+                File.Delete(Path.Combine(app, "Files", "a.txt"));
+                folders.Enqueue(Directory.GetDirectories(Path.Combine(to, "FenmevikBackup")).Single());
+                Call(search, "btnFukugen_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("バックアップが正常に完了しました", messages[0]);
+            Assert.Contains("復元が正常に完了しました", messages[2]);
+            Assert.True(File.Exists(Path.Combine(app, "Files", "a.txt")));
+            using (kksdb db = new kksdb())
+                Assert.Null(db.find_by_car_number("品川３００あ１２３４"));
+        }
+
+        // 作業担当者: added, changed, deleted; the last one cannot be deleted
+        [Fact]
+        public void StaffIsAddedChangedDeletedButNotTheLastOne()
+        {
+            Func<string[]> staff = () => { using (kksdb db = new kksdb()) return db.read_user_all().Select(u => u.user).ToArray(); };
+            Run(start =>
+            {
+                Call(start, "btnPrinter_Click", null, EventArgs.Empty);
+                var tab = Get<MyTabUserControl>(Get<panel_settings>(start, "panelSettings"), "myTabUserControl");
+                var name = Get<Control>(tab, "boxName");
+                var list = Get<UserListControl>(tab, "listUser");
+                foreach (string n in new[] { "山田", "佐藤" })
+                {
+                    name.Text = n;
+                    Call(tab, "BtnAddUser_Click", null, EventArgs.Empty);
+                }
+                Assert.Equal(new[] { "山田", "佐藤" }, staff());
+                list.SelectItem(1);
+                name.Text = "鈴木";
+                Call(tab, "BtnUpdateUser_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "山田", "鈴木" }, staff());
+                for (int i = 0; i < 2; i++)
+                {
+                    list.SelectItem(0);
+                    Call(tab, "BtnDeleteUser_Click", null, EventArgs.Empty);
+                }
+            });
+            Assert.Equal(new[] { "鈴木" }, staff());
+            Assert.Equal(2, messages.Count);
+            Assert.Contains("削除されます", messages[0]);
+            Assert.Contains("削除できません", messages[1]);
+        }
+
+        // 取扱説明書: the manual PDF goes to the desktop opener (a recording xdg-open first on PATH)
+        [Fact]
+        public void ManualOpensThroughTheDocumentOpener()
+        {
+            string bin = Path.Combine(drive, "bin"), log = Path.Combine(drive, "opened.txt"), path = Environment.GetEnvironmentVariable("PATH");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" > " + log + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try { Run(start => Call(start, "btnTorisetu_Click", null, EventArgs.Empty)); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
+            Assert.Equal(Path.Combine(drive, "INS", "fenmevik", "顧客管理ソフト取扱説明書_Ver1.0.08.pdf"), File.ReadAllText(log).Trim());
+        }
+    }
+}

@@ -7,6 +7,7 @@ exe="$root/src/bin/Debug/net48/fenmevik.exe"
 [ -f "$exe" ] || dotnet build "$root/src/fenmevik.csproj" -nologo -v q
 export FENMEVIK_DRIVE="${FENMEVIK_DRIVE:-$HOME/fenmevik-drive}"
 bash "$root/setup/install.sh" "$FENMEVIK_DRIVE"
+bash "$root/setup/printer.sh"
 export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$root/stubs/registry}"
 cd "$FENMEVIK_DRIVE"
 if [ -n "$DISPLAY" ]; then exec mono "$exe" "$@"; fi

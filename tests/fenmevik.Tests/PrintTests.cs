@@ -27,8 +27,6 @@ namespace fenmevik.Tests
             using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
                 p.WaitForExit();
             Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
-            using (System.Drawing.Bitmap logo = new System.Drawing.Bitmap(8, 8))
-                logo.Save(Data.PathLogoFile(), System.Drawing.Imaging.ImageFormat.Png);
             Program.forpc = false;
         }
 

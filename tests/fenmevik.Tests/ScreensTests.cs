@@ -129,7 +129,7 @@ namespace fenmevik.Tests
 
         static Form Shown()
         {
-            return (Form)typeof(SindanContext).GetProperty("MainForm").GetValue(SindanContext.GetCurrentContext());
+            return SindanContext.GetCurrentContext().MainForm;
         }
 
         // 車両登録: empty plate, a character a plate cannot hold, saved (opens the car card), then the same

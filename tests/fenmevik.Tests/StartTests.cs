@@ -59,7 +59,7 @@ namespace fenmevik.Tests
                     Control box = All(f).FirstOrDefault(c => c is TextBox);
                     if (a.StartsWith("=") && box != null) { box.Text = a.Substring(1); a = "OK"; }
                     Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Text == a);
-                    if (b == null) { done.Remove(f); seen.Add("no button " + a); return; }
+                    if (b == null) { seen.Add("no button " + a); return; }
                     f.BeginInvoke((Action)b.PerformClick);
                 };
                 timer.Start();
@@ -112,7 +112,7 @@ namespace fenmevik.Tests
                 con.Open();
                 new SQLiteCommand("UPDATE checked SET checked = '2024-01-01 00:00:00'", con).ExecuteNonQuery();
             }
-            List<string> seen = Start("ＯＫ", "=secret", "閉じる", "OK", "OK");
+            List<string> seen = Start("ＯＫ", "=secret", "閉じる", "OK", "閉じる");
             Assert.Equal("START", seen.Last());
             Assert.Equal(new[] { "secret", "0" }, File.ReadAllLines(Path.Combine(App, "Temp", "pass.dat")));
             Assert.Single(Directory.GetFiles(Path.Combine(App, "Backup", "DB")));

@@ -33,6 +33,8 @@ namespace fenmevik.Tests
             using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
                 p.WaitForExit();
             Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            // the update check at start asks a closed loopback port: its network message comes at once
+            File.WriteAllText(Path.Combine(drive, "INS", "fenmevik", "TestEnvironment.txt"), "localhost:1\n/update/fenmevik\n");
             Program.forpc = false;
         }
 
@@ -65,7 +67,7 @@ namespace fenmevik.Tests
                 name, "", "", "", tel, "", "", "プリウス", "", "", "");
         }
 
-        /// <summary>Starts SindanContext on an STA thread and runs steps on the start screen; fails after 60 s.</summary>
+        /// <summary>Starts SindanContext on an STA thread and runs steps on the start screen; fails after 30 s.</summary>
         void Run(Action<window_start_0_1_02> steps)
         {
             Exception error = null;
@@ -79,7 +81,7 @@ namespace fenmevik.Tests
                     timer.Tick += (s, e) =>
                     {
                         Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                        if (clock.Elapsed.TotalSeconds > 60)
+                        if (clock.Elapsed.TotalSeconds > 30)
                         {
                             timer.Stop();
                             error = error ?? new TimeoutException(string.Join("\n", messages));
@@ -122,7 +124,7 @@ namespace fenmevik.Tests
             });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
-            Assert.True(t.Join(90000), "hung: " + string.Join("\n", messages));
+            Assert.True(t.Join(45000), "hung: " + string.Join("\n", messages));
             if (error != null)
                 throw new Exception(string.Join("\n", messages), error);
         }

@@ -170,8 +170,8 @@ namespace fenmevik
         // number は半角にされて来るが、車両番号は全角で登録されている
         public List<fenmevik_car> search_car(string number, string kname)
         {
-            return select<fenmevik_car>("SELECT * FROM car WHERE number_car LIKE ? OR kname LIKE ? ORDER BY seq",
-                "%" + Strings.StrConv(number, VbStrConv.Wide, 0x0411) + "%", "%" + kname + "%");
+            return select<fenmevik_car>("SELECT * FROM car WHERE number_car LIKE ? OR kname LIKE ? OR shatai LIKE ? OR ktel LIKE ? ORDER BY seq",
+                "%" + Strings.StrConv(number, VbStrConv.Wide, 0x0411) + "%", "%" + kname + "%", "%" + number + "%", "%" + number + "%");
         }
 
         public List<fenmevik_car> search_car(string key)

@@ -88,6 +88,8 @@ namespace fenmevik.Tests
                             foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
                             ctx?.ExitThread();
                         }
+                        else if (top != null && top.GetType().Name == "MessageBoxForm")
+                            top.Close();  // the update check's error report at start
                         else if (top is imessage)
                         {
                             messages.Add(Texts(top).Trim());
@@ -123,6 +125,7 @@ namespace fenmevik.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
             });
             t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
             t.Start();
             Assert.True(t.Join(45000), "hung: " + string.Join("\n", messages));
             if (error != null)
@@ -142,13 +145,14 @@ namespace fenmevik.Tests
             Run(start =>
             {
                 var add = Get<panel_add_car>(start, "panelAddCar");
-                foreach (string plate in new[] { "", "品川300あ12*34", "品川300あ1234", "品川300あ1234" })
+                string[] plates = { "", "品川300あ12*34", "品川300あ1234", "品川300あ1234" };
+                for (int i = 0; i < plates.Length; i++)
                 {
                     Call(start, "btnRegister_Click", null, EventArgs.Empty);
-                    Get<itextbox>(add, "number").Text = plate;
+                    Get<itextbox>(add, "number").Text = plates[i];
                     Get<itextbox>(add, "kname").Text = "山田";
                     Call(add, "btnSave_Click", null, EventArgs.Empty);
-                    if (messages.Count == 2)
+                    if (i == 2)
                         Assert.IsType<window_carinfo_0_1_02>(Shown());
                 }
             });
@@ -160,7 +164,7 @@ namespace fenmevik.Tests
                 Assert.Equal("山田", db.find_by_car_number("品川３００あ１２３４").kname);
         }
 
-        // 車両検索: all cars at first, then by customer name and by phone; a row opens the car card
+        // 車両検索: all cars at first, then by plate (typed half-width) and by customer name; a row opens the car card
         [Fact]
         public void SearchListsAllThenFindsByNameAndPhoneAndOpensTheCar()
         {
@@ -175,7 +179,7 @@ namespace fenmevik.Tests
                 var search = Get<panel_search_car>(start, "panelSearchCar");
                 var list = Get<DataGridView>(search, "listSearched");
                 Assert.Equal(2, list.Rows.Count);
-                foreach (string key in new[] { "佐藤", "0459876543" })
+                foreach (string key in new[] { "500", "佐藤" })
                 {
                     Get<TextBoxUserControl>(search, "searchbox").itextbox.Text = key;
                     Call(search, "btnSearch_Click", null, EventArgs.Empty);

@@ -31,6 +31,7 @@ namespace fenmevik.Tests
             Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
             Program.dataBackup = new Backup.DataBackup();
             typeof(Program).GetField("bChecked", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(SindanContext).GetField("_context", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public void Dispose()

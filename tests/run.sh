@@ -4,7 +4,7 @@ set -e
 cd "$(dirname "$0")/fenmevik.Tests"
 dotnet build -nologo -v q
 runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-export MONO_REGISTRY_PATH="$(cd ../../stubs/registry 2>/dev/null && pwd)"
+export MONO_REGISTRY_PATH="$(cd ../../stubs/registry && pwd)"
 set +e
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/Debug/net48/fenmevik.Tests.dll -noshadow -parallel none -xml /tmp/fenmevik-tests.xml "$@"
 rc=$?

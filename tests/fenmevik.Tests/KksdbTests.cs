@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using fenmevik.Common;
@@ -14,22 +13,17 @@ namespace fenmevik.Tests
     [Collection("FENMEVIK_DRIVE")]
     public class KksdbTests : IDisposable
     {
-        private readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        private readonly string drive;
         private readonly kksdb db = new kksdb();
 
         public KksdbTests()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
-                p.WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            drive = TestDrive.Make();
         }
 
         public void Dispose()
         {
-            try { Directory.Delete(drive, true); } catch (IOException) { }
+            TestDrive.Remove(drive);
         }
 
         private static fenmevik_car Car(string number, string kname)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -17,22 +16,17 @@ namespace fenmevik.Tests
     [Collection("FENMEVIK_DRIVE")]
     public class PrintTests : IDisposable
     {
-        private readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        private readonly string drive;
 
         public PrintTests()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
-                p.WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            drive = TestDrive.Make();
             Program.forpc = false;
         }
 
         public void Dispose()
         {
-            Directory.Delete(drive, true);
+            TestDrive.Remove(drive);
         }
 
         // Notes each page's orientation as the preview renders it.

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using fenmevik.Common;
 using Xunit;
+using static fenmevik.Tests.TestDrive;
 
 namespace fenmevik.Tests
 {
@@ -21,19 +22,13 @@ namespace fenmevik.Tests
     [Collection("FENMEVIK_DRIVE")]
     public class ReportWindowTests : IDisposable
     {
-        private readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        private readonly string drive;
         private readonly Queue<string> files = new Queue<string>();
         private readonly List<string> messages = new List<string>();
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         public ReportWindowTests()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
-                p.WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            drive = TestDrive.Make();
             using (Bitmap logo = new Bitmap(8, 8))
                 logo.Save(Data.PathLogoFile(), ImageFormat.Png);
             Program.endoscope = true;  // photos are saved with the endoscope option,
@@ -43,21 +38,10 @@ namespace fenmevik.Tests
         public void Dispose()
         {
             Program.endoscope = false;
-            Directory.Delete(drive, true);
+            TestDrive.Remove(drive);
         }
 
-        private static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, Any).Invoke(o, args);
-        }
 
-        private static T Get<T>(object o, string name)
-        {
-            Type t = o.GetType();
-            while (t.GetField(name, Any) == null)
-                t = t.BaseType;
-            return (T)t.GetField(name, Any).GetValue(o);
-        }
 
         private static string Texts(Control c)
         {

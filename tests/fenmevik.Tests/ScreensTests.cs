@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using fenmevik.Common;
 using Xunit;
+using static fenmevik.Tests.TestDrive;
 
 namespace fenmevik.Tests
 {
@@ -19,20 +20,14 @@ namespace fenmevik.Tests
     [Collection("FENMEVIK_DRIVE")]
     public class ScreensTests : IDisposable
     {
-        readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        readonly string drive;
         readonly List<string> messages = new List<string>();
         readonly Queue<DialogResult> answers = new Queue<DialogResult>();
         readonly Queue<string> folders = new Queue<string>();
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         public ScreensTests()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
-                p.WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            drive = TestDrive.Make();
             // the update check at start asks a closed loopback port: its network message comes at once
             File.WriteAllText(Path.Combine(drive, "INS", "fenmevik", "TestEnvironment.txt"), "localhost:1\n/update/fenmevik\n");
             Program.forpc = false;
@@ -40,21 +35,10 @@ namespace fenmevik.Tests
 
         public void Dispose()
         {
-            Directory.Delete(drive, true);
+            TestDrive.Remove(drive);
         }
 
-        static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, Any).Invoke(o, args);
-        }
 
-        static T Get<T>(object o, string name)
-        {
-            Type t = o.GetType();
-            while (t.GetField(name, Any) == null)
-                t = t.BaseType;
-            return (T)t.GetField(name, Any).GetValue(o);
-        }
 
         static string Texts(Control c)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,17 +17,12 @@ namespace fenmevik.Tests
     [Collection("FENMEVIK_DRIVE")]
     public class StartTests : IDisposable
     {
-        readonly string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+        readonly string drive;
         string App { get { return Path.Combine(drive, "INS", "fenmevik"); } }
 
         public StartTests()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(dir, "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
-                p.WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            drive = TestDrive.Make();
             Program.dataBackup = new Backup.DataBackup();
             typeof(Program).GetField("bChecked", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(SindanContext).GetField("_context", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -36,7 +30,7 @@ namespace fenmevik.Tests
 
         public void Dispose()
         {
-            Directory.Delete(drive, true);
+            TestDrive.Remove(drive);
         }
 
         /// <summary>Runs Main; returns the texts of the dialogs met, "START" for the start screen (closed at once).</summary>

@@ -10,30 +10,26 @@ namespace fenmevik.Tests
     // 作業フォルダ (setup/install.sh) + TestEnvironment.txt が指す stubs/update-server (loopback, HTTPS)
     public class UpdateServerFixture : IDisposable
     {
-        public readonly string Drive = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        public readonly string Drive = TestDrive.Make();
         public string Served { get { return Path.Combine(Drive, "www", "update", "fenmevik", "UpdateInfo.txt"); } }
         readonly Process server;
 
         public UpdateServerFixture()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "setup", "install.sh"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            Process.Start("sh", Path.Combine(root, "setup", "install.sh") + " " + Drive).WaitForExit();
-            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", Drive);
             string app = Path.Combine(Drive, "INS", "fenmevik");
             File.WriteAllText(Path.Combine(app, "Updater", "UpdateInfo.txt"), "1.3.01\n2024/05/01\n12:00:00\n");
             var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
             File.WriteAllText(Path.Combine(app, "TestEnvironment.txt"), "localhost:" + port + "\n/update/fenmevik\n");
             Directory.CreateDirectory(Path.GetDirectoryName(Served));
             server = Process.Start(new ProcessStartInfo("python3", "stubs/update-server/server.py " + port + " " + Path.Combine(Drive, "www"))
-                { WorkingDirectory = root, UseShellExecute = false, RedirectStandardOutput = true });
+                { WorkingDirectory = TestDrive.Root(), UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("serving", server.StandardOutput.ReadLine() ?? "server did not start");
         }
 
         public void Dispose()
         {
             server.Kill();
-            Directory.Delete(Drive, true);
+            TestDrive.Remove(Drive);
         }
     }
 

@@ -1,0 +1,52 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+
+namespace fenmevik.Tests
+{
+    /// <summary>
+    /// A temporary drive folder laid out by setup/install.sh and named in FENMEVIK_DRIVE, and reflection on the
+    /// screens' private members.
+    /// </summary>
+    static class TestDrive
+    {
+        public const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>The checkout's root (the folder that holds setup/).</summary>
+        public static string Root()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "setup", "install.sh")))
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            return dir;
+        }
+
+        public static string Make()
+        {
+            string drive = Path.Combine(Path.GetTempPath(), "fenmevik-" + Guid.NewGuid().ToString("N"));
+            using (Process p = Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(Root(), "setup", "install.sh") + "\" \"" + drive + "\"") { UseShellExecute = false }))
+                p.WaitForExit();
+            Environment.SetEnvironmentVariable("FENMEVIK_DRIVE", drive);
+            return drive;
+        }
+
+        public static void Remove(string drive)
+        {
+            try { Directory.Delete(drive, true); } catch (IOException) { }
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, Any).Invoke(o, args);
+        }
+
+        public static T Get<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null)
+                t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
+    }
+}

@@ -1288,7 +1288,7 @@ namespace fenmevik
             string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
             string checkresize_state = "";
             string comboScreenIndex = "";
-            string screenpathkks = "C:\\INS\\fenmevik\\Temp\\screen.dat";
+            string screenpathkks = Common.Data.MapPath("C:\\INS\\fenmevik\\Temp\\screen.dat");
 
             try
             {
@@ -1461,7 +1461,7 @@ namespace fenmevik
 
                 string checkresize_state="";
                 string resize_state="";
-                string screenpathkks = "C:\\INS\\fenmevik\\Temp\\screen.dat";
+                string screenpathkks = Common.Data.MapPath("C:\\INS\\fenmevik\\Temp\\screen.dat");
                 #region 現在の比率計算
                 try
                 {
@@ -1569,7 +1569,7 @@ namespace fenmevik
 
         private void pass_Click(object sender, EventArgs e)
         {
-            Form.ActiveForm.TopMost = false;
+            FindForm().TopMost = false;
             string pathkks = Common.Data.MapPath(@"C:\INS\fenmevik\Temp\pass.dat");
             imessage msg = new imessage("", "パスワードを変更しますか？",imessage.iIMessageButtons.YESNO);   // ver 3.0
             DialogResult dlgResult = msg.ShowDialog();

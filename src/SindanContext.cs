@@ -56,8 +56,8 @@ namespace fenmevik
 
             Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
 
-            // The version check runs before any form exists. If the update is accepted, MainForm
-            // is never set and the job-list form is never created.
+            // The version check runs before any form exists. If the update is accepted and the updater
+            // starts, MainForm is never set and the job-list form is never created.
             this.updater.CheckTestServer();
             if (SindanContext.GetCurrentContext().updater.has_newerversion == true)
             {
@@ -74,7 +74,7 @@ namespace fenmevik
                 {
                     SindanContext.GetCurrentContext().updater.launch();
                 }
-                else
+                if (SindanContext.GetCurrentContext().updater.mbUpdating == false)
                 {
                     // 作業一覧画面
                     formStart = new window_start_0_1_02();

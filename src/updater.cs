@@ -224,7 +224,9 @@ namespace fenmevik
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             Encoding enc = Encoding.UTF8;
             
-            WebRequest wrq = WebRequest.Create("https://updates.example/");
+            // TestEnvironment.txt があればそのサーバー (CheckTestServer と同じ)
+            string test = Common.Data.MapPath(Common.Data.PathApplication() + "\\TestEnvironment.txt");
+            WebRequest wrq = WebRequest.Create(File.Exists(test) ? "https://" + File.ReadAllLines(test)[0] + "/" : "https://updates.example/");
             wrq.Timeout = TIME_OUT;
             try
             {

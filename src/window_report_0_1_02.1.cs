@@ -214,7 +214,7 @@ namespace fenmevik
 			btnAddtwo = AddButton(new Button(), "追加", btnAddtwo_Click);
 			btnChange = AddButton(new Button(), "記録データ変更", btnChange_Click);
 			btnEditSys = AddButton(new Button(), "編集", btnEditSys_Click);
-			btnLaunchGscanTab = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), "G-scanTab起動", btnLaunchGscanTab_Click);
+			btnLaunchGscanTab = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), "診断機ソフト起動", btnLaunchGscanTab_Click);
 			btnViewPlayCap = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), "ViewPlayCap", btnViewPlayCap_Click);
 			btnCarSearch = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), "車検証検索", BtnCarSearch_Click);
 			btnCarReg = AddButton(new ibutton(Program.GetDpiSize(SIZE_BUTTON), Color.LightGray), "車両情報登録", BtnCarReg_Click);

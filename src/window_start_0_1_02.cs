@@ -326,6 +326,8 @@ namespace fenmevik
             this.Controls.Add(logo);
 
             this.Controls.Add(labelVersion);
+            this.Controls.Add(btnUpdate);
+            this.Controls.Add(boxInfoUpdate);
  
             this.Controls.Add(flowMene1);
             // 終了ボタン

@@ -40,7 +40,7 @@ namespace fenmevik.Common
         public static string PathLogoFile() { return MapPath(@"C:\INS\fenmevik\Temp\LOGO.png"); }
         public static string PathUpdateInfoFile() { return MapPath(@"C:\INS\fenmevik\Updater\UpdateInfo.txt"); }
         public static string PathIMGFolder() { return MapPath(@"C:\INS\fenmevik\UserImages"); }
-        // G-scan Tab (診断機ソフト) のフォルダ
+        // 診断機ソフトのフォルダ
         public static string PathGscanMainBin() { return MapPath(@"C:\Gscan\MainBin"); }
         public static string PathGscanTabLauncherFile() { return MapPath(@"C:\Gscan\MainBin\GscanTabLauncher.exe"); }
         public static string PathDTCFolder() { return MapPath(@"C:\Gscan\Data\DTC"); }

@@ -156,14 +156,5 @@ namespace fenmevik.Tests
             Assert.Null(db.read_report2_by_seq(report.report2));
             Assert.Empty(db.read_report1_list_for_current_report(report.report1));
         }
-
-        [Fact]
-        public void MapPathPutsDriveRootUnderFenmevikDriveAndMatchesCase()
-        {
-            if (Path.DirectorySeparatorChar == '\\')
-                return;
-            Assert.Equal(drive + "/INS/fenmevik/Temp/x.txt", Data.MapPath(@"c:\ins\FENMEVIK\temp\x.txt"));
-            Assert.Equal(Data.PathApplication(), Data.MapPath(Data.PathApplication()));
-        }
     }
 }

@@ -15,18 +15,22 @@ namespace fenmevik.Tests
     /// <summary>
     /// The start screen's jobs as SindanContext joins them, in a drive folder made by setup/install.sh.
     /// A timer answers the modal dialogs: imessage with the next queued result (else OK), the folder
-    /// dialog with the queued folder; the steps run on the shown start screen.
+    /// dialog with the queued folder, the input box with the next queued text; the steps run on the shown
+    /// start screen.
     /// </summary>
     [Collection("FENMEVIK_DRIVE")]
-    public class ScreensTests : IDisposable
+    public class ScreensTests : IDisposable, IClassFixture<UpdateServerFixture>
     {
         readonly string drive;
+        readonly UpdateServerFixture server;
         readonly List<string> messages = new List<string>();
         readonly Queue<DialogResult> answers = new Queue<DialogResult>();
         readonly Queue<string> folders = new Queue<string>();
+        readonly Queue<string> inputs = new Queue<string>();
 
-        public ScreensTests()
+        public ScreensTests(UpdateServerFixture server)
         {
+            this.server = server;
             drive = TestDrive.Make();
             // the update check at start asks a closed loopback port: its network message comes at once
             File.WriteAllText(Path.Combine(drive, "INS", "fenmevik", "TestEnvironment.txt"), "localhost:1\n/update/fenmevik\n");
@@ -74,6 +78,11 @@ namespace fenmevik.Tests
                         }
                         else if (top != null && top.GetType().Name == "MessageBoxForm")
                             top.Close();  // the update check's error report at start
+                        else if (top != null && inputs.Count > 0 && top.GetType() == typeof(Form))  // Interaction.InputBox
+                        {
+                            All(top).OfType<TextBox>().Single().Text = inputs.Dequeue();
+                            top.BeginInvoke((Action)All(top).OfType<Button>().First(b => b.Text == "OK").PerformClick);
+                        }
                         else if (top is imessage)
                         {
                             messages.Add(Texts(top).Trim());
@@ -267,6 +276,83 @@ namespace fenmevik.Tests
             finally { Environment.SetEnvironmentVariable("PATH", path); }
             for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
             Assert.Equal(Path.Combine(drive, "INS", "fenmevik", "顧客管理ソフト取扱説明書_Ver1.0.08.pdf"), File.ReadAllText(log).Trim());
+        }
+
+        // アップデート: the offer at start accepted with no updater opens the start screen; its update button shows,
+        // and the footer button's flow asks the server of TestEnvironment.txt, offers the update and runs the updater
+        [Fact]
+        public void UpdateOfferedAtStartAndFromTheStartScreenRunsTheUpdater()
+        {
+            string app = Path.Combine(drive, "INS", "fenmevik");
+            File.Copy(Path.Combine(server.Drive, "INS", "fenmevik", "TestEnvironment.txt"), Path.Combine(app, "TestEnvironment.txt"), true);
+            File.WriteAllText(server.Served, "1.3.02\n2024/06/01\n09:30:00\n");
+            string exe = (string)typeof(updater).GetField("FILE_UPDATER", Any).GetValue(null), log = Path.Combine(Path.GetDirectoryName(exe), "K-Updater.log");
+            Directory.CreateDirectory(Path.GetDirectoryName(exe));
+            File.Delete(exe);
+            File.Delete(log);
+            Run(start =>
+            {
+                Button button = Get<Button>(start, "btnUpdate");
+                Assert.True(button.Visible && button.FindForm() == start);
+                File.Copy(Path.Combine(Root(), "stubs", "K-Updater", "K-Updater.exe"), exe);
+                Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+                Call(start, "btnCompanyUserLogo_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("現在のバージョン:           1.3.01", messages[0]);
+            Assert.Contains("アップデートバージョン:    1.3.02", messages[0]);
+            for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
+            Assert.StartsWith("/host " + File.ReadLines(Path.Combine(app, "TestEnvironment.txt")).First() + " /path /update/fenmevik /file UpdateInfo.txt /version 1.3.01", File.ReadAllText(log));
+        }
+
+        // 画面サイズ設定: 3/4 chosen in the settings is the size the next start reads
+        [Fact]
+        public void ScreenSizeChosenInSettingsIsReadAtTheNextStart()
+        {
+            float factor = Program.SCALING_FACTOR;
+            double x = Program.SCREEN_RATIO_X, y = Program.SCREEN_RATIO_Y;
+            Program.forpc = true;
+            try
+            {
+                Program.getScalingFactor();
+                float full = Program.SCALING_FACTOR;
+                Run(start =>
+                {
+                    Call(start, "btnPrinter_Click", null, EventArgs.Empty);
+                    var settings = Get<panel_settings>(start, "panelSettings");
+                    Get<DiagReportComboBox1>(Get<MyTabUserControl>(settings, "myTabUserControl"), "comboBoxScreen").comboBox.SelectedIndex = 1;
+                    Call(settings, "Panel_settings_ClickClose", null, EventArgs.Empty);
+                });
+                Assert.Contains("再起動", Assert.Single(messages));
+                Program.getScalingFactor();
+                Assert.Equal(full * 0.75f, Program.SCALING_FACTOR, 4);
+            }
+            finally
+            {
+                Program.SCALING_FACTOR = factor;
+                Program.SCREEN_RATIO_X = x;
+                Program.SCREEN_RATIO_Y = y;
+            }
+        }
+
+        // パスワード設定: changed with no form focused; one with a space is refused
+        [Fact]
+        public void PasswordIsChangedAndOneWithASpaceRefused()
+        {
+            Program.forpc = true;
+            Run(start =>
+            {
+                Call(start, "btnPrinter_Click", null, EventArgs.Empty);
+                var tab = Get<MyTabUserControl>(Get<panel_settings>(start, "panelSettings"), "myTabUserControl");
+                foreach (string password in new[] { "ab cd", "newpass" })
+                {
+                    answers.Enqueue(DialogResult.Yes);
+                    inputs.Enqueue(password);
+                    Call(tab, "pass_Click", null, EventArgs.Empty);
+                }
+            });
+            Assert.Contains("パスワードが無効です", messages[1]);
+            Assert.Contains("パスワードを変更しました", messages[3]);
+            Assert.Equal("newpass", File.ReadLines(Path.Combine(drive, "INS", "fenmevik", "Temp", "pass.dat")).First());
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static fenmevik.Tests.TestDrive;
 
 namespace fenmevik.Tests
 {
@@ -67,11 +68,6 @@ namespace fenmevik.Tests
             if (!t.Join(60000)) { t.Abort(); throw new TimeoutException(string.Join("\n", seen)); }
             if (error != null) throw error;
             return seen;
-        }
-
-        static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
         string Agreement()

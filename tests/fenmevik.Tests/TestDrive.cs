@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace fenmevik.Tests
 {
     /// <summary>
-    /// A temporary drive folder laid out by setup/install.sh and named in FENMEVIK_DRIVE, and reflection on the
-    /// screens' private members.
+    /// A temporary drive folder laid out by setup/install.sh and named in FENMEVIK_DRIVE, reflection on the
+    /// screens' private members, and the controls of a form.
     /// </summary>
     static class TestDrive
     {
@@ -47,6 +50,11 @@ namespace fenmevik.Tests
             while (t.GetField(name, Any) == null)
                 t = t.BaseType;
             return (T)t.GetField(name, Any).GetValue(o);
+        }
+
+        public static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
     }
 }

@@ -642,6 +642,15 @@ namespace fenmevik
         //印刷時実行イベント
         void OnPrintPage(object sender, PrintPageEventArgs e)
         {
+            // Mono's printer page takes lines in 1/100 inch but text in points, so the printer (not
+            // the preview) draws in points scaled 72/100. The Graphics lasts the whole job: reset it.
+            if (Type.GetType("Mono.Runtime") != null && PrintController is StandardPrintController)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ScaleTransform(72f / 100, 72f / 100);
+            }
+
             // Physical printers get the layout shrunk to 95%. The fax, XPS and PDF drivers print
             // at full size.
             float LinuxHasToZoomout = 0.95f;
@@ -1914,6 +1923,9 @@ namespace fenmevik
 
             //カラーの設定
             DefaultPageSettings.Color = bColor;
+
+            // Mono's preview leaves its own controller on the document; the printer needs the standard one.
+            PrintController = new StandardPrintController();
 
             strPrinterName = PrinterSettings.PrinterName;
             // The file and fax drivers print to a file in Documents: XPS for the XPS writer and

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -10,8 +12,8 @@ using Xunit;
 namespace fenmevik.Tests
 {
     /// <summary>
-    /// The report as the report window's print button fills it, paged through the preview's page settings.
-    /// Needs the stand-in printer: setup/printer.sh (CUPS queue PDF).
+    /// The report as the report window's print button fills it, paged through the preview's page settings and
+    /// printed from the preview. Needs the stand-in printer: setup/printer.sh (CUPS queue PDF, output in ~/PDF).
     /// </summary>
     [Collection("FENMEVIK_DRIVE")]
     public class PrintTests : IDisposable
@@ -65,6 +67,31 @@ namespace fenmevik.Tests
             report.Print();
 
             Assert.Equal(new[] { true, true, true, false, false }, pages.Landscape);
+
+            // 印刷 in the shown preview, OK to its messages: a job on the PDF queue carries the report's text
+            string pdfs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = new HashSet<string>(Directory.Exists(pdfs) ? Directory.GetFiles(pdfs) : new string[0]);
+            bool clicked = false;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    if (top is imessage)
+                        top.DialogResult = DialogResult.OK;
+                    else if (top is fenmevik_printpreview && !clicked && (clicked = true))
+                        top.BeginInvoke((Action)(() => TestDrive.Call(top, "btnPrint_Click", null, EventArgs.Empty)));
+                };
+                timer.Start();
+                report.printPreview(null, "PDF", fenmevik_print_paper_size.A4, true);
+            }
+            string text = "";
+            for (int i = 0; i < 60 && !text.Contains("12-34"); i++, System.Threading.Thread.Sleep(500))
+                foreach (string pdf in Directory.Exists(pdfs) ? Directory.GetFiles(pdfs).Where(f => !before.Contains(f)) : new string[0])
+                    using (var p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+                        text += p.StandardOutput.ReadToEnd();
+            Assert.Contains("品川 300 あ 12-34", text);
+            Assert.Contains("P05", text);
         }
     }
 }

@@ -434,8 +434,8 @@ namespace fenmevik
 
             cell = (report_text_cell)m_HeaderCells[nIndex + 14];
 
-            // Address line 3 is split at 15 characters over two cells. The second cell is written
-            // only when the text is longer than 15.
+            // Address line 3 is split at 15 characters over two cells. The second cell holds the
+            // rest, and is cleared when the text is 15 or shorter.
             if (fenmevik_print_default.User_Address3.Length >= 15)
             {
                 cell.listText[0].m_Text = fenmevik_print_default.User_Address3.Substring(0, 15);
@@ -452,6 +452,10 @@ namespace fenmevik
             {
                 cell.listText[0].m_Text = fenmevik_print_default.User_Address3.Substring(15,
                     fenmevik_print_default.User_Address3.Length - 15);
+            }
+            else
+            {
+                cell.listText[0].m_Text = "";
             }
 
             cell = (report_text_cell)m_HeaderCells[nIndex + 16];
@@ -1452,8 +1456,8 @@ namespace fenmevik
                             // frame. The first pass only looks at sides larger than the frame and
                             // the second only at smaller ones, and the larger ratio wins. Example:
                             // 2560x1080 gives 200 and 150, so the rate is 200; 640x480 gives 50
-                            // and 66, so the rate is 66. When both ratios come out equal, neither
-                            // assignment runs and the rate stays at 100.
+                            // and 66, so the rate is 66. Equal ratios give that ratio: 1920x1080
+                            // gives 150.
                             int zoomRate = 100;       //add
 
                             int wIursa = 100;   //add
@@ -1468,7 +1472,7 @@ namespace fenmevik
                             }       //add
                             if (wIursa > hIursa)        //add
                                 zoomRate = wIursa;      //add
-                            if (wIursa < hIursa)        //add
+                            else        //add
                                 zoomRate = hIursa;      //add
                                                         
                             if (img.Width < 1280)       //add
@@ -1481,7 +1485,7 @@ namespace fenmevik
                             }       //add
                             if (wIursa > hIursa)        //add
                                 zoomRate = wIursa;      //add
-                            if (wIursa < hIursa)        //add
+                            else        //add
                                 zoomRate = hIursa;      //add
                                                         
 
@@ -1578,8 +1582,8 @@ namespace fenmevik
                                 if (COMSTRC[j] == '\n')
                                 {
                                     // At a newline the row advances unless the segment counted
-                                    // exactly 2 bytes, newline included.
-                                    if (count != 2)
+                                    // exactly 1 byte, the newline alone (CRLF is folded to LF above).
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }
@@ -1640,7 +1644,7 @@ namespace fenmevik
 
                                 if (COMSTRC[j] == '\n')
                                 {
-                                    if (count != 2)
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }
@@ -1695,7 +1699,7 @@ namespace fenmevik
 
                                 if (COMSTRC[j] == '\n')
                                 {
-                                    if (count != 2)
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }

@@ -93,5 +93,44 @@ namespace fenmevik.Tests
             Assert.Contains("品川 300 あ 12-34", text);
             Assert.Contains("P05", text);
         }
+
+        // The photo page and header as the print lays them out: a 1920x1080 photo fits its 457x257 slot,
+        // a comment's second line goes on the next row, a shortened 住所3 keeps no tail of the print before.
+        [Fact]
+        public void PhotoScaleCommentRowsAndAddressTail()
+        {
+            string photo = Path.Combine(drive, "wide.png");
+            using (var b = new Bitmap(1920, 1080))
+            {
+                using (var g = Graphics.FromImage(b))
+                    g.Clear(Color.Black);
+                b.Save(photo);
+            }
+            window_report_0_1_02.textBoxCreatedDate = new TextBoxUserControl();
+            for (int i = 0; i < window_report_0_1_02.MAXIMG; i++)
+            {
+                window_report_0_1_02.image[i] = new PictureBox { ImageLocation = i == 0 ? photo : null };
+                window_report_0_1_02.commentbox[i] = new TextBox { Text = i == 0 ? "A\r\nB" : "" };
+            }
+            fenmevik_print_report report = new fenmevik_print_report();
+            report.fenmevik_print_default.User_Address3 = "一二三四五六七八九十一二三四五六七";
+            report.set_data(window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 0, "ー", "")).ToArray(),
+                new fenmevik_print_report1_system_data[0], new fenmevik_print_report2_data[0]);
+            report.PrintController = new PreviewPrintController();
+            report.Print();
+            report.fenmevik_print_default.User_Address3 = "一二三";
+            var pages = new PreviewPrintController();
+            report.PrintController = pages;
+            report.Print();
+
+            var cells = TestDrive.Get<List<report_cell>>(report, "m_HeaderCells");
+            Assert.Equal("", ((report_text_cell)cells[17]).listText[0].m_Text);
+            var page = (Bitmap)pages.GetPreviewPageInfo().Last().Image;  // 1/100 inch a pixel
+            Func<int, int, int, int, bool> ink = (x0, y0, w, h) =>
+                Enumerable.Range(x0, w).Any(x => Enumerable.Range(y0, h).Any(y => page.GetPixel(x, y).R < 100));
+            Assert.True(ink(500, 450, 1, 1));        // the photo's bottom right corner, at 50+457, 200+257
+            Assert.False(ink(510, 200, 15, 300));    // nothing between the photo and the comment column
+            Assert.True(ink(530, 248, 15, 11));      // B on the comment's second row (y 247)
+        }
     }
 }

@@ -434,8 +434,8 @@ namespace fenmevik
 
             cell = (report_text_cell)m_HeaderCells[nIndex + 14];
 
-            // Address line 3 is split at 15 characters over two cells. The second cell is written
-            // only when the text is longer than 15.
+            // Address line 3 is split at 15 characters over two cells. The second cell holds the
+            // rest, and is cleared when the text is 15 or shorter.
             if (fenmevik_print_default.User_Address3.Length >= 15)
             {
                 cell.listText[0].m_Text = fenmevik_print_default.User_Address3.Substring(0, 15);
@@ -452,6 +452,10 @@ namespace fenmevik
             {
                 cell.listText[0].m_Text = fenmevik_print_default.User_Address3.Substring(15,
                     fenmevik_print_default.User_Address3.Length - 15);
+            }
+            else
+            {
+                cell.listText[0].m_Text = "";
             }
 
             cell = (report_text_cell)m_HeaderCells[nIndex + 16];
@@ -642,6 +646,15 @@ namespace fenmevik
         //印刷時実行イベント
         void OnPrintPage(object sender, PrintPageEventArgs e)
         {
+            // Mono's printer page takes lines in 1/100 inch but text in points, so the printer (not
+            // the preview) draws in points scaled 72/100. The Graphics lasts the whole job: reset it.
+            if (Type.GetType("Mono.Runtime") != null && PrintController is StandardPrintController)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ScaleTransform(72f / 100, 72f / 100);
+            }
+
             // Physical printers get the layout shrunk to 95%. The fax, XPS and PDF drivers print
             // at full size.
             float LinuxHasToZoomout = 0.95f;
@@ -1443,8 +1456,8 @@ namespace fenmevik
                             // frame. The first pass only looks at sides larger than the frame and
                             // the second only at smaller ones, and the larger ratio wins. Example:
                             // 2560x1080 gives 200 and 150, so the rate is 200; 640x480 gives 50
-                            // and 66, so the rate is 66. When both ratios come out equal, neither
-                            // assignment runs and the rate stays at 100.
+                            // and 66, so the rate is 66. Equal ratios give that ratio: 1920x1080
+                            // gives 150.
                             int zoomRate = 100;       //add
 
                             int wIursa = 100;   //add
@@ -1459,7 +1472,7 @@ namespace fenmevik
                             }       //add
                             if (wIursa > hIursa)        //add
                                 zoomRate = wIursa;      //add
-                            if (wIursa < hIursa)        //add
+                            else        //add
                                 zoomRate = hIursa;      //add
                                                         
                             if (img.Width < 1280)       //add
@@ -1472,7 +1485,7 @@ namespace fenmevik
                             }       //add
                             if (wIursa > hIursa)        //add
                                 zoomRate = wIursa;      //add
-                            if (wIursa < hIursa)        //add
+                            else        //add
                                 zoomRate = hIursa;      //add
                                                         
 
@@ -1569,8 +1582,8 @@ namespace fenmevik
                                 if (COMSTRC[j] == '\n')
                                 {
                                     // At a newline the row advances unless the segment counted
-                                    // exactly 2 bytes, newline included.
-                                    if (count != 2)
+                                    // exactly 1 byte, the newline alone (CRLF is folded to LF above).
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }
@@ -1631,7 +1644,7 @@ namespace fenmevik
 
                                 if (COMSTRC[j] == '\n')
                                 {
-                                    if (count != 2)
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }
@@ -1686,7 +1699,7 @@ namespace fenmevik
 
                                 if (COMSTRC[j] == '\n')
                                 {
-                                    if (count != 2)
+                                    if (count != 1)
                                     {
                                         Gyou++;
                                     }
@@ -1914,6 +1927,9 @@ namespace fenmevik
 
             //カラーの設定
             DefaultPageSettings.Color = bColor;
+
+            // Mono's preview leaves its own controller on the document; the printer needs the standard one.
+            PrintController = new StandardPrintController();
 
             strPrinterName = PrinterSettings.PrinterName;
             // The file and fax drivers print to a file in Documents: XPS for the XPS writer and

@@ -375,6 +375,10 @@ namespace fenmevik.Common
                     col.ThreeState = false;
                     col.TrueValue = true;
                     col.FalseValue = false;
+                    // Read-only, so a tap starts no cell edit: Mono starts one whatever the EditMode
+                    // and writes its stale value back when the grid loses focus. The grids set the
+                    // value in code.
+                    col.ReadOnly = true;
                     Columns.Add(col);
                 }
                 else

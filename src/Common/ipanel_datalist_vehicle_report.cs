@@ -70,6 +70,7 @@ namespace fenmevik.Common
 
             this.CellPainting += new DataGridViewCellPaintingEventHandler(ipanel_datalist_vehicle_report_CellPainting);
             this.CellClick += new DataGridViewCellEventHandler(ipanel_datalist_vehicle_report_CellClick);
+            this.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(ipanel_datalist_vehicle_report_ColumnHeaderMouseClick);
 
             RowTemplate.MinimumHeight = Program.GetDpiHeight(37);
             RowTemplate.Height = Program.GetDpiHeight(37);
@@ -94,38 +95,45 @@ namespace fenmevik.Common
         }
 
         /// <summary>
-        /// A click on the header of column 0 toggles all rows. A click on a row's checkbox flips
-        /// only that row. Any other body cell raises ListSelected with the row index.
+        /// A click on the header of column 0 toggles all rows. It is taken from
+        /// ColumnHeaderMouseClick, which both .NET and Mono raise: Mono raises no CellClick for the
+        /// header row.
+        /// </summary>
+        private void ipanel_datalist_vehicle_report_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.ColumnIndex == 0)
+            {
+                if (this.checkedAll)
+                {
+                    SetUncheckAll();
+                }
+                else
+                {
+                    SetCheckAll();
+                }
+
+                // The header checkbox is drawn by hand, so it has to be invalidated to show
+                // the new checkedAll state.
+                this.InvalidateCell(0, -1);
+            }
+        }
+
+        /// <summary>
+        /// A click on a row's checkbox flips only that row. Any other body cell raises ListSelected
+        /// with the row index. Header clicks are left to ColumnHeaderMouseClick.
         /// </summary>
         private void ipanel_datalist_vehicle_report_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex == -1)
-            {
-                if (e.ColumnIndex == 0)
-                {
-                    if (this.checkedAll)
-                    {
-                        SetUncheckAll();
-                    }
-                    else
-                    {
-                        SetCheckAll();
-                    }
-
-                    // The header checkbox is drawn by hand, so it has to be invalidated to show
-                    // the new checkedAll state.
-                    this.InvalidateCell(0, -1);
-                }
-            }
-            else
+            if (e.RowIndex != -1)
             {
                 if (e.ColumnIndex == 0)
                 {
                     DataGridViewCell cell = this[0, e.RowIndex];
                     DataGridViewCheckBoxCell ckCell = cell as DataGridViewCheckBoxCell;
-                    // Switches the cell between its TrueValue and FalseValue. The result is then
-                    // read back as a bool to pick the check or uncheck path.
-                    ckCell.Value = ckCell.Value == ckCell.TrueValue ? ckCell.FalseValue : ckCell.TrueValue;
+                    // Switches the cell between its TrueValue and FalseValue, compared by value (a
+                    // reference compare of the boxed bools never matches). The result is then read
+                    // back as a bool to pick the check or uncheck path.
+                    ckCell.Value = object.Equals(ckCell.Value, ckCell.TrueValue) ? ckCell.FalseValue : ckCell.TrueValue;
                     bool state = bool.Parse(ckCell.Value.ToString());
 
                     bool p_checkallstate = this.checkedAll;

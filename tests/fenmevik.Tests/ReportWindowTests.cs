@@ -188,10 +188,12 @@ namespace fenmevik.Tests
                 Assert.Equal("OK", w.labelOther_GroupStatus.Text);
                 Get<RadioButton>(w, "rbOk1").Checked = true;
 
+                // a recorded-data item ticked by a click, focus then leaving the list; the tick holds when the sample changes
                 Get<itab>(w, "tab").SelectTab(1);
                 Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                Click(Get<ipanel_datalist_engine>(w, "listEngine"), 0, 1);
+                Get<ibutton>(w, "btnSave").Focus();
                 Get<DiagReportComboBox1>(w, "cbBoxSampleIndex").comboBox.SelectedIndex = 2;
-                Get<ipanel_datalist_engine>(w, "listEngine").SetCheck(1);
 
                 Get<itab>(w, "tab").SelectTab(2);
                 Call(w, "BtnFileRead_Click", null, EventArgs.Empty);

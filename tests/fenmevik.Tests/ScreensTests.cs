@@ -194,6 +194,44 @@ namespace fenmevik.Tests
                 Assert.Equal("山田太郎", db.find_by_car_number("品川３００あ１２３４").kname);
         }
 
+        // 選択診断履歴削除: a tap toggles a report's tick (a finished one is ticked at load), the header ticks and
+        // unticks all; the one report ticked, focus then on the button, is deleted after the confirmation
+        [Fact]
+        public void CarCardDeletesTheTickedReport()
+        {
+            fenmevik_car car;
+            using (kksdb db = new kksdb())
+            {
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+                car = db.find_by_car_number("品川３００あ１２３４");
+                foreach (string yome in new[] { "車検", "点検" })
+                    db.insert_report_temp(new fenmevik_report(0, car.seq.ToString(), "0", car.number_car, "0", "0", yome, "", "", "", "", ""));
+                fenmevik_report done = db.read_report_all(car.seq.ToString(), "0").Single(r => r.yome == "車検");
+                done.flag_delete = "1";
+                var none = new List<fenmevik_report1_list>();
+                db.update_report(done, db.read_report1_by_seq(done.report1), none, none, none, db.read_report2_by_seq(done.report2));
+            }
+            Run(start =>
+            {
+                SindanContext.GetCurrentContext().openCar(car);
+                Form card = Shown();
+                var list = Get<ipanel_datalist_vehicle_report>(card, "listReport");
+                int finished = list.GetCheckedIndex().Single();
+                Click(list, 0, finished);
+                Assert.Empty(list.GetCheckedIndex());
+                Click(list, 0, -1);
+                Assert.Equal(new[] { 0, 1 }, list.GetCheckedIndex());
+                Click(list, 0, -1);
+                Assert.Empty(list.GetCheckedIndex());
+                Click(list, 0, 1 - finished);
+                Get<Button>(card, "btnDeleteReport").Focus();
+                Call(card, "BtnDeleteReport_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("削除されます", Assert.Single(messages));
+            using (kksdb db = new kksdb())
+                Assert.Equal("車検", db.read_report_all(car.seq.ToString(), "0").Single().yome);
+        }
+
         // バックアップ・復元: a backup to a chosen folder, a car added afterwards is gone after the restore
         [Fact]
         public void BackupIsRestored()

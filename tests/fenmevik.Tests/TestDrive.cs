@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace fenmevik.Tests
 {
@@ -47,6 +49,18 @@ namespace fenmevik.Tests
             while (t.GetField(name, Any) == null)
                 t = t.BaseType;
             return (T)t.GetField(name, Any).GetValue(o);
+        }
+
+        /// <summary>
+        /// A left click in the middle of a grid cell (row -1: the column header) as Mono's X11 driver hands
+        /// it to the control: WM_LBUTTONDOWN, then WM_LBUTTONUP, through WndProc.
+        /// </summary>
+        public static void Click(DataGridView grid, int column, int row)
+        {
+            Rectangle r = grid.GetCellDisplayRectangle(column, row, false);
+            IntPtr at = (IntPtr)((r.Y + r.Height / 2) << 16 | (r.X + r.Width / 2));
+            foreach (int msg in new[] { 0x201, 0x202 })
+                typeof(Control).GetMethod("WndProc", Any).Invoke(grid, new object[] { Message.Create(grid.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), at) });
         }
     }
 }

@@ -125,21 +125,21 @@ namespace fenmevik {
                         for (int i = 0; i < iSize; i++) {
                             panelSystem_AddSystem (this, systemName, defaultOkValue, errorCodes [i], errorTexts [i], "file");
                         }
-                        // The check-item total is replaced, not added to, so loading a second file
-                        // for the same system keeps only that file's count. A null systemName
-                        // matches no case.
+                        // The file's rows are added to the check-item total, so a second file for
+                        // the same system counts the rows of both. A null systemName matches no
+                        // case.
                         switch (systemName) {
                             case TXT_SYS1:
-                                P_CheckItemTotal = iSize;
+                                P_CheckItemTotal += iSize;
                                 break;
                             case TXT_SYS2:
-                                C_CheckItemTotal = iSize;
+                                C_CheckItemTotal += iSize;
                                 break;
                             case TXT_SYS3:
-                                B_CheckItemTotal = iSize;
+                                B_CheckItemTotal += iSize;
                                 break;
                             case TXT_SYS4:
-                                Other_CheckItemTotal = iSize;
+                                Other_CheckItemTotal += iSize;
                                 break;
                         }
                         UpdateSystemStatus ();

@@ -688,7 +688,8 @@ private void btnPrint_Click(object sender, EventArgs e)
                             return;
                         }
                     }
-                    string _find = carInfoTable.infoTableCellCarPlateNumber.InfoText;
+                    // Plates are stored widened, so the typed plate is widened for the lookup.
+                    string _find = Microsoft.VisualBasic.Strings.StrConv(carInfoTable.infoTableCellCarPlateNumber.InfoText, Microsoft.VisualBasic.VbStrConv.Wide, 0x0411);
                     fenmevik_car findresult;
                     using (kksdb sdb = new kksdb())
                     {

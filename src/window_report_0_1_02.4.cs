@@ -122,6 +122,13 @@ namespace fenmevik
         {
             boxYome.Text = report.yome; //読め
             boxComment.Text = report1.comment; //Comment
+            // 系統ごとの判定: "0" は OK、それ以外は要点検 (getTemp1FromScreen の逆)。未保存の "" はどちらも付けない
+            (report1.ok1 == "0" ? rbOk1 : rbFail1).Checked = report1.ok1 != "";
+            (report1.ok2 == "0" ? rbOk2 : rbFail2).Checked = report1.ok2 != "";
+            (report1.ok3 == "0" ? rbOk3 : rbFail3).Checked = report1.ok3 != "";
+            (report1.ok4 == "0" ? rbOk4 : rbFail4).Checked = report1.ok4 != "";
+            // データベースから開いたレポートはレポート行を持っているので、保存で新しく作らない
+            bBlankReportCreated = report.seq != 0;
             boxDate.Text = report.date_creation.ToLongDateString(); //Date
             textBoxCreatedDate.itextbox.Text = report.date_creation.Year + "/" + report.date_creation.Month + "/" + report.date_creation.Day;
 

@@ -170,6 +170,7 @@ namespace fenmevik.Tests
             files.Enqueue(Write(Path.Combine(dtc, "DTC_1.txt"), "code;text;remark\nP0101;エアフロセンサ;エンジン\nP0300;失火;エンジン\n"));
             files.Enqueue(Write(Path.Combine(dtc, "DTC_2.txt"), "code;text;remark\nC1234;車速センサ;ABS\n"));
             files.Enqueue(Write(Path.Combine(dtc, "DTC_3.txt"), "code;text;remark\n-;故障ｺｰﾄﾞ なし;-\n"));
+            files.Enqueue(Write(Path.Combine(dtc, "DTC_4.txt"), "code;text;remark\nP0420;触媒;エンジン\n"));
             files.Enqueue(WriteG2R(Path.Combine(Data.PathG2RFolder(), "rec.GTR"), new[] { "車速", "回転数" },
                 new[] { new[] { "10", "800" }, new[] { "20", "1500" }, new[] { "30", "2500" } }, 1));
             string photo = Path.Combine(Data.PathPictureFolder(), "tire.jpg");
@@ -180,8 +181,9 @@ namespace fenmevik.Tests
 
             Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < 4; i++)
                     Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                w.SystemItemStatusChanged(4, 0);  // the second P file's row set to ○: two △ rows remain
                 Assert.Equal("CHECK", w.labelP_GroupStatus.Text);
                 Assert.Equal("CHECK", w.labelC_GroupStatus.Text);
                 Assert.Equal("", w.labelB_GroupStatus.Text);
@@ -202,11 +204,11 @@ namespace fenmevik.Tests
             });
             Assert.Contains(messages, m => m.Contains("保存しました。"));
 
-            // read back from the car-info screen's history, then 作業完了
+            // read back from the car-info screen's history, saved again (an update, not a copy), then 作業完了
             Drive(() => Call(carinfo, "listReport_ListSelected", null, 0), w =>
             {
                 var rows = Get<List<fenmevik_report1_list>>(w, "listCurrent");
-                Assert.Equal(new[] { "パワートレイン:P0101:1", "パワートレイン:P0300:1", "シャーシ:C1234:1", "その他:-:0" },
+                Assert.Equal(new[] { "パワートレイン:P0101:1", "パワートレイン:P0300:1", "シャーシ:C1234:1", "その他:-:0", "パワートレイン:P0420:0" },
                     rows.Select(r => r.name + ":" + r.error + ":" + r.ok));
                 Assert.Equal("CHECK", w.labelC_GroupStatus.Text);
                 Assert.Equal("OK", w.labelOther_GroupStatus.Text);
@@ -217,9 +219,16 @@ namespace fenmevik.Tests
                 Assert.Equal("回転数 2500 km/h", selected.name + " " + selected.val1 + " " + selected.tani);
                 Assert.True(File.Exists(window_report_0_1_02.image[0].ImageLocation));
                 Assert.Equal("左前輪", window_report_0_1_02.commentbox[0].Text);
+                Assert.True(Get<RadioButton>(w, "rbOk1").Checked && Get<RadioButton>(w, "rbFail2").Checked);
+                Call(w, "btnSave_Click", null, EventArgs.Empty);
                 Call(w, "btnFinish_Click", null, EventArgs.Empty);
                 Assert.True(w.IsDisposed || !w.Visible);
             });
+            using (kksdb db = new kksdb())
+            {
+                fenmevik_report1 saved = db.read_report1_by_seq(db.read_report_all(car.seq.ToString(), "0").Single().report1);
+                Assert.Equal(new[] { "0", "1" }, new[] { saved.ok1, saved.ok2 });
+            }
 
             // a finished report opens locked; then it is deleted
             Drive(() => Call(carinfo, "listReport_ListSelected", null, 0), w =>

@@ -15,7 +15,8 @@ namespace fenmevik.Tests
     /// <summary>
     /// The start screen's jobs as SindanContext joins them, in a drive folder made by setup/install.sh.
     /// A timer answers the modal dialogs: imessage with the next queued result (else OK), the folder
-    /// dialog with the queued folder; the steps run on the shown start screen.
+    /// dialog with the queued folder; the steps run on the shown start screen, reportSteps on a report
+    /// window it opens (closed after them).
     /// </summary>
     [Collection("FENMEVIK_DRIVE")]
     public class ScreensTests : IDisposable
@@ -24,6 +25,7 @@ namespace fenmevik.Tests
         readonly List<string> messages = new List<string>();
         readonly Queue<DialogResult> answers = new Queue<DialogResult>();
         readonly Queue<string> folders = new Queue<string>();
+        Action<window_report_0_1_02> reportSteps;
 
         public ScreensTests()
         {
@@ -84,6 +86,17 @@ namespace fenmevik.Tests
                             object dialog = Get<object>(top, "owner");
                             dialog.GetType().GetField("selectedPath", Any).SetValue(dialog, folders.Dequeue());
                             top.DialogResult = DialogResult.OK;
+                        }
+                        else if (top is window_report_0_1_02 && reportSteps != null)
+                        {
+                            Action<window_report_0_1_02> steps2 = reportSteps;
+                            reportSteps = null;
+                            top.BeginInvoke((Action)(() =>
+                            {
+                                try { steps2((window_report_0_1_02)top); }
+                                catch (Exception ex) { error = ex; }
+                                top.Close();
+                            }));
                         }
                         else if (!started && top is window_start_0_1_02)
                         {
@@ -146,6 +159,24 @@ namespace fenmevik.Tests
             Assert.Contains("既に登録", messages[2]);
             using (kksdb db = new kksdb())
                 Assert.Equal("山田", db.find_by_car_number("品川３００あ１２３４").kname);
+        }
+
+        // 新規診断 (a blank report): 保存 with a registered car's plate typed half-width is refused as registered,
+        // not tried as a new car (plates are stored widened)
+        [Fact]
+        public void BlankReportSaveFindsARegisteredPlateTypedHalfWidth()
+        {
+            using (kksdb db = new kksdb())
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+            reportSteps = w =>
+            {
+                w.carInfoTable.infoTableCellCarPlateNumber.InfoText = "品川300あ1234";
+                Call(w, "btnSave_Click", null, EventArgs.Empty);
+            };
+            Run(start => Call(start, "BtnNewReport_Click", null, EventArgs.Empty));
+            string message = Assert.Single(messages);
+            Assert.Contains("「品川３００あ１２３４」は既に登録", message);
+            Assert.DoesNotContain("予期しない", message);
         }
 
         // 車両検索: all cars at first, then by plate (typed half-width) and by customer name; a row opens the car card

@@ -167,11 +167,12 @@ namespace fenmevik
             return first<fenmevik_car>("SELECT * FROM car ORDER BY date_updated DESC, seq DESC LIMIT 1");
         }
 
-        // number は半角にされて来るが、車両番号は全角で登録されている
+        // number は半角にされて来るが、車両番号は全角で登録されている。kname は全角にされて来るが、
+        // 顧客名は入力のまま登録されているので number とも比べる
         public List<fenmevik_car> search_car(string number, string kname)
         {
-            return select<fenmevik_car>("SELECT * FROM car WHERE number_car LIKE ? OR kname LIKE ? OR shatai LIKE ? OR ktel LIKE ? ORDER BY seq",
-                "%" + Strings.StrConv(number, VbStrConv.Wide, 0x0411) + "%", "%" + kname + "%", "%" + number + "%", "%" + number + "%");
+            return select<fenmevik_car>("SELECT * FROM car WHERE number_car LIKE ? OR kname LIKE ? OR kname LIKE ? OR shatai LIKE ? OR ktel LIKE ? ORDER BY seq",
+                "%" + Strings.StrConv(number, VbStrConv.Wide, 0x0411) + "%", "%" + kname + "%", "%" + number + "%", "%" + number + "%", "%" + number + "%");
         }
 
         public List<fenmevik_car> search_car(string key)

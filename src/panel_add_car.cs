@@ -21,11 +21,9 @@ namespace fenmevik
 	{
 		/// <summary>
 		/// A plate is accepted if it consists only of the listed half-width and full-width letters,
-		/// digits, kanji, hiragana, dashes and the full-width space. Because the second alternative
-		/// `[ ]` is not anchored, any string that contains a half-width space anywhere also
-		/// matches.
+		/// digits, kanji, hiragana, dashes and the full-width and half-width spaces.
 		/// </summary>
-		private static Regex RegNumber = new Regex(@"^[a-zA-ZＡ-Ｚａ-ｚ0-9０-９亜-煕一-龠朗-鶴ぁ-ん-ー‐―－—-₋　]+$|[ ]");
+		private static Regex RegNumber = new Regex(@"^[a-zA-ZＡ-Ｚａ-ｚ0-9０-９亜-煕一-龠朗-鶴ぁ-ん-ー‐―－—-₋　 ]+$");
 
 		ibutton btnSave;
 		ibutton btnFromCamera;

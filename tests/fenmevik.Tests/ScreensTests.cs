@@ -134,29 +134,30 @@ namespace fenmevik.Tests
             return SindanContext.GetCurrentContext().MainForm;
         }
 
-        // 車両登録: empty plate, a character a plate cannot hold, saved (opens the car card), then the same
-        // plate typed half-width is refused as registered (plates are stored widened)
+        // 車両登録: empty plate, characters a plate cannot hold (also beside a half-width space), saved (opens
+        // the car card), then the same plate typed half-width is refused as registered (plates are stored widened)
         [Fact]
         public void NewCarIsCheckedSavedAndOpenedAndAHalfWidthDuplicateRefused()
         {
             Run(start =>
             {
                 var add = Get<panel_add_car>(start, "panelAddCar");
-                string[] plates = { "", "品川300あ12*34", "品川300あ1234", "品川300あ1234" };
+                string[] plates = { "", "品川300あ12*34", "12 #34", "品川300あ1234", "品川300あ1234" };
                 for (int i = 0; i < plates.Length; i++)
                 {
                     Call(start, "btnRegister_Click", null, EventArgs.Empty);
                     Get<itextbox>(add, "number").Text = plates[i];
                     Get<itextbox>(add, "kname").Text = "山田";
                     Call(add, "btnSave_Click", null, EventArgs.Empty);
-                    if (i == 2)
+                    if (i == 3)
                         Assert.IsType<window_carinfo_0_1_02>(Shown());
                 }
             });
-            Assert.Equal(3, messages.Count);
+            Assert.Equal(4, messages.Count);
             Assert.Contains("車両番号を入力", messages[0]);
             Assert.Contains("使用できない文字", messages[1]);
-            Assert.Contains("既に登録", messages[2]);
+            Assert.Contains("使用できない文字", messages[2]);
+            Assert.Contains("既に登録", messages[3]);
             using (kksdb db = new kksdb())
                 Assert.Equal("山田", db.find_by_car_number("品川３００あ１２３４").kname);
         }
@@ -179,7 +180,8 @@ namespace fenmevik.Tests
             Assert.DoesNotContain("予期しない", message);
         }
 
-        // 車両検索: all cars at first, then by plate (typed half-width) and by customer name; a row opens the car card
+        // 車両検索: all cars at first, then by plate (typed half-width) and by customer name (also one stored
+        // half-width, as typed); a row opens the car card
         [Fact]
         public void SearchListsAllThenFindsByNameAndPhoneAndOpensTheCar()
         {
@@ -187,14 +189,15 @@ namespace fenmevik.Tests
             {
                 db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
                 db.insert_car(Car("横浜５００い５６７８", "佐藤", "0459876543"));
+                db.insert_car(Car("大阪４００う９０１２", "Tanaka Ken", "0661112222"));  // a name kept as typed
             }
             Run(start =>
             {
                 Call(start, "btnSearch_Click", null, EventArgs.Empty);
                 var search = Get<panel_search_car>(start, "panelSearchCar");
                 var list = Get<DataGridView>(search, "listSearched");
-                Assert.Equal(2, list.Rows.Count);
-                foreach (string key in new[] { "500", "佐藤" })
+                Assert.Equal(3, list.Rows.Count);
+                foreach (string key in new[] { "500", "Tanaka", "佐藤" })
                 {
                     Get<TextBoxUserControl>(search, "searchbox").itextbox.Text = key;
                     Call(search, "btnSearch_Click", null, EventArgs.Empty);

@@ -103,6 +103,7 @@ namespace fenmevik.Tests
             bool started = false;
             Stopwatch clock = Stopwatch.StartNew();
             var others = new HashSet<Form>(Application.OpenForms.Cast<Form>());  // left open by earlier tests
+            Form answered = null;  // the file dialog whose click is queued: answering it again would take the next file
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
@@ -115,6 +116,9 @@ namespace fenmevik.Tests
                     }
                     else if (top != null && top.GetType().Name == "DialogForm")
                     {
+                        if (top == answered)
+                            return;
+                        answered = top;
                         object dialog = Get<object>(top, "owner");
                         Get<ComboBox>(dialog, "fileNameComboBox").Text = files.Dequeue();
                         top.BeginInvoke((Action)Get<Button>(dialog, "openSaveButton").PerformClick);

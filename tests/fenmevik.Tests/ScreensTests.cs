@@ -16,7 +16,7 @@ namespace fenmevik.Tests
     /// The start screen's jobs as SindanContext joins them, in a drive folder made by setup/install.sh.
     /// A timer answers the modal dialogs: imessage with the next queued result (else OK), the folder
     /// dialog with the queued folder, the input box with the next queued text; the steps run on the shown
-    /// start screen.
+    /// start screen, reportSteps on a report window it opens (closed after them).
     /// </summary>
     [Collection("FENMEVIK_DRIVE")]
     public class ScreensTests : IDisposable, IClassFixture<UpdateServerFixture>
@@ -27,6 +27,7 @@ namespace fenmevik.Tests
         readonly Queue<DialogResult> answers = new Queue<DialogResult>();
         readonly Queue<string> folders = new Queue<string>();
         readonly Queue<string> inputs = new Queue<string>();
+        Action<window_report_0_1_02> reportSteps;
 
         public ScreensTests(UpdateServerFixture server)
         {
@@ -94,6 +95,17 @@ namespace fenmevik.Tests
                             dialog.GetType().GetField("selectedPath", Any).SetValue(dialog, folders.Dequeue());
                             top.DialogResult = DialogResult.OK;
                         }
+                        else if (top is window_report_0_1_02 && reportSteps != null)
+                        {
+                            Action<window_report_0_1_02> steps2 = reportSteps;
+                            reportSteps = null;
+                            top.BeginInvoke((Action)(() =>
+                            {
+                                try { steps2((window_report_0_1_02)top); }
+                                catch (Exception ex) { error = ex; }
+                                top.Close();
+                            }));
+                        }
                         else if (!started && top is window_start_0_1_02)
                         {
                             started = true;
@@ -130,34 +142,54 @@ namespace fenmevik.Tests
             return SindanContext.GetCurrentContext().MainForm;
         }
 
-        // 車両登録: empty plate, a character a plate cannot hold, saved (opens the car card), then the same
-        // plate typed half-width is refused as registered (plates are stored widened)
+        // 車両登録: empty plate, characters a plate cannot hold (also beside a half-width space), saved (opens
+        // the car card), then the same plate typed half-width is refused as registered (plates are stored widened)
         [Fact]
         public void NewCarIsCheckedSavedAndOpenedAndAHalfWidthDuplicateRefused()
         {
             Run(start =>
             {
                 var add = Get<panel_add_car>(start, "panelAddCar");
-                string[] plates = { "", "品川300あ12*34", "品川300あ1234", "品川300あ1234" };
+                string[] plates = { "", "品川300あ12*34", "12 #34", "品川300あ1234", "品川300あ1234" };
                 for (int i = 0; i < plates.Length; i++)
                 {
                     Call(start, "btnRegister_Click", null, EventArgs.Empty);
                     Get<itextbox>(add, "number").Text = plates[i];
                     Get<itextbox>(add, "kname").Text = "山田";
                     Call(add, "btnSave_Click", null, EventArgs.Empty);
-                    if (i == 2)
+                    if (i == 3)
                         Assert.IsType<window_carinfo_0_1_02>(Shown());
                 }
             });
-            Assert.Equal(3, messages.Count);
+            Assert.Equal(4, messages.Count);
             Assert.Contains("車両番号を入力", messages[0]);
             Assert.Contains("使用できない文字", messages[1]);
-            Assert.Contains("既に登録", messages[2]);
+            Assert.Contains("使用できない文字", messages[2]);
+            Assert.Contains("既に登録", messages[3]);
             using (kksdb db = new kksdb())
                 Assert.Equal("山田", db.find_by_car_number("品川３００あ１２３４").kname);
         }
 
-        // 車両検索: all cars at first, then by plate (typed half-width) and by customer name; a row opens the car card
+        // 新規診断 (a blank report): 保存 with a registered car's plate typed half-width is refused as registered,
+        // not tried as a new car (plates are stored widened)
+        [Fact]
+        public void BlankReportSaveFindsARegisteredPlateTypedHalfWidth()
+        {
+            using (kksdb db = new kksdb())
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+            reportSteps = w =>
+            {
+                w.carInfoTable.infoTableCellCarPlateNumber.InfoText = "品川300あ1234";
+                Call(w, "btnSave_Click", null, EventArgs.Empty);
+            };
+            Run(start => Call(start, "BtnNewReport_Click", null, EventArgs.Empty));
+            string message = Assert.Single(messages);
+            Assert.Contains("「品川３００あ１２３４」は既に登録", message);
+            Assert.DoesNotContain("予期しない", message);
+        }
+
+        // 車両検索: all cars at first, then by plate (typed half-width) and by customer name (also one stored
+        // half-width, as typed); a row opens the car card
         [Fact]
         public void SearchListsAllThenFindsByNameAndPhoneAndOpensTheCar()
         {
@@ -165,14 +197,15 @@ namespace fenmevik.Tests
             {
                 db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
                 db.insert_car(Car("横浜５００い５６７８", "佐藤", "0459876543"));
+                db.insert_car(Car("大阪４００う９０１２", "Tanaka Ken", "0661112222"));  // a name kept as typed
             }
             Run(start =>
             {
                 Call(start, "btnSearch_Click", null, EventArgs.Empty);
                 var search = Get<panel_search_car>(start, "panelSearchCar");
                 var list = Get<DataGridView>(search, "listSearched");
-                Assert.Equal(2, list.Rows.Count);
-                foreach (string key in new[] { "500", "佐藤" })
+                Assert.Equal(3, list.Rows.Count);
+                foreach (string key in new[] { "500", "Tanaka", "佐藤" })
                 {
                     Get<TextBoxUserControl>(search, "searchbox").itextbox.Text = key;
                     Call(search, "btnSearch_Click", null, EventArgs.Empty);
@@ -201,6 +234,44 @@ namespace fenmevik.Tests
             Assert.Contains("保存しました", Assert.Single(messages));
             using (kksdb db = new kksdb())
                 Assert.Equal("山田太郎", db.find_by_car_number("品川３００あ１２３４").kname);
+        }
+
+        // 選択診断履歴削除: a tap toggles a report's tick (a finished one is ticked at load), the header ticks and
+        // unticks all; the one report ticked, focus then on the button, is deleted after the confirmation
+        [Fact]
+        public void CarCardDeletesTheTickedReport()
+        {
+            fenmevik_car car;
+            using (kksdb db = new kksdb())
+            {
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+                car = db.find_by_car_number("品川３００あ１２３４");
+                foreach (string yome in new[] { "車検", "点検" })
+                    db.insert_report_temp(new fenmevik_report(0, car.seq.ToString(), "0", car.number_car, "0", "0", yome, "", "", "", "", ""));
+                fenmevik_report done = db.read_report_all(car.seq.ToString(), "0").Single(r => r.yome == "車検");
+                done.flag_delete = "1";
+                var none = new List<fenmevik_report1_list>();
+                db.update_report(done, db.read_report1_by_seq(done.report1), none, none, none, db.read_report2_by_seq(done.report2));
+            }
+            Run(start =>
+            {
+                SindanContext.GetCurrentContext().openCar(car);
+                Form card = Shown();
+                var list = Get<ipanel_datalist_vehicle_report>(card, "listReport");
+                int finished = list.GetCheckedIndex().Single();
+                Click(list, 0, finished);
+                Assert.Empty(list.GetCheckedIndex());
+                Click(list, 0, -1);
+                Assert.Equal(new[] { 0, 1 }, list.GetCheckedIndex());
+                Click(list, 0, -1);
+                Assert.Empty(list.GetCheckedIndex());
+                Click(list, 0, 1 - finished);
+                Get<Button>(card, "btnDeleteReport").Focus();
+                Call(card, "BtnDeleteReport_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("削除されます", Assert.Single(messages));
+            using (kksdb db = new kksdb())
+                Assert.Equal("車検", db.read_report_all(car.seq.ToString(), "0").Single().yome);
         }
 
         // バックアップ・復元: a backup to a chosen folder, a car added afterwards is gone after the restore

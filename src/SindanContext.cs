@@ -129,6 +129,9 @@ namespace fenmevik
             MainForm.Hide();
             MainForm = form;
             MainForm.Show();
+            // Mono leaves a form disabled when a modal dialog that disabled it was hidden (a blank
+            // report taking its car) while the form itself was hidden.
+            MainForm.Enabled = true;
         }
 
         public void closeForm(Form form)

@@ -94,6 +94,7 @@ namespace fenmevik.Common
             reloadHeader();
             CellPainting += ipanel_datalist_engine_CellPainting;
             CellClick += ipanel_datalist_engine_CellClick;
+            ColumnHeaderMouseClick += ipanel_datalist_engine_ColumnHeaderMouseClick;
             RowTemplate.MinimumHeight = Program.GetDpiHeight(37);
             RowTemplate.Height = Program.GetDpiHeight(37);
             // The item column shrinks while the vertical scrollbar is shown, so the total width
@@ -130,22 +131,25 @@ namespace fenmevik.Common
 
         }
 
-        private void ipanel_datalist_engine_CellClick(object sender, DataGridViewCellEventArgs e)
+        private void ipanel_datalist_engine_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             // A header click on column 0 toggles every row; after SetCheckAll or SetUncheckAll has
-            // run, the header checkbox is redrawn.
-            if (e.RowIndex == -1) //header
+            // run, the header checkbox is redrawn. It is taken from ColumnHeaderMouseClick, which
+            // both .NET and Mono raise: Mono raises no CellClick for the header row.
+            if (e.ColumnIndex == 0)
             {
-                if (e.ColumnIndex == 0)
-                {
-                    if (checkedAll)
-                        SetUncheckAll();
-                    else
-                        SetCheckAll();
-                    InvalidateCell(0, -1);
-                }
+                if (checkedAll)
+                    SetUncheckAll();
+                else
+                    SetCheckAll();
+                InvalidateCell(0, -1);
             }
-            else //item
+        }
+
+        private void ipanel_datalist_engine_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            // Header clicks are left to ColumnHeaderMouseClick.
+            if (e.RowIndex != -1) //item
             {
                 if (e.ColumnIndex == 0)
                 {

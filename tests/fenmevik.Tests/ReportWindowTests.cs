@@ -245,6 +245,40 @@ namespace fenmevik.Tests
                 Assert.Empty(db.read_report_all(car.seq.ToString(), "0"));
         }
 
+        // The recorded-data list's header box, clicked as Mono delivers it (no CellClick for the header row),
+        // ticks every item into the report and a second click clears them; each save updates the one report
+        [Fact]
+        public void RecordedDataHeaderBoxSelectsAndClearsAllItems()
+        {
+            fenmevik_car car;
+            using (kksdb db = new kksdb())
+            {
+                db.insert_car(new fenmevik_car(0, "品川３００あ５５－６６", "2020", "4", "トヨタ", "", "", "", "", "", "2026", "3", "31",
+                    "森", "", "", "", "", "", "", "", "", "", ""));
+                car = db.find_by_car_number("品川３００あ５５－６６");
+            }
+            var carinfo = new window_carinfo_0_1_02(null);
+            Program.currentTopForm = carinfo;
+            carinfo.init_database(car, new List<fenmevik_user>(), new List<fenmevik_report>());
+            files.Enqueue(WriteG2R(Path.Combine(Data.PathG2RFolder(), "rec.GTR"), new[] { "車速", "回転数", "水温" },
+                new[] { new[] { "10", "800", "80" }, new[] { "20", "1500", "85" }, new[] { "30", "2500", "90" } }, 1));
+            var saved = new List<string>();
+            Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
+            {
+                Get<itab>(w, "tab").SelectTab(1);
+                Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                var engine = Get<ipanel_datalist_engine>(w, "listEngine");
+                foreach (int i in new[] { 1, 2 })
+                {
+                    Click(engine, 0, -1);
+                    Call(w, "btnSave_Click", null, EventArgs.Empty);
+                    using (kksdb db = new kksdb())
+                        saved.Add(db.read_report2_by_seq(db.read_report_all(car.seq.ToString(), "0").Single().report2).list_index);
+                }
+            });
+            Assert.Equal(new[] { "0,1,2", "" }, saved);
+        }
+
         // A V1 recording (.G2R, first byte 'Z') is read, not refused as unsupported
         [Fact]
         public void G2RVersion1IsRecognisedByItsExtension()

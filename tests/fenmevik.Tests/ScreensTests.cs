@@ -103,7 +103,7 @@ namespace fenmevik.Tests
                             {
                                 try { steps2((window_report_0_1_02)top); }
                                 catch (Exception ex) { error = ex; }
-                                top.Close();
+                                if (top.Visible) top.Close();  // a report hidden by its steps has ended its modal loop
                             }));
                         }
                         else if (!started && top is window_start_0_1_02)
@@ -186,6 +186,31 @@ namespace fenmevik.Tests
             string message = Assert.Single(messages);
             Assert.Contains("「品川３００あ１２３４」は既に登録", message);
             Assert.DoesNotContain("予期しない", message);
+        }
+
+        // 新規レポート作成 → 車検証検索 → a car (the report window hidden while modal) → the car card → home: the
+        // start screen is usable and opens a report again
+        [Fact]
+        public void BlankReportTakesItsCarFromTheSearchAndTheStartScreenWorksAfterwards()
+        {
+            using (kksdb db = new kksdb())
+                db.insert_car(Car("品川３００あ１２３４", "山田", "0312345678"));
+            bool again = false;
+            reportSteps = w =>
+            {
+                Call(w, "BtnCarSearch_Click", null, EventArgs.Empty);
+                Call(Get<panel_search_car>(w, "panelSearchCar"), "listSearched_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+            };
+            Run(start =>
+            {
+                Call(start, "BtnNewReport_Click", null, EventArgs.Empty);
+                Assert.IsType<window_carinfo_0_1_02>(Shown());
+                SindanContext.GetCurrentContext().changeToIndex();
+                Assert.True(start.Enabled);
+                reportSteps = w => again = true;
+                Call(start, "BtnNewReport_Click", null, EventArgs.Empty);
+            });
+            Assert.True(again);
         }
 
         // 車両検索: all cars at first, then by plate (typed half-width) and by customer name (also one stored

@@ -934,7 +934,7 @@ namespace fenmevik
 
             OpenFileDialog ofd = new OpenFileDialog();
 
-            ofd.InitialDirectory = @"c:\";
+            ofd.InitialDirectory = fenmevik.Common.Data.MapPath(@"c:\");
 
             // Bitmapファイル(*.png,*.jpg,*.jpeg)|*.png;*.jpg;*.jpeg，すべてのファイル(*.*)|*.*
             ofd.Filter = Resources.FILTER_LOAD_LOGO;

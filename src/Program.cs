@@ -524,6 +524,8 @@ namespace fenmevik
             DmoFlipRegister();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // .NET's exception dialog for an uncaught exception: Mono shows none off Windows and ends the program.
+            Application.ThreadException += (s, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); };
             UpdateModeFromRegistry();
 
             // チェック表示

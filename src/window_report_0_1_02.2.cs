@@ -211,6 +211,7 @@ namespace fenmevik {
             // restore.
             tempimgpass[nowimg - 1] = image[nowimg - 1].ImageLocation;
             image[nowimg - 1].ImageLocation = "";
+            image[nowimg - 1].Image = null;  // Mono keeps showing the picture when ImageLocation is cleared
         }
         private void DELCOM () {
             // The same single-level undo applies here: the text is kept for REVCOM.

@@ -12,7 +12,8 @@ namespace fenmevik.Common
     internal class icombobox2 : ipanel
     {
         private itextbox text = new itextbox();
-        public ListBox list = new ListBox();
+        // The window colour of .NET's ListBox: Mono's takes its parent's, the black popup panel's.
+        public ListBox list = new ListBox { BackColor = SystemColors.Window };
 
         public delegate void TextChangedHandler(object sender, System.EventArgs e);
 

@@ -146,12 +146,13 @@ namespace fenmevik.Common
         }
         private void BtnMinimized_Click(object sender, EventArgs e)
         { 
-            Form.ActiveForm.WindowState = FormWindowState.Minimized;
+            // The title bar's own form: Form.ActiveForm is null under Mono when no window manager runs.
+            FindForm().WindowState = FormWindowState.Minimized;
             if(fenmevik_print_report.printview ==true)
             {//미리보기 창에서 뒤에 가리는거 방지
                 try
                 {
-                    Form.ActiveForm.Hide();
+                    FindForm().Hide();
                 }
                 catch(Exception)
                 {}

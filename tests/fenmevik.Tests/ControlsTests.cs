@@ -58,6 +58,18 @@ namespace fenmevik.Tests
             Assert.Equal(new[] { 2, 11 }, statuses);
         }
 
+        // The title bar's minimise button with no active form (Mono without a window manager) minimises its own form
+        [Fact]
+        public void MinimiseWithNoActiveFormMinimisesTheTitleBarsForm()
+        {
+            var title = new ipanel_title("t", null, false, false, false, false, true);
+            var form = new Form();
+            form.Controls.Add(title);
+            Assert.Null(Form.ActiveForm);
+            typeof(ipanel_title).GetMethod("BtnMinimized_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(title, new object[] { null, null });
+            Assert.Equal(FormWindowState.Minimized, form.WindowState);
+        }
+
         [Fact]
         public void DiagReportComboBox1ListsAndSelects()
         {

@@ -213,6 +213,21 @@ namespace fenmevik.Tests
             Assert.True(again);
         }
 
+        // 新規車両登録 on the black popup panel: the maker list shown there keeps the window colour (readable)
+        [Fact]
+        public void MakerListOnThePopupPanelIsReadable()
+        {
+            Program.currentTopForm = null;
+            Run(start =>
+            {
+                Call(start, "btnRegister_Click", null, EventArgs.Empty);
+                var maker = Get<icombobox2>(Get<panel_add_car>(start, "panelAddCar"), "maker");
+                Call(maker, "showListBox");
+                Assert.IsType<ipanel_popup>(maker.list.Parent);
+                Assert.Equal(System.Drawing.SystemColors.Window, maker.list.BackColor);
+            });
+        }
+
         // 車両検索: all cars at first, then by plate (typed half-width) and by customer name (also one stored
         // half-width, as typed); a row opens the car card
         [Fact]

@@ -153,12 +153,9 @@ namespace fenmevik.Tests
             Assert.DoesNotContain(messages, m => m.StartsWith("unexpected"));
         }
 
-        // Report kept for the registered car: a new report from the car-info screen with DTC rows,
-        // recorded data at a chosen frame and a photo with a comment, saved, read back, finished, deleted.
-        [Fact]
-        public void ReportForRegisteredCarIsSavedReadBackFinishedAndDeleted()
+        /// <summary>A registered car's car-info screen, as the program opens it.</summary>
+        private static window_carinfo_0_1_02 CarInfo(out fenmevik_car car)
         {
-            fenmevik_car car;
             using (kksdb db = new kksdb())
             {
                 db.insert_car(new fenmevik_car(0, "品川３００あ１２－３４", "2020", "4", "トヨタ", "ABC-123", "ZVW50", "2ZR", "", "", "2026", "3", "31",
@@ -168,6 +165,16 @@ namespace fenmevik.Tests
             var carinfo = new window_carinfo_0_1_02(null);
             Program.currentTopForm = carinfo;  // the maker combo's list goes on the top form
             carinfo.init_database(car, new List<fenmevik_user>(), new List<fenmevik_report>());
+            return carinfo;
+        }
+
+        // Report kept for the registered car: a new report from the car-info screen with DTC rows,
+        // recorded data at a chosen frame and a photo with a comment, saved, read back, finished, deleted.
+        [Fact]
+        public void ReportForRegisteredCarIsSavedReadBackFinishedAndDeleted()
+        {
+            fenmevik_car car;
+            var carinfo = CarInfo(out car);
 
             // DTC exports of the device software (the tablet's first line is a header)
             string dtc = Data.PathDTCFolder();
@@ -251,15 +258,7 @@ namespace fenmevik.Tests
         public void RecordedDataHeaderBoxSelectsAndClearsAllItems()
         {
             fenmevik_car car;
-            using (kksdb db = new kksdb())
-            {
-                db.insert_car(new fenmevik_car(0, "品川３００あ５５－６６", "2020", "4", "トヨタ", "", "", "", "", "", "2026", "3", "31",
-                    "森", "", "", "", "", "", "", "", "", "", ""));
-                car = db.find_by_car_number("品川３００あ５５－６６");
-            }
-            var carinfo = new window_carinfo_0_1_02(null);
-            Program.currentTopForm = carinfo;
-            carinfo.init_database(car, new List<fenmevik_user>(), new List<fenmevik_report>());
+            var carinfo = CarInfo(out car);
             files.Enqueue(WriteG2R(Path.Combine(Data.PathG2RFolder(), "rec.GTR"), new[] { "車速", "回転数", "水温" },
                 new[] { new[] { "10", "800", "80" }, new[] { "20", "1500", "85" }, new[] { "30", "2500", "90" } }, 1));
             var saved = new List<string>();

@@ -66,7 +66,7 @@ namespace fenmevik.Tests
             var form = new Form();
             form.Controls.Add(title);
             Assert.Null(Form.ActiveForm);
-            typeof(ipanel_title).GetMethod("BtnMinimized_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(title, new object[] { null, null });
+            TestDrive.Call(title, "BtnMinimized_Click", null, System.EventArgs.Empty);
             Assert.Equal(FormWindowState.Minimized, form.WindowState);
         }
 

@@ -38,6 +38,7 @@ namespace fenmevik.Tests
         public void Dispose()
         {
             Program.endoscope = false;
+            Program.currentTopForm = null;  // set by CarInfo
             TestDrive.Remove(drive);
         }
 

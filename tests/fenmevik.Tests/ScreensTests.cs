@@ -217,7 +217,6 @@ namespace fenmevik.Tests
         [Fact]
         public void MakerListOnThePopupPanelIsReadable()
         {
-            Program.currentTopForm = null;
             Run(start =>
             {
                 Call(start, "btnRegister_Click", null, EventArgs.Empty);

@@ -106,7 +106,7 @@ namespace fenmevik
         //診断項目名
         public static String[] SindanSystem = { "パワートレイン", "シャーシ", "ボディ", "その他" };
         //テーブル--------------------
-        public static String[,] Sindan_Kigou = { { "〇", "良好", "良好です。" }, { "△", "検査必要", "エラーコードが検出されました。" } };
+        public static String[,] Sindan_Kigou = { { "〇", "良好", "良好です。" }, { "△", "検査必要", "エラーコードが検出されました。" }, { "✕", "NG", "NGです。" } };
         /// <summary>
         /// Each row holds an inspection item name and a note template, where blanks are shown as
         /// underscores.

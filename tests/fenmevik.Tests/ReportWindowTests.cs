@@ -279,6 +279,28 @@ namespace fenmevik.Tests
             Assert.Equal(new[] { "0,1,2", "" }, saved);
         }
 
+        // A DTC row set to ✕ (NG) in its status combo opens in the edit panel with verdict 2, and 修正 keeps it
+        [Fact]
+        public void NgRowOpensInTheEditPanelAndIsKeptByItsSave()
+        {
+            fenmevik_car car;
+            var carinfo = CarInfo(out car);
+            files.Enqueue(Write(Path.Combine(Data.PathDTCFolder(), "DTC_1.txt"), "code;text;remark\nP0300;失火;エンジン\n"));
+            Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
+            {
+                Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                var list = Get<ipanel_list_sindan>(w, "listSindan");
+                Get<List<Common.OriginalControl.DiagReportComboBox>>(list, "listDiagComboBoxStatus")[0].imagedComboBox.SelectedIndex = 2;
+                Call(list, "Control_MouseDoubleClick", Get<List<Label>>(list, "listError")[0], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                var panel = Get<panel_system>(w, "panelSystem");
+                Assert.Equal(2, Get<icombobox>(panel, "boxOK").SelectedIndex);
+                Call(panel, "btnSave_Click", null, EventArgs.Empty);
+                Assert.Equal("2", Get<List<fenmevik_report1_list>>(w, "listCurrent")[0].ok);
+                Assert.Equal("NG", w.labelP_GroupStatus.Text);
+            });
+            Assert.Contains(messages, m => m.Contains("修正しました"));
+        }
+
         // A V1 recording (.G2R, first byte 'Z') is read, not refused as unsupported
         [Fact]
         public void G2RVersion1IsRecognisedByItsExtension()

@@ -283,8 +283,7 @@ namespace fenmevik.Tests
         [Fact]
         public void NgRowOpensInTheEditPanelAndIsKeptByItsSave()
         {
-            fenmevik_car car;
-            var carinfo = CarInfo(out car);
+            var carinfo = CarInfo(out _);
             files.Enqueue(Write(Path.Combine(Data.PathDTCFolder(), "DTC_1.txt"), "code;text;remark\nP0300;失火;エンジン\n"));
             Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
             {

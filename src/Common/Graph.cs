@@ -115,20 +115,22 @@ namespace fenmevik.Common
         /// </summary>
         public GText_SystemSearch(string path)
         {
-            StreamReader reader = new StreamReader(path, Encoding.Unicode);
-            fileInfo = new FileInfo(path);
-            listSystem = new List<string>();
-            listCount = new List<int>();
-            string one_line = reader.ReadLine();
-            while (one_line != null)
+            using (StreamReader reader = new StreamReader(path, Encoding.Unicode))
             {
-                string[] onetemp = one_line.Split(';');
-                listSystem.Add(onetemp[0]);
-                listCount.Add(Int32.Parse(onetemp[1]));
-                // Negative counts are stored in listCount but left out of count_total, so the
-                // total sums only positive counts.
-                if (Int32.Parse(onetemp[1]) > 0) count_total += Int32.Parse(onetemp[1]);
-                one_line = reader.ReadLine();
+                fileInfo = new FileInfo(path);
+                listSystem = new List<string>();
+                listCount = new List<int>();
+                string one_line = reader.ReadLine();
+                while (one_line != null)
+                {
+                    string[] onetemp = one_line.Split(';');
+                    listSystem.Add(onetemp[0]);
+                    listCount.Add(Int32.Parse(onetemp[1]));
+                    // Negative counts are stored in listCount but left out of count_total, so the
+                    // total sums only positive counts.
+                    if (Int32.Parse(onetemp[1]) > 0) count_total += Int32.Parse(onetemp[1]);
+                    one_line = reader.ReadLine();
+                }
             }
         }
     }

@@ -41,10 +41,10 @@ namespace fenmevik.Common
 
             // A missing layout value reads as 0 (text), and a missing docked state reads as 1, so
             // absence counts as docked.
-            Int32 n_keyboarLayoutPreference = (Int32)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0);
+            Int32 n_keyboarLayoutPreference = (Int32)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0) ?? 0);
             bool isNumericKeyboard = n_keyboarLayoutPreference == 1;
 
-            int n_edgedTargetDockedState = (int)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1);
+            int n_edgedTargetDockedState = (int)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1) ?? 1);
             bool isNotDocked = n_edgedTargetDockedState == 0;
 
                 if (!isNumericKeyboard)
@@ -78,10 +78,10 @@ namespace fenmevik.Common
         /// </summary>
         public static void ShowNormalPad()
         {
-            Int32 n_keyboarLayoutPreference = (Int32)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0);
+            Int32 n_keyboarLayoutPreference = (Int32)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0) ?? 0);
             bool isNumericKeyboard = n_keyboarLayoutPreference == 1;
 
-            int n_edgedTargetDockedState = (int)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1);
+            int n_edgedTargetDockedState = (int)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1) ?? 1);
             bool isNotDocked = n_edgedTargetDockedState == 0;
 
                 if (isNumericKeyboard)
@@ -118,10 +118,10 @@ namespace fenmevik.Common
             if (isVisible)
             {
 
-                Int32 n_keyboarLayoutPreference = (Int32)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0);
+                Int32 n_keyboarLayoutPreference = (Int32)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "KeyboardLayoutPreference", 0) ?? 0);
                 bool isNumericKeyboard = n_keyboarLayoutPreference == 1;
 
-                int n_edgedTargetDockedState = (int)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1);
+                int n_edgedTargetDockedState = (int)(Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\TabletTip\\1.7", "EdgeTargetDockedState", 1) ?? 1);
                 bool isNotDocked = n_edgedTargetDockedState == 0;
 
                 if (numericKeyboard && !isNumericKeyboard)

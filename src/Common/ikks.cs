@@ -606,6 +606,7 @@ namespace fenmevik.Common
 
             borderpane.BackColor = Color.White;
             //コントロールの追加
+            borderpane.Controls.Add(list);
             this.Controls.Add(borderpane);
             this.SizeChanged += icustomlist2_SizeChanged;
         }

@@ -488,7 +488,7 @@ namespace fenmevik.Common
 			viewTitle.Size = new Size(newSize.Width + plusWidth, viewTitle.Height);
 			lblTitle.Size = new Size(newSize.Width + plusWidth, viewTitle.Height);
 			// メッセージ部のレイアウト再調整
-			lblMessage.Size = new Size(this.Size.Width - (BorderWidth + Program.GetDpiWidth(Margin)) * 2, newSize.Height + plusHeight);
+			lblMessage.Size = new Size(newSize.Width + plusWidth - (BorderWidth + Program.GetDpiWidth(Margin)) * 2, newSize.Height + plusHeight);
 			// ボタン部のレイアウト再調整 (viewbuttons.Location, viewbuttons.Sizeの再調整)
 			viewButtons.Size = new Size(newSize.Width + plusWidth, Program.GetDpiHeight(DEFAULT_BUTTONS_HEIGHT));
 

@@ -88,6 +88,9 @@ namespace fenmevik.Common
             ref GESTUREINFO lGesture// ジェスチャ情報オブジェクト
             );
 
+        [DllImport("user32")]
+        private static extern bool CloseGestureInfoHandle(IntPtr hGesture);
+
         /// <summary>
         /// Message number for WM_GESTURE, matched against m.Msg in WndProc.
         /// </summary>
@@ -150,6 +153,7 @@ namespace fenmevik.Common
                                 _ptSecond.Y = (int)gi.ptsLocation.y;
                                 _ptSecond = PointToClient(_ptSecond);
                                 VerticalScroll(ref _ptFirst, _ptSecond, true);
+                                CloseGestureInfoHandle(m.LParam);
                                 // Pan updates return before base.WndProc, so the default gesture
                                 // handling does not also act on them; a begin message still
                                 // reaches the base.
@@ -202,7 +206,7 @@ namespace fenmevik.Common
                     if ((FirstDisplayedScrollingRowIndex +
                          this.DisplayedRowCount(false)) < Rows.Count)
                     {
-                        FirstDisplayedScrollingRowIndex += num_scroll;
+                        FirstDisplayedScrollingRowIndex = Math.Min(FirstDisplayedScrollingRowIndex + num_scroll, Rows.Count - 1);
                         // The anchor moves only after at least one whole row has scrolled, so
                         // small movements accumulate until they reach a row height.
                         if (num_scroll > 0)

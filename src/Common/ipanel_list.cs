@@ -80,6 +80,18 @@ namespace fenmevik.Common
         public virtual void Clear()
         {
             this.index_selected = -1;
+            if (this.btnDelete != null)
+            {
+                this.btnDelete.Parent = null;
+            }
+            if (this.btnDisplay != null)
+            {
+                this.btnDisplay.Parent = null;
+            }
+            foreach (Control basePanel in this.listBase)
+            {
+                basePanel.Dispose();
+            }
             this.listBase.Clear();
             this.listFlow.Clear();
             this.listControl.Clear();
@@ -386,7 +398,7 @@ namespace fenmevik.Common
                 }
                 else if (((buttonTop + buttonHeight) - Program.GetDpiHeight(4)) >= (height - Program.GetDpiHeight(4)))
                 {
-                    this.panelScrollButton.Location = new Point(Program.GetDpiWidth(2f), ((int) height) - Program.GetDpiWidth(4f));
+                    this.panelScrollButton.Location = new Point(Program.GetDpiWidth(2f), ((int) height) - buttonHeight);
                 }
                 else
                 {

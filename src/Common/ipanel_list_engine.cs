@@ -1011,19 +1011,19 @@ namespace fenmevik.Common
       labelVal.Text = val;
 
       // 最小
-      if (TextRenderer.MeasureText(min, labelMin.Font, labelMin.Size).Width > labelMin.Size.Width)
+      if (TextRenderer.MeasureText(min, FONT_LABEL, labelMin.Size).Width > labelMin.Size.Width)
         labelMin.Font = FONT_LABEL_SMALL;
       else
         labelMin.Font = FONT_LABEL;
 
       // 最大
-      if (TextRenderer.MeasureText(max, labelMax.Font, labelMax.Size).Width > labelMax.Size.Width)
+      if (TextRenderer.MeasureText(max, FONT_LABEL, labelMax.Size).Width > labelMax.Size.Width)
         labelMax.Font = FONT_LABEL_SMALL;
       else
         labelMax.Font = FONT_LABEL;
 
       // 値
-      if (TextRenderer.MeasureText(val, labelVal.Font, labelVal.Size).Width > labelVal.Size.Width)
+      if (TextRenderer.MeasureText(val, FONT_LABEL, labelVal.Size).Width > labelVal.Size.Width)
         labelVal.Font = FONT_LABEL_SMALL;
       else
         labelVal.Font = FONT_LABEL;

@@ -627,7 +627,7 @@ namespace fenmevik.Common
             // the text is wider than the label, the smaller font is used; otherwise the normal
             // font is restored, because an earlier long value may have left the label shrunk.
             listValue.Text = val;
-            Size measureText = TextRenderer.MeasureText(val, listValue.Font, listValue.Size);
+            Size measureText = TextRenderer.MeasureText(val, FONT_LABEL, listValue.Size);
             if (measureText.Width > listValue.Size.Width)
             {
                 listValue.Font = FONT_LABEL_SMALL;

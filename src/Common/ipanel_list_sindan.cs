@@ -335,6 +335,15 @@ namespace fenmevik.Common
 		/// </summary>
 		public void RemoveAt(int index)
 		{
+			if (index == this.index_selected)
+			{
+				DeselectItem(index);
+			}
+			else if (index < this.index_selected)
+			{
+				this.index_selected--;
+			}
+
 			Control control = listBase[index];
 			// The panel is only hidden, not removed from Content.Controls.
 			control.Hide();

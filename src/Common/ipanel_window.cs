@@ -189,9 +189,9 @@ namespace fenmevik.Common
         /// </summary>
         private void ResizingTitleLabel()
         {
-            // On resize the label's top is set to its own height, not to the title strip height
-            // minus the label height as in the constructor.
-            this.labelTitle.Location = new Point(this.Width / 2 - this.labelTitle.Width / 2, this.labelTitle.Height);
+            // On resize the label's top is set to the title strip height minus the label height,
+            // as in the constructor.
+            this.labelTitle.Location = new Point(this.Width / 2 - this.labelTitle.Width / 2, this.panelTitle.Height - this.labelTitle.Height);
         }
 
         /// <summary>

@@ -70,9 +70,7 @@ namespace fenmevik.Common
 
         public ibutton AddColorButton(Size size, String title, Font fontTitle, Color colorTitle, Color colorNormal, Color colorHover, Color colorPress)
         {
-            // This overload takes normal, hover and press colours but builds the button only with
-            // LightGray.
-            ibutton btn = new ibutton(size, Color.LightGray);
+            ibutton btn = new ibutton(size, colorNormal, colorHover, colorPress);
 
             btn.Text = title;
             btn.Font = fontTitle;

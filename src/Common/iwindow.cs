@@ -94,9 +94,12 @@ namespace fenmevik.Common
         public void HideTitle()
         {
             this.viewTitle.Hide();
-            // tablePane is not set anywhere in this class, so it must be assigned before this is
-            // called.
-            this.tablePane.RowStyles[0].Height = 0;
+            // tablePane is not set anywhere in this class, so its row is collapsed only when it
+            // exists.
+            if (this.tablePane != null)
+            {
+                this.tablePane.RowStyles[0].Height = 0;
+            }
         }
 
         /// <summary>

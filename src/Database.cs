@@ -83,6 +83,8 @@ namespace fenmevik
             // Ok is the default, so cases that only set a value on failure, such as SaveCarInfo,
             // report Ok on success.
             job.ret = LogicalReturn.Ok;
+            try
+            {
             switch (job.job)
             {
                 //*목록 갖고 오기*//
@@ -413,6 +415,11 @@ namespace fenmevik
                         }
                     }
                     break;
+            }
+            }
+            catch (Exception)
+            {
+                bSuccess = false;
             }
             // The flag is cleared before the UI callback runs, so a listener handling
             // WhenFinishedJob can start the next job right away.

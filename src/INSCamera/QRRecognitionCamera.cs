@@ -319,6 +319,8 @@ namespace INSCamera
                         // both decoders read Scan0, and they are released only after decoding.
                         BitmapData bitmapData = 
                             bmpCapture.LockBits(bmpCaptureRect, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                        try
+                        {
 
                         // xRatio and yRatio are passed so the returned corner points come back in
                         // preview coordinates for drawing.
@@ -442,7 +444,11 @@ namespace INSCamera
                                 mCamera.SetCameraFocusManual(nCameraFocuses[nCurrentCameraFocus % nCameraFocuses.Length]);
                             }
                         }
-                        bmpCapture.UnlockBits(bitmapData);
+                        }
+                        finally
+                        {
+                            bmpCapture.UnlockBits(bitmapData);
+                        }
                     }
                     else
                     {

@@ -125,22 +125,26 @@ namespace fenmevik
 
         public int ExcuteReader(string strQuery, CallbackEventHandler Callback)
         {
-            SQLiteCommand dbReaderCommand = this.dbConnection.CreateCommand();
-            dbReaderCommand.CommandText = strQuery;
-
-            SQLiteDataReader reader = dbReaderCommand.ExecuteReader();
-            while (reader.Read())
+            using (SQLiteCommand dbReaderCommand = this.dbConnection.CreateCommand())
             {
-                // With no callback the rows are still stepped through and counted, but DbCallback
-                // discards them.
-                if (Callback != null)
-                    Callback(reader);
-                else
-                    DbCallback(reader);
+                dbReaderCommand.CommandText = strQuery;
+
+                using (SQLiteDataReader reader = dbReaderCommand.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        // With no callback the rows are still stepped through and counted, but DbCallback
+                        // discards them.
+                        if (Callback != null)
+                            Callback(reader);
+                        else
+                            DbCallback(reader);
+                    }
+
+                    // StepCount tells how many rows were read, e.g. 3 for a query returning three rows.
+                    return reader.StepCount;
+                }
             }
-            
-            // StepCount tells how many rows were read, e.g. 3 for a query returning three rows.
-            return reader.StepCount;
         }
 
         public int Select(string strSelect, CallbackEventHandler Callback) 
@@ -148,16 +152,18 @@ namespace fenmevik
             // "Select " is prepended, so strSelect starts at the column list, e.g. "* FROM car"
             // becomes "Select * FROM car".
             this.dbCommand.CommandText = "Select " + strSelect;
-            SQLiteDataReader reader = dbCommand.ExecuteReader();
-            while (reader.Read())
+            using (SQLiteDataReader reader = dbCommand.ExecuteReader())
             {
-                if (Callback != null)
-                    Callback(reader);
-                else
-                    DbCallback(reader);
-            }
+                while (reader.Read())
+                {
+                    if (Callback != null)
+                        Callback(reader);
+                    else
+                        DbCallback(reader);
+                }
 
-            return reader.StepCount;
+                return reader.StepCount;
+            }
         }
     }
 }

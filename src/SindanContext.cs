@@ -308,6 +308,7 @@ namespace fenmevik
             {
                 bgrdParent.Controls.Remove(control);
             }
+            blackBackgroundUsed = false;
         }
 
         /// <summary>

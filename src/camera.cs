@@ -845,14 +845,18 @@ namespace fenmevik
 			hr = graphBuilder.Connect(pSmpOut, pOut2);
 			DsError.ThrowExceptionForHR(hr);
 
-			// Requires the source to expose IAMCameraControl. Otherwise the cast gives null and
-			// the call throws.
+			// Sets the focus only when the source exposes IAMCameraControl. Otherwise the call
+			// does nothing.
 			SetCameraFocusManual(300);
 		}
 
 		public void SetCameraFocusManual(int nFocusLength)
 		{
 			IAMCameraControl pAMCameraControl = ibfSource as IAMCameraControl;
+			if (pAMCameraControl == null)
+			{
+				return;
+			}
 
 			int min = 1000;
 			int max = -1000;

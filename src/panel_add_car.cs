@@ -520,7 +520,7 @@ namespace fenmevik
 		/// </summary>
 		private void QRCodeCaptured(object state, bool timedOut)
 		{
-			GetLastQrCapturedInfo();
+			this.BeginInvoke(new MethodInvoker(delegate { GetLastQrCapturedInfo(); }));
 		}
 
 		private void btnFromCamera_Click(object sender, EventArgs e)

@@ -540,6 +540,8 @@ namespace fenmevik
                 {
                     imessage msg = new imessage("", "会社情報が読取れませんでした。", imessage.iIMessageButtons.OK);
                     msg.ShowDialog();
+                    btnSaveCompany.Hide();
+                    btnCancelCompany.Hide();
                     return;
                 }
 
@@ -847,6 +849,7 @@ namespace fenmevik
                             msg.ShowDialog();
                             return false;
                         }
+                        using (fs)
                         using (MemoryStream mStream = new MemoryStream())
                         {
                             // Each file is read fully into memory before it is written to its
@@ -885,6 +888,7 @@ namespace fenmevik
                                     msg.ShowDialog();
                                     return false;
                                 }
+                                using (f)
                                 using (MemoryStream mStream = new MemoryStream())
                                 {
                                     f.CopyTo(mStream);
@@ -915,6 +919,7 @@ namespace fenmevik
                             msg.ShowDialog();
                             return false;
                         }
+                        using (fs1)
                         using (MemoryStream mStream = new MemoryStream())
                         {
                             fs1.CopyTo(mStream);
@@ -959,7 +964,8 @@ namespace fenmevik
 
         private void btnCancelCompany_Click(object sender, EventArgs e)
         {
-            resetCompanyToScreen();
+            if (this.company != null)
+                resetCompanyToScreen();
             btnSaveCompany.Hide();
             btnCancelCompany.Hide();
         }

@@ -101,6 +101,10 @@ namespace fenmevik
         fenmevik_report1 report;
         fenmevik_report1_list data;
 
+        /* System name and verdict currently counted for the entry being edited */
+        private string countedName;
+        private int countedOK;
+
         /* list */
         private List<fenmevik_report1_list> list;
         private List<string> listCode;
@@ -269,7 +273,7 @@ namespace fenmevik
         /// <summary>
         /// The verdict index is read from data.ok as text, so data.ok must be a non-negative
         /// integer below the number of verdict items. Otherwise int.Parse or SelectedIndex throws.
-        /// this.data is kept because btnSave_Click needs the entry's old name and verdict to take
+        /// The entry's old name and verdict are recorded because btnSave_Click needs them to take
         /// back its tally.
         /// </summary>
         public void PrepareEditSystem(fenmevik_report1_list data)
@@ -277,6 +281,8 @@ namespace fenmevik
             this.data = data;
             boxName.Enabled = true;
             int ok = int.Parse(data.ok);
+            countedName = data.name;
+            countedOK = ok;
             this.boxOK.SelectedIndex = ok;
             this.boxError.Text = data.error;
             this.boxComment.Text = data.comment;
@@ -414,15 +420,14 @@ namespace fenmevik
             {
                 if (this.SaveSystem != null)
                 {
-                    // Verdict stored before this edit. It is parsed again here instead of reused
-                    // from PrepareEditSystem because data.ok is the source of truth for what was
-                    // counted.
-                    int iOK = int.Parse(data.ok);
+                    // Verdict currently counted for this entry. It starts as data.ok and follows
+                    // each adjustment below, so a repeated click moves only the last count.
+                    int iOK = countedOK;
 
                     // Undo the entry's old contribution first. Each system keeps three counters
                     // indexed by verdict 0, 1, 2. A name outside these five, or a verdict above 2,
                     // is not counted and not subtracted.
-                    switch (data.name)
+                    switch (countedName)
                     {
                         case "パワートレイン":
                             if (iOK == 0)
@@ -573,6 +578,9 @@ namespace fenmevik
                             }
                             break;
                     }
+
+                    countedName = title;
+                    countedOK = ok;
 
                     // The tallies are adjusted before the host saves. A false result keeps the
                     // popup open but does not roll the counters back.

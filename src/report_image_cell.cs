@@ -227,9 +227,11 @@ namespace fenmevik
                     }
                     else
                     {// 흑백 출력
-                        Bitmap bmp1 = new Bitmap(listImage[i].m_Img);
-                        Image bmp2 = MakeGrayscale3(bmp1);
-                        e.Graphics.DrawImage(bmp2, pr);
+                        using (Bitmap bmp1 = new Bitmap(listImage[i].m_Img))
+                        using (Image bmp2 = MakeGrayscale3(bmp1))
+                        {
+                            e.Graphics.DrawImage(bmp2, pr);
+                        }
                     }
                     
                 }

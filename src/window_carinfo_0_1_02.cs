@@ -912,7 +912,7 @@ namespace fenmevik
 
                             try
                             {
-                                add = report3.imgpass;
+                                add = report3.imgpass ?? "";
                                 if (i == 0)
                                 {
                                     // The update flag is taken only from the first image slot.

@@ -776,8 +776,12 @@ namespace fenmevik {
                 }
                 // firstDate is expected as an era letter followed by the year, then '.', then the
                 // month. For example "H15.04" becomes "平成 15年04月". Empty text or text with no '.'
-                // throws here, and the exception is not caught inside this method.
+                // clears the date to an empty string.
                 string [] yearMonthDate = firstDate.Split (new char [] { '.' });
+                if (yearMonthDate.Length < 2 || yearMonthDate [0].Length == 0) {
+                    lastVehicleYears = "";
+                    return true;
+                }
                 string era;
                 switch (yearMonthDate [0] [0]) {
                     case 'M': era = "明治 "; break;

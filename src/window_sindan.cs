@@ -782,8 +782,6 @@ namespace fenmevik
                 {
                     listBackup = new List<fenmevik_report1_list>();
                 }
-                listCurrent.Clear();
-                listBackup.Clear();
                 //システム項目の範囲を超えていたら
                 if (index > 3)
                 {
@@ -931,6 +929,10 @@ namespace fenmevik
                 }
                 index++;
             }
+           if (index >= listUser.Count)
+           {
+                index = -1;
+           }
            boxWho.SelectedIndex = index;
         }
 

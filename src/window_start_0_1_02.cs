@@ -423,10 +423,12 @@ namespace fenmevik
             string strLogoFilePath = kksdb.read_temp_logo_path();
             File.Copy(strOriginalLogoFilePath, strLogoFilePath, true);
 
-            // The stream is closed right after Image.FromStream. The bitmap keeps its reference to
-            // that closed stream.
+            // The image is copied into a new bitmap before the stream is closed, so the bitmap
+            // does not depend on that stream.
             System.IO.FileStream fs = new System.IO.FileStream(strLogoFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read,System.IO.FileShare.Read);
-            Bitmap b = (Bitmap)Image.FromStream(fs);
+            Image imgLogo = Image.FromStream(fs);
+            Bitmap b = new Bitmap(imgLogo);
+            imgLogo.Dispose();
             fs.Close();
 
             rpt_frm.info_print.Date_Report = window_report_0_1_02.textBoxCreatedDate.itextbox.Text;

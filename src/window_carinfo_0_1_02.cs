@@ -810,7 +810,9 @@ namespace fenmevik
             File.Copy(Logo_Path, New_Logo_Path, true);
 
             FileStream fs2 = new FileStream(New_Logo_Path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            Bitmap imageLogo = (Bitmap)Bitmap.FromStream(fs2);
+            Image imgLogo = Image.FromStream(fs2);
+            Bitmap imageLogo = new Bitmap(imgLogo);
+            imgLogo.Dispose();
             fs2.Close();
             window.info_print.Date_Report = DateTime.Today.ToLongDateString();
             window.info_print.Image_Logo = imageLogo;
@@ -1472,7 +1474,9 @@ namespace fenmevik
             // replaces the previous temporary copy before it is read.
             File.Copy(Logo_Path, New_Logo_Path, true);
             FileStream fs = new FileStream(New_Logo_Path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            Bitmap imageLogo = (Bitmap)Bitmap.FromStream(fs);
+            Image imgLogo = Image.FromStream(fs);
+            Bitmap imageLogo = new Bitmap(imgLogo);
+            imgLogo.Dispose();
             fs.Close();
             this.info_print.Date_Report = DateTime.Today.ToLongDateString();
             this.info_print.Image_Logo = imageLogo;

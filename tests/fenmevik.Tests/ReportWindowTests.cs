@@ -279,6 +279,24 @@ namespace fenmevik.Tests
             Assert.Equal(new[] { "0,1,2", "" }, saved);
         }
 
+        // A drag up the recorded-data list longer than the items left below stops at the last item, not past it
+        [Fact]
+        public void LongDragUpTheRecordedDataListStopsAtItsLastItem()
+        {
+            var carinfo = CarInfo(out _);
+            string[] items = Enumerable.Range(1, 12).Select(i => "項目" + i).ToArray();
+            files.Enqueue(WriteG2R(Path.Combine(Data.PathG2RFolder(), "rec.GTR"), items, new[] { items.Select(i => "1").ToArray(), items.Select(i => "2").ToArray() }, 1));
+            Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
+            {
+                Get<itab>(w, "tab").SelectTab(1);
+                Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                var engine = Get<ipanel_datalist_engine>(w, "listEngine");
+                Call(engine, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, engine.Height - 10, 0));
+                Call(engine, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 100, engine.Height - 10 - engine.RowTemplate.Height * 20, 0));
+                Assert.InRange(engine.FirstDisplayedScrollingRowIndex, 0, engine.Rows.Count - 1);
+            });
+        }
+
         // A DTC row set to ✕ (NG) in its status combo opens in the edit panel with verdict 2, and 修正 keeps it
         [Fact]
         public void NgRowOpensInTheEditPanelAndIsKeptByItsSave()

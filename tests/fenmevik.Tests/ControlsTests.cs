@@ -70,6 +70,16 @@ namespace fenmevik.Tests
             Assert.Equal(FormWindowState.Minimized, form.WindowState);
         }
 
+        // A message line wider than the default box (an error with a path) widens the box and the text area with it
+        [Fact]
+        public void LongMessageWidensTheBoxAndItsText()
+        {
+            var msg = new imessage("", "INS QRコードリーダー起動時にエラーが発生しました。\r\n\r\nエラー：Could not find a part of the path \"C:\\Gscan\\INSQRCodeReader\\INSQRCodeReader.exe\".", imessage.iIMessageButtons.OK);
+            Label text = TestDrive.Get<Label>(msg, "lblMessage");
+            Assert.True(msg.Width > Program.GetDpiWidth(msg.DEFAULT_WIDTH));
+            Assert.True(text.Width >= text.PreferredWidth, text.Width + " < " + text.PreferredWidth);
+        }
+
         [Fact]
         public void DiagReportComboBox1ListsAndSelects()
         {

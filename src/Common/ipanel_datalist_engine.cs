@@ -326,7 +326,9 @@ namespace fenmevik.Common
             if (Rows == null || Rows.Count == 0)
                 return;
 
-            foreach (DataGridViewRow row in Rows)
+            // A ListChecked handler may remove the row (the selected list drops a checked item), so
+            // the loop runs over a copy of the rows.
+            foreach (DataGridViewRow row in Rows.Cast<DataGridViewRow>().ToList())
                 SetCheck(Rows.IndexOf(row));
             // ListCheckedALL fires once after all rows have been checked; ListChecked has already
             // fired for each row through SetCheck.

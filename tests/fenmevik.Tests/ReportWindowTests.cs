@@ -279,6 +279,31 @@ namespace fenmevik.Tests
             Assert.Equal(new[] { "0,1,2", "" }, saved);
         }
 
+        // The selected list's header box with an item unticked there drops every item from the report;
+        // an item ticked afterwards is the only one selected
+        [Fact]
+        public void SelectedListHeaderBoxDropsEveryItem()
+        {
+            var carinfo = CarInfo(out _);
+            files.Enqueue(WriteG2R(Path.Combine(Data.PathG2RFolder(), "rec.GTR"), new[] { "車速", "回転数", "水温" },
+                new[] { new[] { "10", "800", "80" }, new[] { "20", "1500", "85" } }, 1));
+            Drive(() => Call(carinfo, "btnAddNew_Click", null, EventArgs.Empty), w =>
+            {
+                Get<itab>(w, "tab").SelectTab(1);
+                Call(w, "BtnFileRead_Click", null, EventArgs.Empty);
+                var engine = Get<ipanel_datalist_engine>(w, "listEngine");
+                var selected = Get<ipanel_datalist_engine>(w, "listSelected");
+                Click(engine, 0, 0);
+                Click(engine, 0, 2);
+                Click(selected, 0, 0);
+                Click(selected, 0, -1);
+                Assert.Equal(0, selected.Rows.Count);
+                Assert.Empty(engine.GetCheckedIndex());
+                Click(engine, 0, 1);
+                Assert.Equal("回転数", selected.DataList().Single().name);
+            });
+        }
+
         // A drag up the recorded-data list longer than the items left below stops at the last item, not past it
         [Fact]
         public void LongDragUpTheRecordedDataListStopsAtItsLastItem()

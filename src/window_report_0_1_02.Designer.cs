@@ -40,145 +40,145 @@ namespace fenmevik
 
 		private void ListSindan_ListInnerButtonDelete(object sender, EventArgs e)
 		{
-			int valueImpl = listSindan.index_selected;
-			if (valueImpl < 0)
+			int index = listSindan.index_selected;
+			if (index < 0)
 			{
 				return;
 			}
-			fenmevik_report1_list fenmevik_report1_list = listCurrent[valueImpl];
-			int num = int.Parse(fenmevik_report1_list.ok);
-			switch (fenmevik_report1_list.name)
+			fenmevik_report1_list row = listCurrent[index];
+			int verdict = int.Parse(row.ok);
+			switch (row.name)
 			{
 			case "パワートレイン":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					P_PassItemTotal--;
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					P_CheckItemTotal--;
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					P_NGItemTotal--;
 				}
 				break;
 			case "シャーシ":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					C_PassItemTotal--;
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					C_CheckItemTotal--;
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					C_NGItemTotal--;
 				}
 				break;
 			case "ボディ":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					B_PassItemTotal--;
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					B_CheckItemTotal--;
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					B_NGItemTotal--;
 				}
 				break;
 			case "その他":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					Other_PassItemTotal--;
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					Other_CheckItemTotal--;
 				}
 				else
 				{
-					if (num == 2)
+					if (verdict == 2)
 					{
 						Other_NGItemTotal--;
 					}
 				}
 				break;
 			}
-			listCurrent.RemoveAt(valueImpl);
-			listSindan.RemoveAt(valueImpl);
+			listCurrent.RemoveAt(index);
+			listSindan.RemoveAt(index);
 			UpdateSystemStatus();
 		}
 
 		public void ItemSystemNameChanged(int index, string name)
 		{
-			fenmevik_report1_list fenmevik_report1_list = listCurrent[index];
+			fenmevik_report1_list row = listCurrent[index];
 			int status = -1;
-			int status2 = -1;
-			if (name != fenmevik_report1_list.name)
+			int groupStatus = -1;
+			if (name != row.name)
 			{
-				int num = int.Parse(fenmevik_report1_list.ok);
-				switch (fenmevik_report1_list.name)
+				int verdict = int.Parse(row.ok);
+				switch (row.name)
 				{
 				case "パワートレイン":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						P_PassItemTotal--;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						P_CheckItemTotal--;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						P_NGItemTotal--;
 					}
 					status = ((P_NGItemTotal > 0) ? 2 : ((P_CheckItemTotal > 0) ? 1 : ((P_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "シャーシ":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						C_PassItemTotal--;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						C_CheckItemTotal--;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						C_NGItemTotal--;
 					}
 					status = ((C_NGItemTotal > 0) ? 2 : ((C_CheckItemTotal > 0) ? 1 : ((C_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "ボディ":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						B_PassItemTotal--;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						B_CheckItemTotal--;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						B_NGItemTotal--;
 					}
 					status = ((B_NGItemTotal > 0) ? 2 : ((B_CheckItemTotal > 0) ? 1 : ((B_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "その他":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						Other_PassItemTotal--;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						Other_CheckItemTotal--;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						Other_NGItemTotal--;
 					}
@@ -188,86 +188,86 @@ namespace fenmevik
 				switch (name)
 				{
 				case "パワートレイン":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						P_PassItemTotal++;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						P_CheckItemTotal++;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						P_NGItemTotal++;
 					}
-					status2 = ((P_NGItemTotal > 0) ? 2 : ((P_CheckItemTotal > 0) ? 1 : ((P_PassItemTotal == 0) ? (-1) : 0)));
+					groupStatus = ((P_NGItemTotal > 0) ? 2 : ((P_CheckItemTotal > 0) ? 1 : ((P_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "シャーシ":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						C_PassItemTotal++;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						C_CheckItemTotal++;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						C_NGItemTotal++;
 					}
-					status2 = ((C_NGItemTotal > 0) ? 2 : ((C_CheckItemTotal > 0) ? 1 : ((C_PassItemTotal == 0) ? (-1) : 0)));
+					groupStatus = ((C_NGItemTotal > 0) ? 2 : ((C_CheckItemTotal > 0) ? 1 : ((C_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "ボディ":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						B_PassItemTotal++;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						B_CheckItemTotal++;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						B_NGItemTotal++;
 					}
-					status2 = ((B_NGItemTotal > 0) ? 2 : ((B_CheckItemTotal > 0) ? 1 : ((B_PassItemTotal == 0) ? (-1) : 0)));
+					groupStatus = ((B_NGItemTotal > 0) ? 2 : ((B_CheckItemTotal > 0) ? 1 : ((B_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				case "その他":
-					if (num == 0)
+					if (verdict == 0)
 					{
 						Other_PassItemTotal++;
 					}
-					else if (num == 1)
+					else if (verdict == 1)
 					{
 						Other_CheckItemTotal++;
 					}
-					else if (num == 2)
+					else if (verdict == 2)
 					{
 						Other_NGItemTotal++;
 					}
-					status2 = ((Other_NGItemTotal > 0) ? 2 : ((Other_CheckItemTotal > 0) ? 1 : ((Other_PassItemTotal == 0) ? (-1) : 0)));
+					groupStatus = ((Other_NGItemTotal > 0) ? 2 : ((Other_CheckItemTotal > 0) ? 1 : ((Other_PassItemTotal == 0) ? (-1) : 0)));
 					break;
 				}
-				InvalidateSystemStatus(fenmevik_report1_list.name, status);
-				InvalidateSystemStatus(name, status2);
-				fenmevik_report1_list.name = name;
+				InvalidateSystemStatus(row.name, status);
+				InvalidateSystemStatus(name, groupStatus);
+				row.name = name;
 				UpdateSystemStatus();
 			}
 		}
 
 		public void SystemItemStatusChanged(int index, int status)
 		{
-			fenmevik_report1_list fenmevik_report1_list = listCurrent[index];
-			int status2 = -1;
-			int num = int.Parse(fenmevik_report1_list.ok);
-			if (status == num)
+			fenmevik_report1_list row = listCurrent[index];
+			int groupStatus = -1;
+			int verdict = int.Parse(row.ok);
+			if (status == verdict)
 			{
 				return;
 			}
-			switch (fenmevik_report1_list.name)
+			switch (row.name)
 			{
 			case "パワートレイン":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					P_PassItemTotal--;
 					switch (status)
@@ -280,7 +280,7 @@ namespace fenmevik
 						break;
 					}
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					P_CheckItemTotal--;
 					switch (status)
@@ -293,7 +293,7 @@ namespace fenmevik
 						break;
 					}
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					P_NGItemTotal--;
 					switch (status)
@@ -306,10 +306,10 @@ namespace fenmevik
 						break;
 					}
 				}
-				status2 = ((P_NGItemTotal > 0) ? 2 : ((P_CheckItemTotal > 0) ? (-1) : ((P_PassItemTotal == 0) ? 1 : 0)));
+				groupStatus = ((P_NGItemTotal > 0) ? 2 : ((P_CheckItemTotal > 0) ? (-1) : ((P_PassItemTotal == 0) ? 1 : 0)));
 				break;
 			case "シャーシ":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					C_PassItemTotal--;
 					if (status == 1)
@@ -321,7 +321,7 @@ namespace fenmevik
 						C_NGItemTotal++;
 					}
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					C_CheckItemTotal--;
 					if (status == 0)
@@ -333,7 +333,7 @@ namespace fenmevik
 						C_NGItemTotal++;
 					}
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					C_NGItemTotal--;
 					if (status == 0)
@@ -345,10 +345,10 @@ namespace fenmevik
 						C_CheckItemTotal++;
 					}
 				}
-				status2 = ((C_NGItemTotal > 0) ? 2 : ((C_CheckItemTotal > 0) ? (-1) : ((C_PassItemTotal == 0) ? 1 : 0)));
+				groupStatus = ((C_NGItemTotal > 0) ? 2 : ((C_CheckItemTotal > 0) ? (-1) : ((C_PassItemTotal == 0) ? 1 : 0)));
 				break;
 			case "ボディ":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					B_PassItemTotal--;
 					if (status == 1)
@@ -360,7 +360,7 @@ namespace fenmevik
 						B_NGItemTotal++;
 					}
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					B_CheckItemTotal--;
 					if (status == 0)
@@ -372,7 +372,7 @@ namespace fenmevik
 						B_NGItemTotal++;
 					}
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					B_NGItemTotal--;
 					if (status == 0)
@@ -384,10 +384,10 @@ namespace fenmevik
 						B_CheckItemTotal++;
 					}
 				}
-				status2 = ((B_NGItemTotal > 0) ? 2 : ((B_CheckItemTotal > 0) ? (-1) : ((B_PassItemTotal == 0) ? 1 : 0)));
+				groupStatus = ((B_NGItemTotal > 0) ? 2 : ((B_CheckItemTotal > 0) ? (-1) : ((B_PassItemTotal == 0) ? 1 : 0)));
 				break;
 			case "その他":
-				if (num == 0)
+				if (verdict == 0)
 				{
 					Other_PassItemTotal--;
 					if (status == 1)
@@ -399,7 +399,7 @@ namespace fenmevik
 						Other_NGItemTotal++;
 					}
 				}
-				else if (num == 1)
+				else if (verdict == 1)
 				{
 					Other_CheckItemTotal--;
 					if (status == 0)
@@ -411,7 +411,7 @@ namespace fenmevik
 						Other_NGItemTotal++;
 					}
 				}
-				else if (num == 2)
+				else if (verdict == 2)
 				{
 					Other_NGItemTotal--;
 					if (status == 0)
@@ -423,11 +423,11 @@ namespace fenmevik
 						Other_CheckItemTotal++;
 					}
 				}
-				status2 = ((Other_NGItemTotal > 0) ? 2 : ((Other_CheckItemTotal > 0) ? (-1) : ((Other_PassItemTotal == 0) ? 1 : 0)));
+				groupStatus = ((Other_NGItemTotal > 0) ? 2 : ((Other_CheckItemTotal > 0) ? (-1) : ((Other_PassItemTotal == 0) ? 1 : 0)));
 				break;
 			}
-			fenmevik_report1_list.ok = status.ToString();
-			InvalidateSystemStatus(fenmevik_report1_list.name, status2);
+			row.ok = status.ToString();
+			InvalidateSystemStatus(row.name, groupStatus);
 			UpdateSystemStatus();
 		}
 
@@ -620,20 +620,17 @@ namespace fenmevik
 			currentIdx[0] = selectedIndex;
 			slider.labelMin.Text = currentIdx[0].ToString();
 			int count = g2r[0].listItem.Count;
-			int countFrame = g2r[0].countFrame;
 			for (int i = 0; i < count; i++)
 			{
 				DrawItem(i, selectedIndex);
 			}
-			string text = kksdb.make_date_string();
-			string text2 = kksdb.make_time_string();
 			List<int> checkedIndex = listEngine.GetCheckedIndex();
 			initCheckedList(checkedIndex.Count);
-			int num = 0;
-			foreach (int objValue in checkedIndex)
+			int index_draw = 0;
+			foreach (int index in checkedIndex)
 			{
-				DrawSelectedListItem(objValue, num, currentIdx[0]);
-				num++;
+				DrawSelectedListItem(index, index_draw, currentIdx[0]);
+				index_draw++;
 			}
 		}
 
@@ -702,17 +699,17 @@ namespace fenmevik
 
 		private bool isLengthOkay(byte[] barr, int length)
 		{
-			int num = barr.Length;
-			int num2 = length * 2;
-			int num3 = 0;
+			int byteCount = barr.Length;
+			int limit = length * 2;
+			int wideCount = 0;
 			for (int i = 0; i < barr.Length; i++)
 			{
 				if (i % 2 == 1 && barr[i] != 0)
 				{
-					num3++;
+					wideCount++;
 				}
 			}
-			if (num2 < num3 * 2 + (num - num3 * 2) / 2)
+			if (limit < wideCount * 2 + (byteCount - wideCount * 2) / 2)
 			{
 				return false;
 			}
@@ -734,15 +731,15 @@ namespace fenmevik
 
 		private void list_ListChecked(int number, bool state)
 		{
-			int num = -1;
+			int selectedRow = -1;
 			if (listSelected.Rows.Count > 0)
 			{
-				num = listSelectedIndex.IndexOf(number);
+				selectedRow = listSelectedIndex.IndexOf(number);
 			}
-			if (num >= 0 && listSelected.GetCheck(num) != state)
+			if (selectedRow >= 0 && listSelected.GetCheck(selectedRow) != state)
 			{
-				listSelected.Rows.RemoveAt(num);
-				listSelectedIndex.RemoveAt(num);
+				listSelected.Rows.RemoveAt(selectedRow);
+				listSelectedIndex.RemoveAt(selectedRow);
 				if (listSelected.Rows.Count == 0)
 				{
 					listSelected.checkedAll = false;
@@ -751,7 +748,7 @@ namespace fenmevik
 			}
 			else
 			{
-				if (num >= 0 || !state)
+				if (selectedRow >= 0 || !state)
 				{
 					return;
 				}
@@ -761,14 +758,14 @@ namespace fenmevik
 				}
 				fenmevik.Common.G2RItem g2RItem = g2r[0].listItem[number];
 				string value = g2RItem.gstrData[currentIdx[0]];
-				string value2 = g2RItem.strDesc.Trim(' ', '\0');
-				string value3 = g2RItem.strUnit.Trim(' ', '\0');
+				string desc = g2RItem.strDesc.Trim(' ', '\0');
+				string unit = g2RItem.strUnit.Trim(' ', '\0');
 				int i;
 				for (i = 0; i < listSelected.Rows.Count && listSelectedIndex[i] <= g2RItem.index; i++)
 				{
 				}
 				listSelected.Insert_Engine(i, false, "", "", "");
-				listSelected.SetEngine(0, i, true, value2, "", "", value, value3);
+				listSelected.SetEngine(0, i, true, desc, "", "", value, unit);
 				listSelectedIndex.Insert(i, g2RItem.index);
 			}
 		}
@@ -812,8 +809,8 @@ namespace fenmevik
 
 		private void btnFinish_Click(object sender, EventArgs e)
 		{
-			fenmevik.Common.imessage imessage = new fenmevik.Common.imessage("", "完了をするとレポートは編集が出来なくなります。\nOKボタンを押すと完了させます。", fenmevik.Common.imessage.iIMessageButtons.OKCANCEL);
-			DialogResult dialogResult = imessage.ShowDialog();
+			fenmevik.Common.imessage msg = new fenmevik.Common.imessage("", "完了をするとレポートは編集が出来なくなります。\nOKボタンを押すと完了させます。", fenmevik.Common.imessage.iIMessageButtons.OKCANCEL);
+			DialogResult dialogResult = msg.ShowDialog();
 			if (dialogResult == DialogResult.Cancel)
 			{
 				return;
@@ -847,20 +844,17 @@ namespace fenmevik
 			currentIdx[0] = value;
 			slider.labelMin.Text = currentIdx[0].ToString();
 			int count = g2r[0].listItem.Count;
-			int countFrame = g2r[0].countFrame;
 			for (int i = 0; i < count; i++)
 			{
 				DrawItem(i, value);
 			}
-			string text = kksdb.make_date_string();
-			string text2 = kksdb.make_time_string();
 			List<int> checkedIndex = listEngine.GetCheckedIndex();
 			initCheckedList(checkedIndex.Count);
-			int num = 0;
-			foreach (int objValue in checkedIndex)
+			int index_draw = 0;
+			foreach (int index in checkedIndex)
 			{
-				DrawSelectedListItem(objValue, num, currentIdx[0]);
-				num++;
+				DrawSelectedListItem(index, index_draw, currentIdx[0]);
+				index_draw++;
 			}
 		}
 
@@ -871,17 +865,17 @@ namespace fenmevik
 			{
 				return false;
 			}
-			int num = 0;
+			int found = 0;
 			DirectoryInfo directoryInfo = new DirectoryInfo(path);
 			foreach (FileInfo item in directoryInfo.EnumerateFiles())
 			{
 				if (item.Extension.Equals(".txt") && item.FullName.Contains("DTC"))
 				{
-					num++;
+					found++;
 					break;
 				}
 			}
-			if (num == 0)
+			if (found == 0)
 			{
 				return false;
 			}
@@ -895,17 +889,17 @@ namespace fenmevik
 			{
 				return false;
 			}
-			int num = 0;
+			int found = 0;
 			DirectoryInfo directoryInfo = new DirectoryInfo(path);
 			foreach (FileInfo item in directoryInfo.EnumerateFiles())
 			{
 				if (item.Extension.Equals(".jpg"))
 				{
-					num++;
+					found++;
 					break;
 				}
 			}
-			if (num == 0)
+			if (found == 0)
 			{
 				return false;
 			}
@@ -919,17 +913,17 @@ namespace fenmevik
 			{
 				return false;
 			}
-			int num = 0;
+			int found = 0;
 			DirectoryInfo directoryInfo = new DirectoryInfo(path);
 			foreach (FileInfo item in directoryInfo.EnumerateFiles())
 			{
 				if (item.Extension.Equals(".GTR"))
 				{
-					num++;
+					found++;
 					break;
 				}
 			}
-			if (num == 0)
+			if (found == 0)
 			{
 				return false;
 			}

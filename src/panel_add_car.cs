@@ -557,8 +557,8 @@ namespace fenmevik
 					// the UI thread until the reader closes.
 					Process reader = Process.Start(readerPath, "/fenmevik /" + this.Handle.ToString());
 					reader.WaitForExit();
-					// A non-zero exit code only produces a message. Any values that the
-					// captured-event callback has already loaded stay in the fields.
+					// A non-zero exit code only produces a message. The captured-event callback
+					// loads its values once this thread is free, and they stay in the fields.
 					if (reader.ExitCode != 0)
 					{
 						imessage msg = new imessage("", "INS QRコードリーダーが正常に動作しませんでした。終了します。\r\n終了コード＝" + reader.ExitCode.ToString() + "\r\n\r\nINS QRコードリーダーがインストールされているか確認してください。", imessage.iIMessageButtons.OK);

@@ -99,7 +99,6 @@ namespace fenmevik
 
         /* Initial Report Data */
         fenmevik_report1 report;
-        fenmevik_report1_list data;
 
         /* System name and verdict currently counted for the entry being edited */
         private string countedName;
@@ -278,7 +277,6 @@ namespace fenmevik
         /// </summary>
         public void PrepareEditSystem(fenmevik_report1_list data)
         {
-            this.data = data;
             boxName.Enabled = true;
             int ok = int.Parse(data.ok);
             countedName = data.name;

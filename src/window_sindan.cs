@@ -909,8 +909,8 @@ namespace fenmevik
         }
 
         /// <summary>
-        /// Selects the position of the user whose seq equals current_number_user. An empty list
-        /// gives -1, which means no selection.
+        /// Selects the position of the user whose seq equals current_number_user. An empty list,
+        /// or no user with that seq, gives -1, which means no selection.
         /// </summary>
         public void FindUser()
         {

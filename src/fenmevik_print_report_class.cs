@@ -139,12 +139,12 @@ namespace fenmevik
 			
 			mGroupTable.Set_X_Coordinates(arrX, arrXLine, bArrXLine);
 
-			// Three y positions make two rows: a 51-unit name row and a 149-unit picture row.
-			// create_group_table_column_cells reads row 2 as well, so GetCellRectF must serve that
-			// index.
-			float[] arrY = { 187.0f, 238.0f, 387.0f };
-			float[] arrYLine = { 2, 1, 2 };
-			bool[] bArrYLine = { true, true, true };
+			// Four y positions make three rows: a 51-unit name row, a 92-unit picture row and a
+			// 57-unit row for the error text, the three cells create_group_table_column_cells
+			// builds in each column.
+			float[] arrY = { 187.0f, 238.0f, 330.0f, 387.0f };
+			float[] arrYLine = { 2, 1, 1, 2 };
+			bool[] bArrYLine = { true, true, true, true };
 
 			mGroupTable.Set_Y_Coordinates(arrY, arrYLine, bArrYLine);
 		}

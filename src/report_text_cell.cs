@@ -177,8 +177,10 @@ namespace fenmevik
                     }
                     // When the last character made the line too wide, that character goes back to
                     // the next line. tChar and tCur both step back by one so that the next line
-                    // starts with it.
-                    if (size.Width > pr.Width)
+                    // starts with it. A line's first character stays on it even when it alone is
+                    // too wide, so every line takes at least one character and the next starts
+                    // after it.
+                    if (size.Width > pr.Width && strLen > 1)
                     {
                         tChar = tChar - 1;
                         listStrLen.Add(strLen - 1);
@@ -187,6 +189,8 @@ namespace fenmevik
                     else
                     {
                         listStrLen.Add(strLen);
+                        if (size.Width > pr.Width)
+                            tCur = tCur + strLen;
                     }
                 }
 
@@ -209,11 +213,11 @@ namespace fenmevik
                     for (int i = listStrStart.Count - 1; i >= 0; --i)
                     {
                         s = listText[0].m_Text.Substring(listStrStart[i], listStrLen[i]);
-                        // Far alignment lays line i at i steps up from the bottom, starting with
-                        // the last index. For 3 lines with FontHeight 10 and LineSpace 2, line 0
-                        // is 24 above the bottom edge less the extra 2. The list order then reads
-                        // top to bottom.
-                        rf = new RectangleF(pr.X, pr.Bottom - (i) * (listText[0].m_LineSpace + listText[0].m_FontHeight) - listText[0].m_FontHeight - 2, pr.Width, listText[0].m_FontHeight);
+                        // Far alignment lays the last line at the bottom and each line before it
+                        // one step higher, starting with the last index. For 3 lines with
+                        // FontHeight 10 and LineSpace 2, line 0 is 24 above the last one. The
+                        // lines then read top to bottom, and those above the box are dropped.
+                        rf = new RectangleF(pr.X, pr.Bottom - (listStrStart.Count - 1 - i) * (listText[0].m_LineSpace + listText[0].m_FontHeight) - listText[0].m_FontHeight - 2, pr.Width, listText[0].m_FontHeight);
 
                         if (rf.Bottom < pr.Top) break;
                         e.Graphics.DrawString(s, ft, brsh, rf, listText[0].m_DisplayFormat);
@@ -397,7 +401,7 @@ namespace fenmevik
                             }
                             size = e.Graphics.MeasureString(s, ft, siz, listText[n].m_DisplayFormat);
                         }
-                        if (size.Width > lstPr[n].Width)
+                        if (size.Width > lstPr[n].Width && strLen > 1)
                         {
                             tChar = tChar - 1;
                             listStrLen.Add(strLen - 1);
@@ -406,6 +410,8 @@ namespace fenmevik
                         else
                         {
                             listStrLen.Add(strLen);
+                            if (size.Width > lstPr[n].Width)
+                                tCur = tCur + strLen;
                         }
                     }
 
@@ -432,7 +438,7 @@ namespace fenmevik
                             s = listText[n].m_Text.Substring(listStrStart[i], listStrLen[i]);
                             // Unlike the single-run Far layout, there is no extra 2-unit lift from
                             // the bottom here.
-                            rf = new RectangleF(lstPr[n].X, lstPr[n].Bottom - (i) * (listText[n].m_LineSpace + listText[n].m_FontHeight) - listText[n].m_FontHeight, lstPr[n].Width, listText[n].m_FontHeight);
+                            rf = new RectangleF(lstPr[n].X, lstPr[n].Bottom - (listStrStart.Count - 1 - i) * (listText[n].m_LineSpace + listText[n].m_FontHeight) - listText[n].m_FontHeight, lstPr[n].Width, listText[n].m_FontHeight);
 
                             if (rf.Bottom <= lstPr[n].Top) break;
                             e.Graphics.DrawString(s, ft, lstBrsh[n], rf, listText[n].m_DisplayFormat);

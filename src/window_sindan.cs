@@ -602,6 +602,13 @@ namespace fenmevik
                 }
                 return;
             }
+            // The report and its rows are now in the database, so a later save updates them.
+            if (NewReport)
+            {
+                report = current;
+                listBackup = new List<fenmevik_report1_list>(listCurrent);
+                NewReport = false;
+            }
             // If the owner's list refresh fails, the success message is not shown.
             Boolean result = false;
             if (ShouldReloadSindanList != null)

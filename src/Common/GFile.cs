@@ -56,7 +56,7 @@ namespace fenmevik.Common {
                 fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
                 info = new FileInfo(path);
 
-                save = new FileStream(path+"_tx", FileMode.OpenOrCreate, FileAccess.Write, FileShare.Write);
+                save = new FileStream(path+"_tx", FileMode.Create, FileAccess.Write, FileShare.Write);
                 savef = new FileInfo(path+"_tx");
                 p = fs.Length; //복호화할 총 바이트
 
@@ -73,6 +73,7 @@ namespace fenmevik.Common {
 
 
                 fs = new FileStream(path + "_tx", FileMode.Open, FileAccess.Read, FileShare.Read);
+                try {
                 info = new FileInfo(path + "_tx");
                 this.path = path;
                 this.fileInfo = info;
@@ -279,7 +280,7 @@ namespace fenmevik.Common {
 
                     this.countFrame = BitConverter.ToInt32(buffer2, countFramePos);
                     this.indexTrigger = BitConverter.ToInt32(buffer2, indexTriggerPos);
-                    if (this.countFrame < 0 || itemCount > (uint)countItem || (long)this.countFrame * itemCount * 12 > L_Graph_ValSt) {
+                    if (this.countFrame <= 0 || itemCount > (uint)countItem || (long)this.countFrame * itemCount * 12 > L_Graph_ValSt) {
                         RejectFile(fs, path);
                         return;
                     }
@@ -369,7 +370,7 @@ namespace fenmevik.Common {
                     this.indexTrigger = BitConverter.ToInt32(buffer3, 25);
                     this.lengthData = sizeOriginalFile - sizeHeaderTotal - 29;
                     this.countData = this.lengthData / 65;
-                    if (this.countFrame < 0 || (long)this.countFrame * countItem > this.countData) {
+                    if (this.countFrame <= 0 || (long)this.countFrame * countItem > this.countData) {
                         RejectFile(fs, path);
                         return;
                     }
@@ -512,8 +513,8 @@ namespace fenmevik.Common {
                 if (this.marker == MARKER.G2RV2 || this.marker == MARKER.G2RV3) {
 
                     for (int j = 0; j < countItem; j++) {//gdouData의 min,max값을 txt에 출력한다.
-                        double dMin=0;
-                        double dMax=0;
+                        double dMin=double.MaxValue;
+                        double dMax=double.MinValue;
                         for (int i = 0; i < countFrame; i++) {
                             string stmin="-";
                             string stmax = "-";
@@ -544,8 +545,8 @@ namespace fenmevik.Common {
                 } else {
                     for (int j = 0; j < countItem; j++) {//gdouData의 min,max값을 txt에 출력한다.
                         
-                        double dMin=0;
-                        double dMax=0;
+                        double dMin=double.MaxValue;
+                        double dMax=double.MinValue;
                         for (int i = 0; i < countFrame; i++) {
                             string stmin="-";
                             string stmax = "-";
@@ -583,8 +584,10 @@ namespace fenmevik.Common {
                     gi.gdouGraphMinIndex = 0;
                     gi.gdouGraphMaxIndex = 0;
                 }
+                } finally {
                 fs.Dispose();
                 File.Delete(path + "_tx");
+                }
         }
 
         private void RejectFile(FileStream fs, String path) {
@@ -638,6 +641,10 @@ namespace fenmevik.Common {
             this.countFrame = (int)BitConverter.ToUInt32(buffTail, 5);
             uint countBlocks = BitConverter.ToUInt32(buffTail, 9);
             this.m_RightLintPt = 0;
+            if (this.countFrame == 0) {
+                RejectFile(file, this.path);
+                return;
+            }
             this.m_TrigFramePt = this.m_RightLintPt * this.indexTrigger / this.countFrame;
             this.strStartTime = String.Format(" {0}H{1}M{2}S\n {3}", buffTail[16], buffTail[17], buffTail[18], this.indexTrigger * -1);
             this.strLastTime = String.Format("{0}H{1}M{2}S \n{3} ", buffTail[23], buffTail[24], buffTail[25], this.countFrame - this.indexTrigger);

@@ -100,15 +100,14 @@ namespace fenmevik.Common
         /// </summary>
         void ihscroll_ControlAdded(object sender, ControlEventArgs e)
         {
-            if (e.Control.Height > MaxHeight)
-                MaxHeight = e.Control.Height;
-
             if (CurrentWidth + e.Control.Width > panelContent.Width)
             {
                 CurrentHeight += MaxHeight + Gap;
                 CurrentWidth = 0;
                 MaxHeight = 0;
             }
+            if (e.Control.Height > MaxHeight)
+                MaxHeight = e.Control.Height;
             int x = CurrentWidth + Gap;
             int y = CurrentHeight + Gap;
             e.Control.Location = new Point(x, y);

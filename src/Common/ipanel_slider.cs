@@ -97,6 +97,7 @@ namespace fenmevik.Common
             panelLine.MouseDown += panelLine_MouseDown;
             panelTouch.MouseDown += panelTouch_MouseDown;
             panelTouch.MouseMove += panelTouch_MouseMove;
+            panelTouch.MouseUp += panelTouch_MouseUp;
             this.panelTouch.MouseLeave += panelTouch_MouseLeave;
 
             this.EnabledChanged += ipanel_slider_EnabledChanged;
@@ -113,16 +114,17 @@ namespace fenmevik.Common
 
         /// <summary>
         /// The x value is relative to the knob, so the knob's own X is added to get a
-        /// panel-relative position. The span between the two labels then maps onto 0..MaxValue. For
-        /// example, with Width 400 and TextWidth 60 the span is 280; a knob at X 190 with e.X 10
-        /// gives 140/280 = 0.5, which is 50 when MaxValue is 100. Results can fall below 0 or above
-        /// MaxValue until CheckValueChanged clamps them.
+        /// panel-relative position. The track that MoveSlider places the knob's centre on then maps
+        /// onto 0..MaxValue. For example, with Width 400, TextWidth 60 and MarginLine 30 the track
+        /// is 220 from X 90; a knob at X 185 with e.X 15 gives 110/220 = 0.5, which is 50 when
+        /// MaxValue is 100. Results can fall below 0 or above MaxValue until CheckValueChanged
+        /// clamps them.
         /// </summary>
         private int calcuPosFromButton(int x)
         {
             int result = 0;
-            float h1 = (this.Width - TextWidth * 2);
-            float h2 = x + panelTouch.Location.X - TextWidth;
+            float h1 = (this.Width - TextWidth * 2 - MarginLine * 2);
+            float h2 = x + panelTouch.Location.X - TextWidth - MarginLine;
 
             float p = h2 / h1;
 
@@ -135,8 +137,8 @@ namespace fenmevik.Common
         private int calcuPosFromPosition(int x)
         {
             int result = 0;
-            float h1 = (this.Width - TextWidth * 2);
-            float h2 = x - TextWidth;
+            float h1 = (this.Width - TextWidth * 2 - MarginLine * 2);
+            float h2 = x - TextWidth - MarginLine;
 
             float p = h2 / h1;
 

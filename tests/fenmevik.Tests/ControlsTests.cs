@@ -80,6 +80,18 @@ namespace fenmevik.Tests
             Assert.True(text.Width >= text.PreferredWidth, text.Width + " < " + text.PreferredWidth);
         }
 
+        // A control that wraps to a new row and is taller than the row it left puts the next row below itself
+        [Fact]
+        public void HscrollPlacesEachRowBelowTheTallestOfTheRowBefore()
+        {
+            var scroll = new ihscroll { Size = new Size(300, 400) };
+            Control low = new Label { Size = new Size(100, 20) }, tall = new Label { Size = new Size(150, 60) }, next = new Label { Size = new Size(150, 20) };
+            scroll.Controls.Add(low);
+            scroll.Controls.Add(tall);
+            scroll.Controls.Add(next);
+            Assert.True(tall.Top >= low.Bottom && next.Top >= tall.Bottom, low.Bounds + " " + tall.Bounds + " " + next.Bounds);
+        }
+
         [Fact]
         public void DiagReportComboBox1ListsAndSelects()
         {

@@ -55,7 +55,7 @@ namespace fenmevik.Tests
             report.fenmevik_print_default.Car_Number = "品川 300 あ 12-34";
             report.fenmevik_print_default.User_Company = "テスト自動車";
             report.fenmevik_print_default.User_Address3 = "";
-            var groups = window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 0, "ー", "")).ToArray();
+            var groups = window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 1, "88", "")).ToArray();  // 88 errors a group
             var systems = Enumerable.Range(0, 20).Select(i => new fenmevik_print_report1_system_data("系統" + i, 1, "P0" + i, "")).ToArray();  // 9 + 11: 2 pages
             var recorded = new[] { new fenmevik_print_report2_data("回転数", "800", "rpm") };
             report.set_data(groups, systems, recorded);
@@ -92,6 +92,7 @@ namespace fenmevik.Tests
                         text += p.StandardOutput.ReadToEnd();
             Assert.Contains("品川 300 あ 12-34", text);
             Assert.Contains("P05", text);
+            Assert.Contains("88", text);
         }
 
         // The photo page and header as the print lays them out: a 1920x1080 photo fits its 457x257 slot,
@@ -131,6 +132,52 @@ namespace fenmevik.Tests
             Assert.True(ink(500, 450, 1, 1));        // the photo's bottom right corner, at 50+457, 200+257
             Assert.False(ink(510, 200, 15, 300));    // nothing between the photo and the comment column
             Assert.True(ink(530, 248, 15, 11));      // B on the comment's second row (y 247)
+        }
+
+        // Bottom-aligned wrapped text shows its last line in its box, alone and after another run; a box
+        // narrower than one character takes a character a line and the print ends
+        [Fact]
+        public void TextCellBottomLinesAndBoxNarrowerThanACharacter()
+        {
+            string font = Properties.Resources.DefaultFont;
+            Func<float, report_text_cell> cell = width => new report_text_cell(new RectangleF(0, 0, width, 100), 5, 0, 5, 0, false, Color.White);
+            Action<report_text_cell, string, StringAlignment> add = (c, text, vert) =>
+                c.AddText(text, font, 20, 0, FontStyle.Regular, Color.Black, 0, StringAlignment.Near, vert, false, true, false);
+            using (var page = new Bitmap(400, 100))
+            using (var g = Graphics.FromImage(page))
+            {
+                var e = new PrintPageEventArgs(g, new Rectangle(0, 0, 400, 100), new Rectangle(0, 0, 400, 100), new PageSettings());
+                Func<int, bool> ink = x0 => Enumerable.Range(x0, 400 - x0).Any(x => Enumerable.Range(0, 100).Any(y => page.GetPixel(x, y).R < 100));
+
+                g.Clear(Color.White);
+                var alone = cell(400);
+                add(alone, "A\nWWWW", StringAlignment.Far);
+                alone.Print(e, 1, false, false);
+                Assert.True(ink(0));
+
+                g.Clear(Color.White);
+                var after = cell(400);
+                after.AddText("X", font, 20, 0, FontStyle.Regular, Color.Black, 0, StringAlignment.Near, StringAlignment.Center, false, false, false);
+                add(after, "A\nWWWW", StringAlignment.Far);
+                after.Print(e, 1, false, false);
+                Assert.True(ink(40));
+            }
+
+            var narrow = cell(10);
+            add(narrow, "AB", StringAlignment.Near);
+            var narrowAfter = cell(100);
+            narrowAfter.AddText("WWWWWWWWWW", font, 20, 0, FontStyle.Regular, Color.Black, 0, StringAlignment.Near, StringAlignment.Center, false, false, false);
+            add(narrowAfter, "AB", StringAlignment.Near);
+            Assert.True(System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var page = new Bitmap(100, 100))
+                using (var g = Graphics.FromImage(page))
+                {
+                    var e = new PrintPageEventArgs(g, new Rectangle(0, 0, 100, 100), new Rectangle(0, 0, 100, 100), new PageSettings());
+                    narrow.Print(e, 1, false, false);
+                    narrowAfter.Print(e, 1, false, false);
+                }
+            }).Wait(20000));
         }
     }
 }

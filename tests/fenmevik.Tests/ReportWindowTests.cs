@@ -57,7 +57,7 @@ namespace fenmevik.Tests
         }
 
         // G2RV2: header1 (6 empty strings), header2 (items), string table, item table, footer, values, value size
-        private static string WriteG2R(string path, string[] desc, string[][] frames, int trigger)
+        private static string WriteG2R(string path, string[] desc, string[][] frames, int trigger, string unitText = "km/h")
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms, Encoding.Unicode);
@@ -74,7 +74,7 @@ namespace fenmevik.Tests
             h2.Write((uint)desc.Length);
             foreach (string d in desc)
             {
-                byte[] b = Encoding.Unicode.GetBytes(d), unit = Encoding.Unicode.GetBytes("km/h");
+                byte[] b = Encoding.Unicode.GetBytes(d), unit = Encoding.Unicode.GetBytes(unitText);
                 h2.Write((short)(4 + b.Length + unit.Length)); h2.Write((short)b.Length); h2.Write(b); h2.Write((short)unit.Length); h2.Write(unit);
             }
             byte[] header2 = ((MemoryStream)h2.BaseStream).ToArray(), valueBytes = ((MemoryStream)values.BaseStream).ToArray();
@@ -354,6 +354,26 @@ namespace fenmevik.Tests
             string path = Path.Combine(drive, "old.G2R");
             File.WriteAllBytes(path, file);
             Assert.Equal(GFile.MARKER.G2RV1, new GFile(path).marker);
+        }
+
+        // A recording read over a longer decoded copy left from before; its items' running min and max start at
+        // their first values; one with no frames is refused; a broken header leaves no decoded copy behind
+        [Fact]
+        public void RecordingCopyMinMaxNoFramesAndBrokenHeader()
+        {
+            string path = WriteG2R(Path.Combine(drive, "rec.GTR"), new[] { "車速" }, new[] { new[] { "10" }, new[] { "20" } }, 0, "");
+            File.WriteAllBytes(path + "_tx", new byte[new FileInfo(path).Length + 100]);
+            GFile g = new GFile(path);
+            Assert.Equal(new[] { "10", "10" }, g.listItem[0].listStrMin);
+            Assert.Equal(new[] { "10", "20" }, g.listItem[0].listStrMax);
+
+            Assert.Equal(0, new GFile(WriteG2R(path, new[] { "車速" }, new string[0][], 0)).countItem);
+
+            byte[] broken = File.ReadAllBytes(path);
+            broken[9] = 0xFF;  // the first header string's length runs past header1's 12 bytes
+            File.WriteAllBytes(path, broken);
+            Assert.Throws<IndexOutOfRangeException>(() => new GFile(path));
+            Assert.False(File.Exists(path + "_tx"));
         }
     }
 }

@@ -464,5 +464,30 @@ namespace fenmevik.Tests
             Assert.Contains("パスワードを変更しました", messages[3]);
             Assert.Equal("newpass", File.ReadLines(Path.Combine(drive, "INS", "fenmevik", "Temp", "pass.dat")).First());
         }
+
+        // A new diagnosis report with a system row, saved twice, is kept once: the second save updates the first
+        [Fact]
+        public void NewSindanReportSavedTwiceIsKeptOnce()
+        {
+            var window = new window_sindan(null) { NewReport = true, Number = "１２－３４", current_number_user = 1 };
+            window.SetUser(new List<fenmevik_user> { new fenmevik_user(1, "", "森", "", "", "", "", "", "", "") });
+            window.Show();
+            Application.DoEvents();  // Shown: a new report
+            Call(window, "panelSystem_AddSystem", null, "パワートレイン", 1, "P0300", "", "");
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.OfType<imessage>().ToList().ForEach(m => m.DialogResult = DialogResult.OK);
+                timer.Start();
+                Call(window, "btnSave_Click", null, EventArgs.Empty);
+                Call(window, "btnSave_Click", null, EventArgs.Empty);
+            }
+            window.Close();
+            using (var db = new kksdb())
+            {
+                Assert.NotNull(db.read_report1_by_seq(1));
+                Assert.Null(db.read_report1_by_seq(2));
+                Assert.Single(db.read_report1_list_for_current_report(1));
+            }
+        }
     }
 }

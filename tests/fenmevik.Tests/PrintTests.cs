@@ -55,7 +55,7 @@ namespace fenmevik.Tests
             report.fenmevik_print_default.Car_Number = "品川 300 あ 12-34";
             report.fenmevik_print_default.User_Company = "テスト自動車";
             report.fenmevik_print_default.User_Address3 = "";
-            var groups = window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 1, "88", "")).ToArray();  // 88 errors a group
+            var groups = window_report_0_1_02.SindanSystem.Select(n => new fenmevik_print_report1_group_data(n, "", 0, "88", "")).ToArray();  // 88 errors a group
             var systems = Enumerable.Range(0, 20).Select(i => new fenmevik_print_report1_system_data("系統" + i, 1, "P0" + i, "")).ToArray();  // 9 + 11: 2 pages
             var recorded = new[] { new fenmevik_print_report2_data("回転数", "800", "rpm") };
             report.set_data(groups, systems, recorded);
